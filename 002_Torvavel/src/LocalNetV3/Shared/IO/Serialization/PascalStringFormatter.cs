@@ -1,0 +1,82 @@
+using System;
+
+namespace Torvavel.LocalNetV3.Shared.IO.Serialization
+{
+	internal class PascalStringFormatter : Formatter
+	{
+		public static PascalStringFormatter Instance = new PascalStringFormatter();
+
+		public int GetSerializedSize(Type type)
+		{
+			//The length of the string is not known in advance.
+			return -1;
+		}
+
+		public void Serialize(EndianBinaryWriter writer, Type type, object obj, FormatterAttribute options)
+		{
+			//Cast to a string; because of method resolution, the runtime will use the
+			//implementation of the EndianBinaryWriter.Write that handles strings.
+			String str = (String)obj;
+			// A null string is written as an empty one, so only a zero count goes out.
+			if (str == null)
+				str = "";
+			CountSize countSize = CountSize.Byte;
+			//Just to be typesafe, make sure the options are the right ones for this formatter.
+			var pascalOptions = (object) options as PascalStringAttribute;
+			if (options != null) {
+				countSize = pascalOptions.CountSize;
+			}
+
+			switch (countSize)
+			{
+				case CountSize.Byte:
+					// Lengths above the count type are truncated, for example 300 characters give
+					// a byte count of 44, while all the encoded bytes are still written.
+					writer.Write((byte)str.Length);
+					break;
+				case CountSize.Word:
+					writer.Write((ushort)str.Length);
+					break;
+				case CountSize.DoubleWord:
+					writer.Write((uint)str.Length);
+					break;
+			}
+			writer.Write(writer.Encoding.GetBytes(str));
+		}
+
+		public object Deserialize(EndianBinaryReader reader, System.Type type, FormatterAttribute options)
+		{
+			int length = 0;
+			
+			CountSize countSize = CountSize.Byte;
+			//Just to be typesafe, make sure the options are the right ones for this formatter.
+			var pascalOptions = (object) options as PascalStringAttribute;
+			if (options != null) {
+				countSize = pascalOptions.CountSize;
+			}
+
+			//Read the length of the encoded
+			//string in bytes
+			switch( countSize )
+			{
+				case CountSize.Byte:
+					length = reader.ReadByte();
+					break;
+				case CountSize.Word:
+					length = reader.ReadUInt16();
+					break;
+				case CountSize.DoubleWord:
+	    			// Counts of 2^31 and above turn negative when cast to int.
+	    			length = (int)reader.ReadUInt32();
+					break;
+			}
+	 
+			//Get the string by passing the length
+			// and receiving the string back.
+			String result = reader.Encoding.GetString(reader.ReadBytes(length));
+			// Trailing and leading NUL padding inside the counted bytes is removed from the
+			// result.
+			return result.Trim(new []{'\0'});
+		}
+	}
+}
