@@ -188,13 +188,11 @@ namespace Torvavel.Solar.DatCom.Converter
                                                                                                             false,
                                                                                                             new StringBuilder());
                 this.ConverterFinishedEvent(this, converterFinishedArgs);
+                return;
             }
-            finally
-            {
-                converterFinishedArgs = new Torvavel.Solar.DatCom.Converter.Args.StreamConverterFinishedEventArgs(this.Header, this.Values, this.ValuesDataset,
-                                                                                                                true, stringBuilder);
-                this.ConverterFinishedEvent(this, converterFinishedArgs);
-            }
+            converterFinishedArgs = new Torvavel.Solar.DatCom.Converter.Args.StreamConverterFinishedEventArgs(this.Header, this.Values, this.ValuesDataset,
+                                                                                                            true, stringBuilder);
+            this.ConverterFinishedEvent(this, converterFinishedArgs);
         }
 
         /// <summary>

@@ -11,10 +11,12 @@ namespace Torvavel.Solar.DatCom.Utils
     {
         private static readonly ILog log = LogManager.GetLogger(MethodBase.GetCurrentMethod().DeclaringType);
         /// <summary>
-        /// Static, so shared by every DataUnit and replaced by each constructor call;
-        /// ConversionFactor reads it.
+        /// Read by the constructor only; ConversionFactor uses the Conversion text copied into
+        /// conversion, which is kept per unit and also survives serialization.
         /// </summary>
-        private static XmlNode _Xmlnode;
+        [NonSerialized]
+        private XmlNode _Xmlnode;
+        private string conversion;
         private string _unitID;
         private string _factorID;
         private string name;
@@ -43,6 +45,8 @@ namespace Torvavel.Solar.DatCom.Utils
                 name = _Xmlnode.SelectSingleNode("Name").InnerText;
                 // DisplayValue comes from the parent Unit, so all factors of one unit share it.
                 displayValue = _Xmlnode.ParentNode.SelectSingleNode("DisplayValue").InnerText;
+                XmlNode conversionNode = _Xmlnode.SelectSingleNode("Conversion");
+                conversion = conversionNode == null ? null : conversionNode.InnerText;
             }
             catch (Exception ex)
             {
@@ -95,7 +99,7 @@ namespace Torvavel.Solar.DatCom.Utils
                     lock (typeof(DataUnit))
                     {
 
-                        strConversionFactor = _Xmlnode.SelectSingleNode("Conversion").InnerText;
+                        strConversionFactor = conversion;
                         result = double.Parse(strConversionFactor, NumberStyles.Float, CurrentNumInfo);
                     }
                 }
