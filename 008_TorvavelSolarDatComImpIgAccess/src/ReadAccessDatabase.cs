@@ -1576,7 +1576,7 @@ namespace Torvavel.Solar.DatCom.ImpIgAccess
                 if (table.TableName.Equals("years"))
                 {
                     // create SQL Server connection for the Channel dataase
-                    SqlConnection myConnectionDetailValues = new SqlConnection("User ID=solaccess;" + "Password=<db-password>;Initial Catalog=solarweb;" + "Data Source=" + sqlServer);
+                    SqlConnection myConnectionDetailValues = new SqlConnection("User ID=solaccess;" + "Password=DB_PASSWORD_PLACEHOLDER;Initial Catalog=solarweb;" + "Data Source=" + sqlServer);
                     myConnectionDetailValues.Open();
                     // take channels dataset
                     string sss = " select * from LOG_YEAR_VALUES where fk_channel_ID =" + Convert.ToInt32(channel.ID);
@@ -1637,7 +1637,7 @@ namespace Torvavel.Solar.DatCom.ImpIgAccess
                 else if (table.TableName.Equals("months"))
                 {
                     // create SQL Server connection for the Channel dataase
-                    SqlConnection myConnectionDetailValues = new SqlConnection("User ID=solaccess;" + "Password=<db-password>;Initial Catalog=solarweb;" + "Data Source=" + sqlServer);
+                    SqlConnection myConnectionDetailValues = new SqlConnection("User ID=solaccess;" + "Password=DB_PASSWORD_PLACEHOLDER;Initial Catalog=solarweb;" + "Data Source=" + sqlServer);
                     myConnectionDetailValues.Open();
                     // take channels dataset
                     string sss = " select * from LOG_MONTH_VALUES where fk_channel_ID =" + Convert.ToInt32(channel.ID);
@@ -1709,7 +1709,7 @@ namespace Torvavel.Solar.DatCom.ImpIgAccess
                 else
                 {
                     // create SQL Server connection for the Channel dataase
-                    SqlConnection myConnectionDetailValues = new SqlConnection("User ID=solaccess;" + "Password=<db-password>;Initial Catalog=solarweb;" + "Data Source=" + sqlServer);
+                    SqlConnection myConnectionDetailValues = new SqlConnection("User ID=solaccess;" + "Password=DB_PASSWORD_PLACEHOLDER;Initial Catalog=solarweb;" + "Data Source=" + sqlServer);
                     myConnectionDetailValues.Open();
                     // take channels dataset
                     string sss = " select * from LOG_DAY_VALUES where fk_channel_ID =" + Convert.ToInt32(channel.ID);
@@ -1838,7 +1838,7 @@ namespace Torvavel.Solar.DatCom.ImpIgAccess
         private void CreateDBLogDetailValue(DBChannelDescription channelDetail, OleDbDataReader channelReader)
         {
             //connect to channel database
-            SqlConnection myConnectionDetailValues = new SqlConnection("User ID=solaccess;" + "Password=<db-password>;Initial Catalog=solarweb;" + "Data Source=" + sqlServer);
+            SqlConnection myConnectionDetailValues = new SqlConnection("User ID=solaccess;" + "Password=DB_PASSWORD_PLACEHOLDER;Initial Catalog=solarweb;" + "Data Source=" + sqlServer);
             myConnectionDetailValues.Open();
             //get the channel dataset to make updates
             string sss = " select * from LOG_DETAIL_VALUES where fk_channel_id =" + Convert.ToInt32(channelDetail.ID);           
@@ -2014,7 +2014,7 @@ namespace Torvavel.Solar.DatCom.ImpIgAccess
         private double GetMinValueForTheChannel(int id)
         {
             //get detail channel
-           SqlConnection myConnectionDetailValues = new SqlConnection("User ID=solaccess;" + "Password=<db-password>;Initial Catalog=solarweb;" + "Data Source=" + sqlServer);
+           SqlConnection myConnectionDetailValues = new SqlConnection("User ID=solaccess;" + "Password=DB_PASSWORD_PLACEHOLDER;Initial Catalog=solarweb;" + "Data Source=" + sqlServer);
             myConnectionDetailValues.Open();
             string sss = " select log_value from LOG_DETAIL_VALUES where fk_channel_ID =" + id;           
             SqlDataAdapter myCommand = new SqlDataAdapter(sss, myConnectionDetailValues);
@@ -2041,7 +2041,7 @@ namespace Torvavel.Solar.DatCom.ImpIgAccess
         private double GetMaxValueForTheChannel(int id)
         {
             //get detail channel
-           SqlConnection myConnectionDetailValues = new SqlConnection("User ID=solaccess;" + "Password=<db-password>;Initial Catalog=solarweb;" + "Data Source=" + sqlServer);
+           SqlConnection myConnectionDetailValues = new SqlConnection("User ID=solaccess;" + "Password=DB_PASSWORD_PLACEHOLDER;Initial Catalog=solarweb;" + "Data Source=" + sqlServer);
             myConnectionDetailValues.Open();
             string sss = " select log_value from LOG_DETAIL_VALUES where fk_channel_ID =" + id;           
             SqlDataAdapter myCommand = new SqlDataAdapter(sss, myConnectionDetailValues);

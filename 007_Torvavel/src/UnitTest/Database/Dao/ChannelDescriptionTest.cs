@@ -19,7 +19,7 @@ namespace UnitTest.Database.Dao
 		private IList<Torvavel.Solar.DatCom.Database.DBChannelDescription> DBObjectList;
 		private Torvavel.Solar.DatCom.Database.DBChannelDescriptionID ID = new Torvavel.Solar.DatCom.Database.DBChannelDescriptionID();
 
-		[TestFixtureSetUp]
+		[OneTimeSetUp]
 		public void Setup()
 		{
 			Torvavel.Solar.DatCom.Database.NHibernateSessionManager.Instance.BeginTransaction();
@@ -75,7 +75,7 @@ namespace UnitTest.Database.Dao
 			Assert.IsNotNull(DBObjectList);
 		}
 		
-		[TestFixtureTearDown]
+		[OneTimeTearDown]
 		public void Dispose()
 		{
 			Torvavel.Solar.DatCom.Database.NHibernateSessionManager.Instance.RollbackTransaction();

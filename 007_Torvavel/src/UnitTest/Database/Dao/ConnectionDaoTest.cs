@@ -14,7 +14,7 @@ namespace UnitTest.Database.Dao
 		private DBConnection DBObject;
 		private IList<DBConnection> DBObjectList;
 		
-		[TestFixtureSetUp]
+		[OneTimeSetUp]
 		public void Setup()
 		{
 			NHibernateSessionManager.Instance.BeginTransaction();
@@ -37,7 +37,7 @@ namespace UnitTest.Database.Dao
 			Assert.IsNotNull(DBObjectList);
 		}
 		
-		[TestFixtureTearDown]
+		[OneTimeTearDown]
 		public void Dispose()
 		{
 			NHibernateSessionManager.Instance.RollbackTransaction();

@@ -21,7 +21,7 @@ namespace UnitTest.Database.Dao
         /// The transaction opened here covers every test in the fixture and is rolled back in
         /// teardown, so nothing the tests do is kept.
         /// </summary>
-        [TestFixtureSetUp()]
+        [OneTimeSetUp()]
         public void Setup()
         {
             NHibernateSessionManager.Instance.BeginTransaction();
@@ -63,7 +63,7 @@ namespace UnitTest.Database.Dao
             }
         }
 
-        [TestFixtureTearDown()]
+        [OneTimeTearDown()]
         public void Dispose()
         {
             NHibernateSessionManager.Instance.RollbackTransaction();

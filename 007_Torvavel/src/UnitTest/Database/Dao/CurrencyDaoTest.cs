@@ -22,7 +22,7 @@ namespace UnitTest.Database.Dao
         private IList<DBCurrency> DBObjectList;
 
 
-        [TestFixtureSetUp]
+        [OneTimeSetUp]
         public void Setup()
         {
             // One transaction spans the whole fixture and is rolled back in Dispose, so the row
@@ -74,7 +74,7 @@ namespace UnitTest.Database.Dao
         /// <summary>
         /// Runs once after all tests of the fixture have finished.
         /// </summary>
-        [TestFixtureTearDown]
+        [OneTimeTearDown]
         public void Dispose()
         {
             // Rollback the changes to the database

@@ -15,7 +15,7 @@ namespace UnitTest.Database.Dao
         DBDevice DBObject;
         System.Collections.Generic.IList<DBDevice> DBObjectList;
 
-        [TestFixtureSetUp()]
+        [OneTimeSetUp()]
         public void Setup()
         {
             NHibernateSessionManager.Instance.BeginTransaction();
@@ -82,7 +82,7 @@ namespace UnitTest.Database.Dao
             System.Diagnostics.Trace.Write(Descr.ID);
         }
 
-        [TestFixtureTearDown()]
+        [OneTimeTearDown()]
         public void Dispose()
         {
             NHibernateSessionManager.Instance.RollbackTransaction();

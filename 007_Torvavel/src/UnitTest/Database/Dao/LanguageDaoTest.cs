@@ -13,7 +13,7 @@ namespace UnitTest.Database.Dao
 		private DBLanguage DBObject;
 		private IList<DBLanguage> DBObjectList;
 		
-		[TestFixtureSetUp]
+		[OneTimeSetUp]
 		public void Setup()
 		{
 			NHibernateSessionManager.Instance.BeginTransaction();
@@ -43,7 +43,7 @@ namespace UnitTest.Database.Dao
 			Assert.IsNotNull(DBObjectList);
 		}
 
-		[TestFixtureTearDown]
+		[OneTimeTearDown]
 		public void Dispose()
 		{
 			NHibernateSessionManager.Instance.RollbackTransaction();

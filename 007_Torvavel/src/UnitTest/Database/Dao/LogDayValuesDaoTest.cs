@@ -17,7 +17,7 @@ namespace UnitTest.Database.Dao
 		private IList<DBLogDayValues> DBObjectList;
 		private DBLogDayValuesID ID;
 		
-		[TestFixtureSetUp]
+		[OneTimeSetUp]
 		public void Setup()
 		{
 			NHibernateSessionManager.Instance.BeginTransaction();
@@ -58,10 +58,9 @@ namespace UnitTest.Database.Dao
 		}
 
 		[Test]
-		[ExpectedException(typeof(NotFoundException))]
 		public void TestGetMaxValueNotFound()
 		{
-			Dao.QueryMaxValue(1);
+			Assert.Throws<NotFoundException>(() => Dao.QueryMaxValue(1));
 		}
 		
 		[Test]
@@ -86,12 +85,11 @@ namespace UnitTest.Database.Dao
 		}
 		
 		[Test]
-		[ExpectedException(typeof(NotFoundException))]
 		public void TestNotFoundException()
 		{
 			ID.LogDate = new DateTime(2006, 11, 16);
 			ID.ChannelID = 99;
-			DBObject = Dao.GetById(ID, false);
+			Assert.Throws<NotFoundException>(() => DBObject = Dao.GetById(ID, false));
 		}
 
 		[Test]
@@ -136,7 +134,7 @@ namespace UnitTest.Database.Dao
 			Assert.IsNotNull(DBObjectList);
 		}
 
-		[TestFixtureTearDown]
+		[OneTimeTearDown]
 		public void Dispose()
 		{
 			NHibernateSessionManager.Instance.RollbackTransaction();

@@ -18,7 +18,7 @@ namespace UnitTest.Database.Dao
         System.Collections.Generic.IList<DBLogDetailValues> DBObjectList;
         DBLogDetailValuesID ID;
 
-        [TestFixtureSetUp()]
+        [OneTimeSetUp()]
         public void Setup()
         {
             NHibernateSessionManager.Instance.BeginTransaction();
@@ -76,7 +76,7 @@ namespace UnitTest.Database.Dao
             
         }
 
-        [TestFixtureTearDown()]
+        [OneTimeTearDown()]
         public void Dispose()
         {
             NHibernateSessionManager.Instance.RollbackTransaction();

@@ -24,7 +24,7 @@ namespace UnitTest.Database.Dao
 		/// Runs once for the fixture. It opens one transaction that all tests share, and Dispose
 		/// rolls it back at the end.
 		/// </summary>
-		[TestFixtureSetUp()]
+		[OneTimeSetUp()]
 		public void Setup()
 		{
 			NHibernateSessionManager.Instance.BeginTransaction();
@@ -116,7 +116,7 @@ namespace UnitTest.Database.Dao
 		/// <summary>
 		/// Runs once after all tests and rolls back the transaction opened in Setup.
 		/// </summary>
-		[TestFixtureTearDown]
+		[OneTimeTearDown]
 		public void Dispose()
 		{
 			NHibernateSessionManager.Instance.RollbackTransaction();

@@ -15,7 +15,7 @@ namespace UnitTest.Database.Dao
 		DBModuleType DBObject;
 		System.Collections.Generic.IList<DBModuleType> DBObjectList;
 
-		[TestFixtureSetUp()]
+		[OneTimeSetUp()]
 		public void Setup()
 		{
 			// Opens one transaction for the fixture, which Dispose rolls back when the fixture
@@ -40,7 +40,7 @@ namespace UnitTest.Database.Dao
 			Assert.IsNotNull(DBObjectList);
 		}
 
-		[TestFixtureTearDown]
+		[OneTimeTearDown]
 		public void Dispose()
 		{
 			NHibernateSessionManager.Instance.RollbackTransaction();

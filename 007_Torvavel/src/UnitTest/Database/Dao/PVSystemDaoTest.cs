@@ -24,7 +24,7 @@ namespace UnitTest.Database.Dao
 
 		private IList<Torvavel.Solar.DatCom.Database.DBPVSystem> DBObjectList;
 
-		[TestFixtureSetUp]
+		[OneTimeSetUp]
 		public void Setup()
 		{
 			Torvavel.Solar.DatCom.Database.NHibernateSessionManager.Instance.BeginTransaction();
@@ -111,7 +111,7 @@ namespace UnitTest.Database.Dao
 			Assert.IsNotNull(DBObjectList);
 		}
 
-		[TestFixtureTearDown]
+		[OneTimeTearDown]
 		public void Dispose()
 		{
 			Torvavel.Solar.DatCom.Database.NHibernateSessionManager.Instance.RollbackTransaction();

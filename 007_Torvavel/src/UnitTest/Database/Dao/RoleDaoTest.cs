@@ -19,7 +19,7 @@ namespace UnitTest.Database.Dao
         /// One transaction covers the whole fixture and is rolled back in teardown, so nothing read
         /// or written here is kept.
         /// </summary>
-        [TestFixtureSetUp()]
+        [OneTimeSetUp()]
         public void Setup()
         {
             NHibernateSessionManager.Instance.BeginTransaction();
@@ -43,7 +43,7 @@ namespace UnitTest.Database.Dao
             Assert.IsNotNull(DBObjectList);
         }
 
-        [TestFixtureTearDown()]
+        [OneTimeTearDown()]
         public void Dispose()
         {
             NHibernateSessionManager.Instance.RollbackTransaction();

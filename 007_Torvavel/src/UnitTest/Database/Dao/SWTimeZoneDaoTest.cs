@@ -19,7 +19,7 @@ namespace UnitTest.Database.Dao
         /// One transaction spans the fixture and is rolled back in teardown, so the zone saved by
         /// TestInsert is not kept.
         /// </summary>
-        [TestFixtureSetUp()]
+        [OneTimeSetUp()]
         public void Setup()
         {
             NHibernateSessionManager.Instance.BeginTransaction();
@@ -53,7 +53,7 @@ namespace UnitTest.Database.Dao
             Assert.IsNotNull(DBObjectList);
         }
 
-        [TestFixtureTearDown()]
+        [OneTimeTearDown()]
         public void Dispose()
         {
             NHibernateSessionManager.Instance.RollbackTransaction();

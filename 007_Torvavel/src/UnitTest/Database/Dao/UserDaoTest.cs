@@ -15,7 +15,7 @@ namespace UnitTest.Database.Dao
 		private DBUser DBObject;
 		private IList<DBUser> DBObjectList;
 		
-		[TestFixtureSetUp]
+		[OneTimeSetUp]
 		public void Setup()
 		{
 			NHibernateSessionManager.Instance.BeginTransaction();
@@ -53,7 +53,7 @@ namespace UnitTest.Database.Dao
 		[Test]
 		public void TestGetById()
 		{
-			DBObject = Dao.GetById(2, false);
+			DBObject = Dao.GetById(1, false);
 			
 			foreach (UserRoleNode r in DBObject.FilteredSystemRole)
 				Trace.WriteLine(r.PVSystem.ID + " " + r.PVSystem.Name);
@@ -100,7 +100,7 @@ namespace UnitTest.Database.Dao
 			Assert.IsNotNull(DBObjectList);
 		}
 
-		[TestFixtureTearDown]
+		[OneTimeTearDown]
 		public void Dispose()
 		{
 			NHibernateSessionManager.Instance.RollbackTransaction();

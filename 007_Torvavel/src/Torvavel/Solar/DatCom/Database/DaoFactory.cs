@@ -16,6 +16,15 @@ namespace Torvavel.Solar.DatCom.Database
 
         /// <remarks/>
         ThreeDaysPark,
+
+        /// <remarks/>
+        channelObject,
+
+        /// <remarks/>
+        systemObject,
+
+        /// <remarks/>
+        ThreeDays,
     }
 
     /// <summary>

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using NHibernate;
-using NHibernate.Expression;
+using NHibernate.Criterion;
 
 namespace Torvavel.Solar.DatCom.Database
 {

@@ -1,8 +1,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using Torvavel.Solar.DatCom.Resource.Common;
-using ExportExcel;
 using Torvavel.Solar.DatCom.Utils;
 
 namespace Torvavel.Solar.DatCom.Database

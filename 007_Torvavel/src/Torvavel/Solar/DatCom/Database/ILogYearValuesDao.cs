@@ -1,9 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using Torvavel.Solar.DatCom.Resource.Common;
 using NHibernate;
-using ExportExcel;
 using Torvavel.Solar.DatCom.Utils;
 
 namespace Torvavel.Solar.DatCom.Database

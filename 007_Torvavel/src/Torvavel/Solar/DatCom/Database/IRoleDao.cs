@@ -1,5 +1,4 @@
 using System;
-using Torvavel.Solar.DatCom.Resource.Common;
 
 namespace Torvavel.Solar.DatCom.Database
 {

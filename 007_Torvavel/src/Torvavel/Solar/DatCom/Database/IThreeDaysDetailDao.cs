@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Torvavel.Solar.DatCom.Resource.Common;
 using Torvavel.Solar.DatCom.Utils;
 
 namespace Torvavel.Solar.DatCom.Database

@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using Torvavel.Solar.DatCom.Resource.Common;
 
 namespace Torvavel.Solar.DatCom.Database
 {

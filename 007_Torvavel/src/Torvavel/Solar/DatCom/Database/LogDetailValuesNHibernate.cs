@@ -1,4 +1,4 @@
-using NHibernate.Expression;
+using NHibernate.Criterion;
 using System.Collections;
 using System.Collections.Generic;
 using System;

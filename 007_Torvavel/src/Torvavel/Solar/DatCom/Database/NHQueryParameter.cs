@@ -11,7 +11,11 @@ namespace Torvavel.Solar.DatCom.Database
 		Like,
 		Greater,
 		Lower,
-		Equal
+		Equal,
+		// Other names the callers use for Equal
+		Int = Equal,
+		Integer = Equal,
+		Equals = Equal
 	}
 
 	/// <summary>
@@ -23,6 +27,8 @@ namespace Torvavel.Solar.DatCom.Database
 		/// Sort direction for queried objects.
 		/// </summary>
 		ASC,
-		DESC
+		DESC,
+		// Other name the callers use for ASC
+		Ascending = ASC
 	}
 }

@@ -1,6 +1,6 @@
 using System;
 using NHibernate;
-using NHibernate.Expression;
+using NHibernate.Criterion;
 using NHibernate.Dialect;
 using System.Security.Cryptography; 
 

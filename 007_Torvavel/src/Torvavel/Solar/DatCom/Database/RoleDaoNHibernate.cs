@@ -3,7 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 
 using NHibernate;
-using NHibernate.Expression;
+using NHibernate.Criterion;
 using NUnit.Framework;
 
 namespace Torvavel.Solar.DatCom.Database

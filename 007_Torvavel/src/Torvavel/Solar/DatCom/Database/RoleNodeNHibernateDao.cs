@@ -1,4 +1,4 @@
-using NHibernate.Expression;
+using NHibernate.Criterion;
 using System.Collections;
 
 namespace Torvavel.Solar.DatCom.Database

@@ -815,7 +815,7 @@ namespace UnitTest.Database.Dao
     	/// The whole fixture runs in one transaction that teardown rolls back, so tests leave no
     	/// data behind.
     	/// </summary>
-    	[TestFixtureSetUp]
+    	[OneTimeSetUp]
     	public void Setup()
     	{
 			Torvavel.Solar.DatCom.Database.NHibernateSessionManager.Instance.BeginTransaction();
@@ -840,7 +840,7 @@ namespace UnitTest.Database.Dao
             Assert.IsNotNull(DBObjectList);
         }
 
-    	[TestFixtureTearDown]
+    	[OneTimeTearDown]
     	public void Dispose()
     	{
             Torvavel.Solar.DatCom.Database.NHibernateSessionManager.Instance.RollbackTransaction();
@@ -1284,7 +1284,7 @@ namespace UnitTest.Database.Dao
         private DBStates DBObject;
         private IList<DBStates> DBObjectList;
 	
-    	[TestFixtureSetUp]
+    	[OneTimeSetUp]
     	public void Setup()
     	{
 			Torvavel.Solar.DatCom.Database.NHibernateSessionManager.Instance.BeginTransaction();
@@ -1321,7 +1321,7 @@ namespace UnitTest.Database.Dao
             Assert.IsNotNull(DBObjectList);
         }
 
-    	[TestFixtureTearDown]
+    	[OneTimeTearDown]
     	public void Dispose()
     	{
             Torvavel.Solar.DatCom.Database.NHibernateSessionManager.Instance.RollbackTransaction();
@@ -1345,7 +1345,7 @@ namespace Torvavel.Solar.DatCom.Database.UnitTest
         private IList<DBLogMonthValues> DBObjectList;
 		private DBLogMonthValuesID ID;
 	
-    	[TestFixtureSetUp]
+    	[OneTimeSetUp]
     	public void Setup()
     	{
             NHibernateSessionManager.Instance.BeginTransaction();
@@ -1394,7 +1394,6 @@ namespace Torvavel.Solar.DatCom.Database.UnitTest
         }
         
 		[Test]
-        [ExpectedException(typeof(NotFoundException))]
         public void TestNotFoundException()
         {	
 			// Changes the shared key, so later tests no longer look up channel 0 on the Setup
@@ -1402,7 +1401,7 @@ namespace Torvavel.Solar.DatCom.Database.UnitTest
 			ID.LogDate = new DateTime(2006, 11, 16);
 			ID.ChannelID = 99;
             
-            DBObject = Dao.GetById(ID, false);
+            Assert.Throws<NotFoundException>(() => DBObject = Dao.GetById(ID, false));
 
         }
         

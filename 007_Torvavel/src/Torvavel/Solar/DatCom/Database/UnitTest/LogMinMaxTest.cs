@@ -17,7 +17,7 @@ namespace Torvavel.Solar.DatCom.Database.UnitTest
 		private DBLogMinMaxValues DBObject;
 		private IList<DBLogMinMaxValues> DBObjectList;
 
-		[TestFixtureSetUp]
+		[OneTimeSetUp]
 		public void Setup()
 		{
 			NHibernateSessionManager.Instance.BeginTransaction();

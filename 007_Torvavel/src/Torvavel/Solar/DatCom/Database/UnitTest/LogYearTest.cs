@@ -16,7 +16,7 @@ namespace Torvavel.Solar.DatCom.Database.UnitTest
 		private IList<DBLogYearValues> DBObjectList;
 		private DBLogYearValuesID ID;
 
-		[TestFixtureSetUp]
+		[OneTimeSetUp]
         public void Setup()
         {
 			NHibernateSessionManager.Instance.BeginTransaction();
@@ -63,14 +63,13 @@ namespace Torvavel.Solar.DatCom.Database.UnitTest
 		}
 
 		[Test]
-		[ExpectedException(typeof(NotFoundException))]
 		public void TestNotFoundException()
 		{
 			// This changes the shared ID field, so tests running after it use channel 0 and the
 			// year 2101.
 			ID.LogDate = new DateTime(2101, 1, 1);
 			ID.ChannelID = 0;
-			DBObject = Dao.GetById(ID, false);
+			Assert.Throws<NotFoundException>(() => DBObject = Dao.GetById(ID, false));
 		}
 		
 		[Test]

@@ -17,7 +17,7 @@ namespace Torvavel.Solar.DatCom.Database.UnitTest
         private DBThreeDaysDetail DBObject;
         private IList<DBThreeDaysDetail> DBObjectList;
 
-        [TestFixtureSetUp]
+        [OneTimeSetUp]
         public void Setup()
         {
             NHibernateSessionManager.Instance.BeginTransaction();

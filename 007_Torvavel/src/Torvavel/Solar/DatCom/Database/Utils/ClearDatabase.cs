@@ -3,7 +3,9 @@ using System;
 
 using Microsoft.Win32;
 
-using System.Data.SqlClient;
+using SqlConnection = MySqlConnector.MySqlConnection;
+using SqlTransaction = MySqlConnector.MySqlTransaction;
+using SqlCommand = MySqlConnector.MySqlCommand;
 
 using Torvavel.Solar.DatCom.Database;
 
@@ -52,7 +54,7 @@ namespace Torvavel.Solar.DatCom.Database.Utils
 
             // The connection and transaction live in fields shared by all helpers, so an instance
             // must run only one clear operation at a time.
-            mySqlConnection = new SqlConnection("User ID=solaccess;Password=<password>;" +
+            mySqlConnection = new SqlConnection("User ID=solaccess;Password=DB_PASSWORD_PLACEHOLDER;" +
                 "Initial Catalog=solarweb;Data Source=" + myDataSource);
         }
         /// <summary>
