@@ -5,6 +5,7 @@ using System.Runtime.CompilerServices;
 
 using Torvavel.LocalNetV3.Shared.Algorithms;
 using Torvavel.LocalNetV3.Shared.Timers;
+using Timer = Torvavel.LocalNetV3.Shared.Timers.Timer;
 
 namespace Torvavel.LocalNetV3.Shared
 {

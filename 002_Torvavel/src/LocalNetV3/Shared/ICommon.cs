@@ -229,7 +229,15 @@ namespace Torvavel.LocalNetV3.Shared
 		SyntaxError,
 		Canceled,
 		Offline,
-		Running
+		Running,
+		Error,
+
+		// Names the callers use for the codes above; they compare equal to them.
+		OK = Ok, Success = Ok, SUCCESS = Ok, RC_OK = Ok, RETURN_OK = Ok, Complete = Ok, NoError = Ok,
+		ERROR = Error, RC_Error = Error, Exception = Error, Fail = Error, NotOk = Error, GenericError = Error,
+		CommFailed = Error, FailField = Error, FailField0 = Error,
+		TIMEOUT = Timeout, RETURN_NO_ANSWER = Timeout,
+		Busy = Running, Aborted = Canceled
 	}
 
 	/// <summary>

@@ -129,7 +129,7 @@ namespace Torvavel.LocalNetV3.Shared
         /// </summary>
         public LnNodeInfo[] Nodes
 		{
-            get { return CommonNode.Nodes; }
+            get { return commonNode.Nodes; }
 		}
 
 		public ReturnValue<DeviceVersion> GetDeviceVersionRv( byte nodeType )

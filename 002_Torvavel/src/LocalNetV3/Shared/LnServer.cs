@@ -210,7 +210,7 @@ namespace Torvavel.LocalNetV3.Shared
         public string[] GetLicenceKeys()
         {
             List<string> ids = new List<string>();
-            int[] boxes = Wibu.GetBoxes();
+            int[] boxes = Wibu.GetBoxes().ToArray();
             foreach (int id in boxes)
             {
                 ids.Add(id.ToString());

@@ -44,12 +44,12 @@ namespace Torvavel.LocalNetV3.Shared
 				LnDecoderEvent evt = decoder.Dequeue();
 				if (evt.Event == LnDecoderEvent.Events.NewMessage)
 				{
-					bc.Debug("LnV2Router outqueue: " + evt.Message);
+					logger.Debug("LnV2Router outqueue: " + evt.Message);
 					OutQueue.Enqueue(evt.Message);
 				}
 				else
 				{
-					bc.Debug(evt);
+					logger.Debug(evt);
 				}
 			}
 		}

@@ -2,8 +2,6 @@ using System;
 
 namespace Torvavel.LocalNetV3.Shared
 {
-	public delegate void DisposedHandler(NetNode sender);
-
 	public abstract class NetNode : IDisposable
 	{
 		public NetNode (LnNet net)

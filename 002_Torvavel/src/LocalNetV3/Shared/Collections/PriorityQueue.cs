@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 
-using Torvavel.LocalNetV3.Shared.Synchronization;
 
 namespace Torvavel.LocalNetV3.Shared.Collections {
 	/// <summary>

@@ -45,7 +45,9 @@ namespace Torvavel.LocalNetV3.Shared.Networking
             const uint IOC_UDP_CONNRESET = IOC_IN | IOC_VENDOR | 12;
             // Without this, an ICMP port-unreachable caused by an earlier send makes
             // EndReceiveFrom throw, and that ends the receive loop.
-            s.IOControl(unchecked((int)IOC_UDP_CONNRESET), new byte[] { Convert.ToByte(false) }, null);
+            // SIO_UDP_CONNRESET is a Winsock control; other systems refuse it.
+            if (Environment.OSVersion.Platform == PlatformID.Win32NT)
+                s.IOControl(unchecked((int)IOC_UDP_CONNRESET), new byte[] { Convert.ToByte(false) }, null);
 
             //enable port reuse, http://msdn.microsoft.com/en-us/library/system.net.sockets.sockoptionname.aspx
             s.SetSocketOption(SocketOptionLevel.Socket, SocketOptionName.ReuseAddress, 1);

@@ -2,7 +2,6 @@ using System;
 using System.Security.Permissions;
 using Torvavel.LocalNetV3.Shared.Remoting;
 using Torvavel.LocalNetV3.Shared;
-using Torvavel.LocalNetV3.Shared.Remoting.Dispatchers;
 
 namespace Torvavel.LocalNetV3.Shared.Remoting
 {

@@ -14,5 +14,12 @@ namespace Torvavel.LocalNetV3.Shared.Remoting
         public RemotingException1()
         {
         }
+
+        /// <summary>
+        ///   With the text of what failed, e.g. an exception thrown on the remote side.
+        /// </summary>
+        public RemotingException1(string message) : base(message)
+        {
+        }
     }
 }

@@ -194,7 +194,7 @@ namespace Torvavel.LocalNetV3.Shared.Remoting {
             if (register) {
                 client.RegisterEvent(objId, eventName, true);
             }
-            retMsg = CreateReturnMessage(handler, mcm);
+            retMsg = CreateReturnMessage(null, mcm);
             return retMsg;
         }
 
@@ -214,7 +214,7 @@ namespace Torvavel.LocalNetV3.Shared.Remoting {
             if (unregister) {
                 client.RegisterEvent(objId, eventName, false);
             }
-            retMsg = CreateReturnMessage(handler, mcm);
+            retMsg = CreateReturnMessage(null, mcm);
             return retMsg;
         }
 

@@ -6,7 +6,7 @@ using System.Threading;
 using Torvavel.LocalNetV3.Shared.Collections;
 
 using Torvavel.LocalNetV3.Shared.IO.FTDI;
-using Torvavel.LocalNetV3.Shared.IO.FTDI.Consts;
+using static Torvavel.LocalNetV3.Shared.IO.FTDI.Consts;
 
 
 

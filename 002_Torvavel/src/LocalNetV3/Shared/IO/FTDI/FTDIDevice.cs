@@ -39,19 +39,19 @@ namespace Torvavel.LocalNetV3.Shared.IO.FTDI
             this.logger = LogManager.GetLogger("ftdi." + info.SerialNumber);
 
             // Open
-            Consts.Status status = Driver.Open(deviceIndex, out this.handle);
+            Consts.Status status = _Driver.Open(deviceIndex, out this.handle);
             // Any failed step throws FTDIException, so no device object is returned from a partly
             // configured open.
             CheckStatus(status, String.Format("Error opening device {0}", this.info));
 
             // Config            
-            status = Driver.SetBaudRate(this.handle, baudRate);
+            status = _Driver.SetBaudRate(this.handle, baudRate);
             CheckStatus(status, String.Format("Error opening device {0}", this.info));
-            status = Driver.SetChars(this.handle, 50, 1, 0x00, 0x00);
+            status = _Driver.SetChars(this.handle, 50, 1, 0x00, 0x00);
             CheckStatus(status, String.Format("Error opening device {0}", this.info));
-            status = Driver.SetDataCharacteristics(this.handle, (byte)wordLength, (byte)stopBits, (byte)parity);
+            status = _Driver.SetDataCharacteristics(this.handle, (byte)wordLength, (byte)stopBits, (byte)parity);
             CheckStatus(status, String.Format("Error opening device {0}", this.info));
-            status = Driver.SetTimeouts(this.handle, 20, 1000);
+            status = _Driver.SetTimeouts(this.handle, 20, 1000);
             CheckStatus(status, String.Format("Error opening device {0}", this.info));
 
         }
@@ -107,7 +107,7 @@ namespace Torvavel.LocalNetV3.Shared.IO.FTDI
 
             Byte[] buffer = new Byte[len];
             int read;
-            Consts.Status status = Driver.Read(handle, buffer, len, out read);
+            Consts.Status status = _Driver.Read(handle, buffer, len, out read);
             CheckStatus(status, String.Format("Error reading from device {0}", this.info));
             if (logger.IsDebugEnabled)
             {
@@ -128,7 +128,7 @@ namespace Torvavel.LocalNetV3.Shared.IO.FTDI
         private int GetAvailableBytes()
         {
             int queued;
-            Consts.Status status = Driver.GetQueueStatus(handle, out queued);
+            Consts.Status status = _Driver.GetQueueStatus(handle, out queued);
             CheckStatus(status, String.Format("Error reading from device {0}", this.info));
             return queued;
         }
@@ -157,7 +157,7 @@ namespace Torvavel.LocalNetV3.Shared.IO.FTDI
         public int Write(byte[] buffer, int count)
         {
             int written;
-            Consts.Status status = Driver.Write(handle, buffer, count, out written);
+            Consts.Status status = _Driver.Write(handle, buffer, count, out written);
             CheckStatus(status, String.Format("Error writing to device {0}", this.info));
             // A short write is logged but not thrown; callers must check the returned count.
             if (written != count)
@@ -185,7 +185,7 @@ namespace Torvavel.LocalNetV3.Shared.IO.FTDI
             // queries a closed handle.
             Shutdown();
             // Closing the handle will interprupt any reading
-            Driver.Close(handle);
+            _Driver.Close(handle);
 
             handle = InvalidHandle;
         }
@@ -230,7 +230,7 @@ namespace Torvavel.LocalNetV3.Shared.IO.FTDI
         {
             this.stopEvent = new ManualResetEvent(false);
             this.readEvent = new AutoResetEvent(false);
-            Consts.Status status = Driver.SetEventNotification(this.handle, 3u, this.readEvent.SafeWaitHandle);
+            Consts.Status status = _Driver.SetEventNotification(this.handle, 3u, this.readEvent.SafeWaitHandle);
             // Both events are closed and nulled before CheckStatus throws, so the next subscriber
             // finds readEvent null and retries Startup.
             if (status != Consts.Status.Ok)
