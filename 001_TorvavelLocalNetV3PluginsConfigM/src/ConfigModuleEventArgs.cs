@@ -2,17 +2,6 @@ using System;
 
 namespace Torvavel.LocalNetV3.Plugins.ConfigModule
 {
-    public class BigDataFinishedArgs : EventArgs
-    {
-        public bool Ok;
-        public byte[] Data;
-        public BigDataFinishedArgs(bool ok, byte[] data)
-        {
-            Ok = ok;
-            Data = data;
-        }
-    }
-    
     [Serializable]
     public class MessageBoxArgs : EventArgs
     {

@@ -46,7 +46,7 @@ using System.Diagnostics;using System;namespace Torvavel.LocalNetV3.Plugins.Conf
             // 101 - port 2 is used, Config Module Extended resource
             // All datagrams have 2 parameters - Sender and Receiver
             //----------------------------------------------
-            BigDataReceiverAsync xlReceiver = new BigDataReceiverAsync(this.cm, nodeType, this.cm.NodeType, LN_CM_RESOURCE_XL);
+            BigDataReceiverAsync xlReceiver = new BigDataReceiverAsync(this.cm, "ResourceXL", nodeType, this.cm.NodeType, LN_CM_RESOURCE_XL);
             xlReceiver.BigDataProgress += new BigDataProgressHandler(xl_BigDataProgress);
             xlReceiver.BigDataFinished += new BigDataFinishedHandler(xl_BigDataFinished);
             //----------------------------------------------

@@ -5,7 +5,7 @@ namespace Torvavel.LocalNetV3.Plugins.ConfigModule
     using System.Text;
     using Torvavel.LocalNetV3.Shared;
     using Torvavel.LocalNetV3.Shared.Remoting;
-    using Torvavel.LocalNetV3.Shared.Threading.Job;
+    using Torvavel.LocalNetV3.Shared.Threading;
 
     [MarshalByRef]
     public class ConfigurationDialog : IConfigurationDialog, IDisposable
@@ -273,6 +273,7 @@ namespace Torvavel.LocalNetV3.Plugins.ConfigModule
             BigDataReceiverAsync dataReceiver =
                 new BigDataReceiverAsync(
                     configModule,
+                    "RefreshData",
                     nodeInfo.NodeType,
                     configModule.NodeType,
                     LN_CM_REFRESH_DATA);
@@ -435,7 +436,7 @@ namespace Torvavel.LocalNetV3.Plugins.ConfigModule
         {
             UInt16 version = 0;
             SimpleTransfer resVsnTransfer = new SimpleTransfer(configModule, "GetResourcesVersion");
-            LnMessage message = new LnMessage(nodeInfo.NodeType, nt, LN_CM_RESOURCE_VERSION);
+            LnMessage message = new LnMessage(configModule.NodeType, nt, LN_CM_RESOURCE_VERSION);
             LnMessage answer = resVsnTransfer.Start(message, TimeSpan.FromMilliseconds(transferTimeout));
 
             // Only an answer of exactly two bytes is used. Otherwise the version stays 0, and
@@ -552,7 +553,6 @@ namespace Torvavel.LocalNetV3.Plugins.ConfigModule
                     }
                     else if (cmItem is ConfigModuleBoolItem || cmItem is ConfigModuleNumericItem)
                     {
-                        ConfigModuleBoolItem cmItem2 = (ConfigModuleBoolItem) cmItem;
                         if (!HasBytes(xlData, ptr, 2))
                         {
                             return;

@@ -7,7 +7,9 @@ using Torvavel.Solar.DatCom.Utils;
 using Torvavel.Solar.DatCom.Resource;
 using System.Data.OleDb;
 using Microsoft.Win32;
-using System.Data.SqlClient;
+using SqlConnection = MySqlConnector.MySqlConnection;
+using SqlDataAdapter = MySqlConnector.MySqlDataAdapter;
+using SqlCommandBuilder = MySqlConnector.MySqlCommandBuilder;
 using System.IO;
 
 
