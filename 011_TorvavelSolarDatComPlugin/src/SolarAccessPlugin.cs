@@ -32,7 +32,7 @@ namespace Torvavel.Solar.DatCom.Plugin
         private const byte WHOLE_FLASH_DATA = 0xFF;
 
         /// <summary>
-        /// Null until StartPwCheckService runs, and it stays set after StopPwCheckService.
+        /// Null until StartPwCheckService runs, and again after StopPwCheckService.
         /// </summary>
         private DaLoPasswordRequiredService pwRequiredService;
         /// <summary>
@@ -886,7 +886,7 @@ namespace Torvavel.Solar.DatCom.Plugin
             try
             {
                 IgWrCommandTransfer transfer = new IgWrCommandTransfer(this);
-                return transfer.StartIgActionEnableVSR(receivers);
+                return transfer.StartIgActionDisableVSR(receivers);
             }
             catch (Exception exception)
             {
@@ -1502,8 +1502,8 @@ namespace Torvavel.Solar.DatCom.Plugin
         }
 
         /// <summary>
-        /// Stops the service and detaches the handler. The field keeps its reference afterwards, so
-        /// a later StartPwCheckService call still sees it as set and throws.
+        /// Stops the service and detaches the handler. The field is cleared, so a later
+        /// StartPwCheckService call starts a new service.
         /// </summary>
         public void StopPwCheckService()
         {
@@ -1513,6 +1513,7 @@ namespace Torvavel.Solar.DatCom.Plugin
                 // Unsubscribing with a new delegate instance works because delegate equality
                 // compares target and method.
                 pwRequiredService.PasswordRequired -= new DaLoPasswordRequiredService.PasswordRequiredHandler(pwRequiredService_PasswordRequired);
+                pwRequiredService = null;
             }
         }
 
@@ -1636,7 +1637,7 @@ namespace Torvavel.Solar.DatCom.Plugin
         }
 
         /// <summary>
-        /// Same as StopPwCheckService. The field keeps its reference after Stop.
+        /// Same as StopPwCheckService. The field is cleared after Stop.
         /// </summary>
         public void StopPwCheckServiceBC()
         {
@@ -1644,6 +1645,7 @@ namespace Torvavel.Solar.DatCom.Plugin
             {
                 pwRequiredServiceBC.Stop();
                 pwRequiredServiceBC.PasswordRequired -= new DaloPasswordRequredBCService.PasswordRequiredHandler(pwRequiredService_PasswordRequiredBC);
+                pwRequiredServiceBC = null;
             }
         }
 
@@ -1652,7 +1654,8 @@ namespace Torvavel.Solar.DatCom.Plugin
         /// </summary>
         private void fireIsPasswordRequiredBC()
         {
-            isPasswordRequiredBC(this, null);
+            if (isPasswordRequiredBC != null)
+                isPasswordRequiredBC(this, null);
         }
 
         /// <summary>
@@ -1660,7 +1663,8 @@ namespace Torvavel.Solar.DatCom.Plugin
         /// </summary>
         private void fireIsPasswordRequired()
         {
-            isPasswordRequired(this, null);
+            if (isPasswordRequired != null)
+                isPasswordRequired(this, null);
         }
 
         /// <summary>
@@ -1835,13 +1839,15 @@ namespace Torvavel.Solar.DatCom.Plugin
             // MaxProgress comes first and Progress second, matching the DownloadProgressEventArgs
             // constructor.
             DownloadProgressEventArgs eArgs = new DownloadProgressEventArgs(args.MaxProgress, args.Progress);
-            downloadProgress(this, eArgs);
+            if (downloadProgress != null)
+                downloadProgress(this, eArgs);
         }
 
         void downloadDataReceiver_BigDataProgress(object sender, BigDataProgressArgs args)
         {
             DownloadProgressEventArgs eArgs = new DownloadProgressEventArgs(args.MaxProgress, args.Progress);
-            downloadProgress(this, eArgs);
+            if (downloadProgress != null)
+                downloadProgress(this, eArgs);
         }
 
         /// <summary>
@@ -1851,7 +1857,8 @@ namespace Torvavel.Solar.DatCom.Plugin
         void downloadDataReceiver_ReallyBigDataFinished(object sender, ReallyBigDataFinishedArgs args)
         {
             DownloadFinishedEventArgs eArgs = new DownloadFinishedEventArgs(args.DataSize, args.Success, args.Data);
-            downloadFinished(this, eArgs);
+            if (downloadFinished != null)
+                downloadFinished(this, eArgs);
         }
         
         /// <summary>
@@ -1939,7 +1946,8 @@ namespace Torvavel.Solar.DatCom.Plugin
             }
             // Handlers of DownloadFinished must accept null Data here.
             DownloadFinishedEventArgs eArgs = new DownloadFinishedEventArgs(0, false, null);
-            downloadFinished(this, eArgs);
+            if (downloadFinished != null)
+                downloadFinished(this, eArgs);
         }
 
         /// <summary>

@@ -1,6 +1,5 @@
 using System;
 using Torvavel.LocalNetV3.Shared;
-using Torvavel.LocalNetV3.Shared.Transfer;
 
 
 namespace Torvavel.Solar.DatCom.Plugin.Transfers
@@ -14,6 +13,7 @@ namespace Torvavel.Solar.DatCom.Plugin.Transfers
 
         private const byte receiver = 1;
         private const byte LN_PASSWORD_ACTIV = 57;
+        private const int TIME_OUT = 10000, AMOUNT_OF_TRIES = 5;
 
         #endregion
 

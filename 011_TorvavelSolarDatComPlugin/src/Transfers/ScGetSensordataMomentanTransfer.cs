@@ -1,7 +1,6 @@
 using System;
 
 using Torvavel.LocalNetV3.Shared;
-using Torvavel.LocalNetV3.Shared.Transfer;
 
 using Torvavel.Solar.DatCom.Plugin;
 using Torvavel.Solar.DatCom.Plugin.Classes;
@@ -18,6 +17,7 @@ namespace Torvavel.Solar.DatCom.Plugin.Transfers
         #region constants
 
         private const byte LN_GET_SENSORDATA_MOMENTAN = 0x32;
+        private const int TIME_OUT = 10000, AMOUNT_OF_TRIES = 5;
         private byte receiver;
 
         #endregion

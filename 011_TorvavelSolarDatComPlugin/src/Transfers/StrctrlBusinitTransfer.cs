@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 
 using Torvavel.LocalNetV3.Shared;
-using Torvavel.LocalNetV3.Shared.Transfer;
 
 using System.Collections;
 
@@ -20,6 +19,7 @@ namespace Torvavel.Solar.DatCom.Plugin.Transfers
         #region constants
 
         private const byte LN_STRCTRL_BUSINIT = 0x5A;
+        private const int TIME_OUT = 10000, AMOUNT_OF_TRIES = 5;
         private byte receiver;
 
         #endregion

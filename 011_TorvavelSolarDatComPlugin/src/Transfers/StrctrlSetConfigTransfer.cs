@@ -1,7 +1,6 @@
 using System;
 using System.Text;
 using Torvavel.LocalNetV3.Shared;
-using Torvavel.LocalNetV3.Shared.Transfer;
 using Convert = System.Convert;
 using Torvavel.Solar.DatCom.Plugin;
 
@@ -18,6 +17,7 @@ namespace Torvavel.Solar.DatCom.Plugin.Transfers
         private const byte LIMIT = 0x11;
         private const byte MAX_DEVIATION = 0x12;
         private const byte ULTRASONIC_SIGNAL = 0x13;
+        private const int TIME_OUT = 10000, AMOUNT_OF_TRIES = 5;
 
         private const byte receiver = 0x03;
 
