@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Torvavel.Solar.DatCom.ISenderFactory;
 using Torvavel.Solar.DatCom.Database;
 using System.Net.Mail;
 using Torvavel.Solar.DatCom.Utils;

@@ -71,6 +71,17 @@ namespace Torvavel.Solar.DatCom.MessageFactory
             return false;
         }
 
+        // The energy report goes out by e-mail only, like SendSMS() and SendFax().
+        public bool SendSMS(string SMSNummer)
+        {
+            return false;
+        }
+
+        public bool SendFax(string FaxNummer)
+        {
+            return false;
+        }
+
         /// <summary>
         /// Sends the workbook to every service address of the plant. Returns true if at least one
         /// send succeeded. It returns false without writing a file when the status is empty or

@@ -4,18 +4,6 @@ using Torvavel.Solar.DatCom.Database;
 
 namespace Torvavel.Solar.DatCom.MessageFactory
 {
-    interface ISenderFactory
-    {
-        /// <summary>
-        /// creates new Instance
-        /// </summary>
-        ISenderType Create(SenderFormat type);
-        /// <summary>
-        /// creates new Instance with extended properties
-        /// </summary>
-        ISenderType Create(SenderFormat type, SenderProperties Properties);
-    }
-
     /// <summary>
     /// The overload with properties only supports EMAIL. Any other format throws, while the plain
     /// overload also builds SMS and FAX senders.

@@ -1,6 +1,5 @@
 using System;
 using System.Reflection;
-using Torvavel.Solar.DatCom.ISenderFactory;
 using Torvavel.Solar.DatCom.Database;
 using Torvavel.Solar.DatCom.Utils;
 using Torvavel.Solar.DatCom.Resource;

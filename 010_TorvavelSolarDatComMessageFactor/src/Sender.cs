@@ -141,7 +141,9 @@ namespace Torvavel.Solar.DatCom.MessageFactory
             }
             sMsg.Subject = Subject;
             sMsg.SubjectEncoding = Encoding.UTF8;
-            sMsg.Body = Body;
+            // Messages with only an attachment leave Body null: .NET sends that as an empty body, Mono's
+            // SmtpClient throws, so it is passed on as empty.
+            sMsg.Body = Body ?? String.Empty;
             sMsg.BodyEncoding = Encoding.UTF8;
             foreach (Attachment attach in Attachments)
             {

@@ -625,6 +625,7 @@ namespace Torvavel.Solar.DatCom.MessageFactory
 			NHibernateSessionManager.Instance.BeginTransaction();
 			DaoFactory.GetEnergyComparison().Update(energyComparison);
 			DaoFactory.GetEnergyComparison().CommitChanges();
+			NHibernateSessionManager.Instance.CommitTransaction();
 		}
 
 		/// <summary>

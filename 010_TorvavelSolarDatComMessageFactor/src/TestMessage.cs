@@ -1,8 +1,6 @@
 using System;
 
-using Torvavel.Solar.DatCom.Messages;
 using Torvavel.Solar.DatCom.Database;
-using Torvavel.Solar.DatCom.Sender;
 
 namespace Torvavel.Solar.DatCom.MessageFactory
 {
@@ -70,6 +68,62 @@ namespace Torvavel.Solar.DatCom.MessageFactory
             }
 
             // Returns true even when ServiceMails is empty and nothing was sent.
+            return true;
+        }
+
+        /// <summary>
+        /// Like SendSMS, to the given number instead of the plant's.
+        /// </summary>
+        public Boolean SendSMS(string SMSNummer)
+        {
+            if (SMSNummer == null) return false;
+
+            ISenderType smsSender = senderFactory.Create(SenderFormat.SMS);
+
+            smsSender.To = SMSNummer;
+            smsSender.Body = string.Format(mailText.getMessage("TestSMSHead", LanguageID), PVSystem.Name);
+
+            smsSender.Send();
+
+            return true;
+        }
+
+        /// <summary>
+        /// Like SendFax, to the given number instead of the plant's.
+        /// </summary>
+        public Boolean SendFax(string FaxNummer)
+        {
+            if (FaxNummer == null) return false;
+
+            ISenderType faxSender = senderFactory.Create(SenderFormat.FAX);
+
+            faxSender.To = FaxNummer;
+            faxSender.Body = string.Format(mailText.getMessage("TestFAXHead", LanguageID), PVSystem.Name);
+
+            faxSender.Send();
+
+            return true;
+        }
+
+        /// <summary>
+        /// Like SendEmail, to the given address instead of the plant's service addresses.
+        /// </summary>
+        public Boolean SendEmail(string EMail)
+        {
+            ISenderType eMailSender;
+
+            if (Properties == null)
+                eMailSender = senderFactory.Create(SenderFormat.EMAIL);
+            else
+                eMailSender = senderFactory.Create(SenderFormat.EMAIL, Properties);
+
+            eMailSender.From = "monitoring@mail.example";
+            eMailSender.To = EMail;
+            eMailSender.Subject = string.Format(mailText.getMessage("TestEmailHead", LanguageID), PVSystem.Name);
+            eMailSender.Body = string.Format(mailText.getMessage("TestEmailHead", LanguageID), PVSystem.Name);
+
+            eMailSender.Send();
+
             return true;
         }
         #endregion

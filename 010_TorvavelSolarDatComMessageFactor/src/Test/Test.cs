@@ -85,10 +85,9 @@ namespace Torvavel.Solar.DatCom.MessageFactory.Test
         /// Passes only if creating the factory throws Exception.
         /// </summary>
         [NUnit.Framework.Test]
-        [ExpectedException(typeof(Exception))]
         public void TestFail()
         {
-            new SenderFactory();
+            Assert.Throws<Exception>(() => new SenderFactory());
         }
         #endregion
     }
