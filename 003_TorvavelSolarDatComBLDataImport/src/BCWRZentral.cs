@@ -4,7 +4,6 @@ using System.Collections;
 using log4net;
 
 using Torvavel.Solar.DatCom.Converter.Common;
-using Torvavel.Solar.DatCom.Utils.Logging;
 using Torvavel.Solar.DatCom.Database;
 using Torvavel.Solar.DatCom.Converter;
 using Torvavel.Solar.DatCom.Utils;

@@ -14,6 +14,26 @@ namespace Torvavel.Solar.DatCom.BLDataImport
 	public class ChannelFactory
 	{
         private static readonly ILog log = LogManager.GetLogger(System.Reflection.MethodBase.GetCurrentMethod().DeclaringType);
+
+        /// <summary>
+        /// Channel numbers (kanalID in kanaele.xml) of the inverter channels, as the other
+        /// decoders use them: 0 energy, 2 DC voltage, 5 power, 6 yield, 8 CO2 reduction,
+        /// 500-503 AC voltage mean and per phase, 508 cabinet temperature.
+        /// </summary>
+        public enum TechnicalChannel
+        {
+            SumEnergie = 0,
+            EnergieCollection = 0,
+            DCSpannung = 2,
+            Leistung = 5,
+            SumErtrag = 6,
+            SumCO2 = 8,
+            ACSpannungMean = 500,
+            ACSpannungL1 = 501,
+            ACSpannungL2 = 502,
+            ACSpannungL3 = 503,
+            TemperaturSchrank = 508
+        }
 		
         /// <summary>
         /// Builds a converter that reads a SortedList of log entries, which is stored in Message.

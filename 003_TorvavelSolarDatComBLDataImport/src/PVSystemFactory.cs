@@ -114,7 +114,10 @@ namespace Torvavel.Solar.DatCom.BLDataImport
 
             NHibernateDaoFactory daoFact = new NHibernateDaoFactory();
 
-            // Reloads the plant by ID so its device list reflects what is in the database.
+            // Reloads the plant by ID so its device list reflects what is in the database. The
+            // thread's session may still hold the plant as it was before the import saved its
+            // channels (ThreadObject reads it there), so that session is closed first.
+            NHibernateSessionManager.Instance.CloseSession();
             m_DBPVSystem = daoFact.GetPVSystemDao().GetById(m_DBPVSystem.ID, false);
 
             DBPVSystem pvSystme = m_DBPVSystem;

@@ -4,6 +4,11 @@ using System.Collections;
 namespace Torvavel.Solar.DatCom.BLDataImport
 {
     /// <summary>
+    /// Handler for ThreadEndEventArguments.
+    /// </summary>
+    public delegate void ThreadEndEventHandler(object sender, ThreadEndEventArguments e);
+
+    /// <summary>
     /// Eventargument for closing an thread for importing the data
     /// </summary>
     public class ThreadEndEventArguments : EventArgs
@@ -17,6 +22,10 @@ namespace Torvavel.Solar.DatCom.BLDataImport
         }
 
         private Hashtable m_ValueList = new Hashtable();
+
+        public ThreadEndEventArguments() 
+        {
+        }
 
         /// <summary>
         /// The table is kept by reference, so changes made by the caller after the event is raised

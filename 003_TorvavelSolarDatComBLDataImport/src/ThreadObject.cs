@@ -7,7 +7,7 @@ using Torvavel.Solar.DatCom.Database;
 using Torvavel.Solar.DatCom.Resource;
 using Torvavel.Solar.DatCom.Utils;
 using NHibernate;
-using NHibernate.Expression;
+using NHibernate.Criterion;
 using System;
 using System.Collections;
 using System.Collections.Generic;

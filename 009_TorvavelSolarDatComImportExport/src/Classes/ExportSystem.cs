@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Data;
 
-using ICSharpCode.SharpZipLib.Checksums;
+using ICSharpCode.SharpZipLib.Checksum;
 using ICSharpCode.SharpZipLib.Zip;
 using log4net;
 
@@ -280,7 +280,7 @@ namespace Torvavel.Solar.DatCom.ImportExport.Classes
             {
                 // If the folder cannot be created, failure is reported but the method goes on. The
                 // first File.Create below then throws, and the caller ends the export.
-                Directory.CreateDirectory(Environment.GetFolderPath(Environment.SpecialFolder.ProgramFiles) + "\\Torvavel Austria\\Solar.access\\" + sys.Name + "\\DataExchange");
+                Directory.CreateDirectory(Environment.GetFolderPath(Environment.SpecialFolder.ProgramFiles) + "/Torvavel Austria/Solar.access/" + sys.Name + "/DataExchange");
             }
             catch (Exception) 
             {
@@ -296,9 +296,9 @@ namespace Torvavel.Solar.DatCom.ImportExport.Classes
             {
                 // The folder path uses the plant name unchanged. Only the zip file name uses the
                 // underscored sysName.
-                expSysPath = Environment.GetFolderPath(Environment.SpecialFolder.ProgramFiles) + "\\Torvavel Austria\\Solar.access\\" + sys.Name + "\\DataExchange";
-                // This is the same folder written with forward slashes. Windows file APIs accept
-                // both separators.
+                expSysPath = Environment.GetFolderPath(Environment.SpecialFolder.ProgramFiles) + "/Torvavel Austria/Solar.access/" + sys.Name + "/DataExchange";
+                // This is the same folder. All export paths are written with forward slashes:
+                // Windows file APIs accept both separators, Mono takes a backslash as part of a name.
                 binFile = Environment.GetFolderPath(Environment.SpecialFolder.ProgramFiles) + "/Torvavel Austria/Solar.access/" + sys.Name + "/DataExchange";
             }
             catch 
@@ -424,8 +424,8 @@ namespace Torvavel.Solar.DatCom.ImportExport.Classes
             try
             {
                 // Each plant's zip carries no password. Only the final archive gets one.
-                MakeAZipFile(5, expSysPath + "\\" + sysName + ".zip", "", filesToZip);
-                FilesOfUltimateZip.Add(expSysPath + "\\" + sysName + ".zip");
+                MakeAZipFile(5, expSysPath + "/" + sysName + ".zip", "", filesToZip);
+                FilesOfUltimateZip.Add(expSysPath + "/" + sysName + ".zip");
             }
             catch (Exception)
             {

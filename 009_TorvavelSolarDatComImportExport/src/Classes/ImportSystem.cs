@@ -13,8 +13,8 @@ using Torvavel.Solar.DatCom.Resource;
 using ICSharpCode.SharpZipLib.Zip;
 using log4net;
 using NHibernate;
-using NHibernate.Expression;
-using ICriterion=NHibernate.Expression.ICriterion;
+using NHibernate.Criterion;
+using ICriterion=NHibernate.Criterion.ICriterion;
 using Torvavel.Solar.DatCom.Utils;
 using System.Collections;
 using Torvavel.Solar.DatCom.Database;
@@ -1029,7 +1029,7 @@ namespace Torvavel.Solar.DatCom.ImportExport.Classes
             {
                 // Only sum-level channels have month and year rows to rebuild.
                 DBDevice device = m_PVSystemFactory.GetSavedDevice(row.NODETYPE, row.DEVICETYPE, system.DataloggerID);
-                List<DBChannelDescription> channelDescriptions = device.GetChannelDescriptionsByLevel("sum");
+                IList<DBChannelDescription> channelDescriptions = device.GetChannelDescriptionsByLevel("sum");
                 foreach (DBChannelDescription cd in channelDescriptions)
                 {
                     if (startImportDelegate == null)
