@@ -93,6 +93,7 @@ namespace Torvavel.Solar.DatCom.Tests
             Assert.AreEqual("A", now.IAC_L3.Unit.Name);
             Assert.AreEqual("V", now.UAC_L1.Unit.Name);
             Assert.AreEqual("°C", now.T_AMBIENT.Unit.Name);
+            Assert.AreEqual("1/min", now.ROTATION_SPEED_FAN_FL.Unit.Name);
         }
 
         [Test]

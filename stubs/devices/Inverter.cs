@@ -66,7 +66,6 @@ namespace Torvavel.DeviceStandIn
 			Set(0x0A, 0, 0, 1, 51);           // panel temperature: channel 1
 			Set(0x0B, 0, 0, 0, 51);           // ambient temperature: channel 0
 			Set(0x0C, 0, 0, 3, 51);           // energy meter: channel 3
-			Set(0x10, 0, 0, 0, 1);            // status summary
 			Set(0x11, Hi(5030), Lo(5030), Hi(4770), Lo(4770));  // ENS frequency max, min
 			Set(0x12, Hi(253), Lo(253), Hi(184), Lo(184));      // ENS voltage max, min
 			Set(0x13, 0, 0, 0, 50);           // ENS delta impedance 0.50
@@ -111,9 +110,15 @@ namespace Torvavel.DeviceStandIn
 				link.Send(f.With(Concat(new byte[] { item, Ack }, counters)));
 				return;
 			}
+			if (item == 0x10)
+			{
+				link.Send(f.With(item, Ack, 0, 0, 0, StatusSummary()));
+				return;
+			}
 			if (item == 0x22)
 			{
-				link.Send(f.With(item, Ack, 0, 0, 0, (byte)(sigcardAlarm ? 1 : 0)));
+				// signal card: 0x01 installed, 0x04 alarm output on
+				link.Send(f.With(item, Ack, 0, 0, 0, (byte)(0x01 | (sigcardAlarm ? 0x04 : 0))));
 				return;
 			}
 			byte[] v;
@@ -121,6 +126,15 @@ namespace Torvavel.DeviceStandIn
 				link.Send(f.With(item, Ack, v[0], v[1], v[2], v[3]));
 			else
 				link.Send(f.With(item, Nak));
+		}
+
+		/// <summary>
+		/// Status summary (get item 0x10): 0x01 standby, 0x02 a warning waits to be confirmed,
+		/// 0x04 ENS active, 0x10 VSR active.
+		/// </summary>
+		private byte StatusSummary()
+		{
+			return (byte)((standby ? 0x01 : 0) | (errorCode != 0 ? 0x02 : 0) | (ensEnabled ? 0x04 : 0) | (vsrEnabled ? 0x10 : 0));
 		}
 
 		/// <summary>
@@ -333,7 +347,7 @@ namespace Torvavel.DeviceStandIn
 
 		private const byte UnitEnergy = 0x01, UnitPower = 0x02, UnitVoltage = 0x03, UnitFrequency = 0x04,
 			UnitResistance = 0x05, UnitCurrent = 0x10, UnitTemperature = 0x14, UnitMoney = 0x1A;
-		/// <summary>Operating time in minutes and fan speed in 1/min: Resource/XML/DataUnits.xml has no unit for them yet.</summary>
+		/// <summary>Operating time in minutes and fan speed in 1/min.</summary>
 		private const byte UnitMinutes = 0x0B, UnitRpm = 0x0C;
 		private const double CashPerKWh = 0.45;
 
