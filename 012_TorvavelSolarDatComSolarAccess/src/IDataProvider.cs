@@ -4,7 +4,6 @@ using Torvavel.Solar.DatCom.SolarAccess;
 using Torvavel.Solar.DatCom.SolarAccess.Classes;
 using Torvavel.Solar.DatCom.SolarAccess.Interfaces;
 using Torvavel.Solar.DatCom.Database;
-using Torvavel.Solar.DatCom.Database.SolarView2Model;
 
 namespace Torvavel.Solar.DatCom.SolarAccess
 {

@@ -3,15 +3,11 @@ using System.Collections;
 using System.Windows.Forms;
 
 using Torvavel.LocalNetV3.Shared;
-using Torvavel.LocalNetV3.Shared.Types;
-using Torvavel.LocalNetV3.Shared.Items;
-using Torvavel.LocalNetV3.Shared.Enums;
 
 using Torvavel.Solar.DatCom.Plugin.Classes;
 
 using Torvavel.Solar.DatCom.Utils;
 using Torvavel.Solar.DatCom.Resource;
-using Torvavel.Solar.DatCom.SolarAccess.Util;
 using Torvavel.Solar.DatCom.SolarAccess.Forms;
 
 using Torvavel.Solar.DatCom.Plugin;

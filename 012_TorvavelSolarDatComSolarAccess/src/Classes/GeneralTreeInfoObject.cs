@@ -263,6 +263,39 @@ namespace Torvavel.Solar.DatCom.SolarAccess.Classes
 			throw new TreeNodeInfoException("No context for this method", e);
 		}
 
+		public void SetChannelDescription(DBChannelDescription desc)
+		{
+			Exception ex = new Exception();
+			throw new TreeNodeInfoException("No context for this method", ex);
+		}
+
+		/// <summary>
+		/// Channel lists belong to the archive node kind (DBTreeInfoObject); this node has none.
+		/// </summary>
+		public void SetChannelList(IList<DBDevice> devices, int channel, string tableLevel)
+		{
+			Exception ex = new Exception();
+			throw new TreeNodeInfoException("No context for this method", ex);
+		}
+
+		public void SetChannelList(DBDevice dev, int channel, string tableLevel)
+		{
+			Exception ex = new Exception();
+			throw new TreeNodeInfoException("No context for this method", ex);
+		}
+
+		public void SetChannelList(DBChannelDescription channel)
+		{
+			Exception ex = new Exception();
+			throw new TreeNodeInfoException("No context for this method", ex);
+		}
+
+		public List<DBChannelDescription> GetChannelList()
+		{
+			Exception ex = new Exception();
+			throw new TreeNodeInfoException("No context for this method", ex);
+		}
+
 		/// <summary>
 		/// Plain int ids, 0 until set; nothing checks that the parent exists.
 		/// </summary>

@@ -285,6 +285,33 @@ namespace Torvavel.Solar.DatCom.SolarAccess.Classes
 		}
 
 		/// <summary>
+		/// Channel lists belong to the archive node kind (DBTreeInfoObject); this node has none.
+		/// </summary>
+		public void SetChannelList(IList<DBDevice> devices, int channel, string tableLevel)
+		{
+			Exception ex = new Exception();
+			throw new TreeNodeInfoException("No context for this method", ex);
+		}
+
+		public void SetChannelList(DBDevice dev, int channel, string tableLevel)
+		{
+			Exception ex = new Exception();
+			throw new TreeNodeInfoException("No context for this method", ex);
+		}
+
+		public void SetChannelList(DBChannelDescription channel)
+		{
+			Exception ex = new Exception();
+			throw new TreeNodeInfoException("No context for this method", ex);
+		}
+
+		public List<DBChannelDescription> GetChannelList()
+		{
+			Exception ex = new Exception();
+			throw new TreeNodeInfoException("No context for this method", ex);
+		}
+
+		/// <summary>
 		/// Parent and own id are plain ints defaulting to 0 until set; nothing here checks that
 		/// they match real tree entries.
 		/// </summary>

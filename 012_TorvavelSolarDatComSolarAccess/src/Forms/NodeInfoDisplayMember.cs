@@ -9,7 +9,7 @@ namespace Torvavel.Solar.DatCom.SolarAccess.Forms
     /// </summary>
     public class NodeInfoDisplayMember
     {
-        private Torvavel.LocalNetV3.Shared.LnNodeInfo m_lnNodeInformation = null;
+        private Torvavel.LocalNetV3.Shared.LnNodeInfo m_lnNodeInformation;
         private string m_displayMember = null;
 
         public Torvavel.LocalNetV3.Shared.LnNodeInfo LnNodeInformation

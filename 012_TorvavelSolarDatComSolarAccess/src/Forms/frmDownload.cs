@@ -466,7 +466,7 @@ namespace Torvavel.Solar.DatCom.SolarAccess.Forms {
 			// One dialer is shared by all three messages. Its Disconnect at the end runs only when
 			// the method reaches that line.
 			var dialer = new Solar.DatCom.SolarAccess.Classes.Dialer();
-			IMessageFactory factory = new MessageFactory();
+			IMessageFactory factory = new MessageFactory.MessageFactory();
 			if (PvSys.EnergyReportStatus != null) {
 				IMessageType report = factory.Create(3, PvSys, userLang);
 				if (mailConfig.DFUE) {

@@ -3,15 +3,11 @@
 using Torvavel.LocalNetV3.Shared;
 using Torvavel.LocalNetV3.Shared.Remoting;
 using Torvavel.Solar.DatCom.Database;
-using Torvavel.Solar.DatCom.Database.Query;
 using Torvavel.Solar.DatCom.Database.Utils;
 using Torvavel.Solar.DatCom.Plugin;
-using Torvavel.Solar.DatCom.Plugin.PluginConfigApplication;
 using Torvavel.Solar.DatCom.Resource;
-using Torvavel.Solar.DatCom.SolarAccess.BI;
 using Torvavel.Solar.DatCom.SolarAccess.Classes;
 using Torvavel.Solar.DatCom.SolarAccess.Properties;
-using Torvavel.Solar.DatCom.SolarAccess.TrendChart;
 using Torvavel.Solar.DatCom.Utils;
 using LidorSystems.IntegralUI;
 using LidorSystems.IntegralUI.Controls;

@@ -13,7 +13,6 @@ namespace Torvavel.Solar.DatCom.SolarAccess.Forms
     using Torvavel.Solar.DatCom.SolarAccess;
     using Torvavel.Solar.DatCom.SolarAccess.Classes;
     using Torvavel.Solar.DatCom.Utils;
-    using Torvavel.Solar.DatCom.Utils.Math;
     using System;
     using System.Collections;
     using System.Data;
@@ -208,7 +207,7 @@ namespace Torvavel.Solar.DatCom.SolarAccess.Forms
         /// Maps a tree depth to a solid background colour; level 0 is white, level 1 a light blue,
         /// and level 2 and above share the same darker blue.
         /// </summary>
-        private static ListItemColorStyle GetColorStyle(int level)
+        private ListItemColorStyle GetColorStyle(int level)
         {
             ListItemColorStyle temp = new ListItemColorStyle();
             temp.FillStyle = FillStyle.SolidFill;

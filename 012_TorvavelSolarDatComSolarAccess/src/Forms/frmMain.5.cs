@@ -10,7 +10,6 @@ using Torvavel.LocalNetV3.Shared;
 using Torvavel.LocalNetV3.Shared.Remoting;
 using Torvavel.Solar.DatCom.Database;
 using Torvavel.Solar.DatCom.LocalNetv3TCP.Client.Interfaces;
-using Torvavel.Solar.DatCom.LocalNetv3TCP.Shared;
 using Torvavel.Solar.DatCom.Plugin;
 using Torvavel.Solar.DatCom.Resource;
 using Torvavel.Solar.DatCom.SolarAccess.Classes;

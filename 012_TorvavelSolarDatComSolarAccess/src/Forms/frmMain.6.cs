@@ -14,16 +14,11 @@ using System.Xml;
 using Torvavel.LocalNetV3.Shared;
 using Torvavel.Solar.DatCom.Plugin;
 using Torvavel.Solar.DatCom.Resource;
-using Torvavel.Solar.DatCom.Plugin.ExceptViewerNS;
 using System.Drawing;
-using Torvavel.Solar.DatCom.SolarAccess.Area;
 using Timer = System.Windows.Forms.Timer;
-using Torvavel.Solar.DatCom.SolarAccess.Area.Reports;
-using Torvavel.Solar.DatCom.SolarAccess.Administration;
 using log4net;
 using Torvavel.Solar.DatCom.Plugin.Classes;
 using Torvavel.Solar.DatCom.Database;
-using Torvavel.Solar.DatCom.SolarAccess.Area.PVSystem;
 using Microsoft.Win32;
 
 namespace Torvavel.Solar.DatCom.SolarAccess.Forms
@@ -42,6 +37,8 @@ namespace Torvavel.Solar.DatCom.SolarAccess.Forms
             // isNewInstance is false when another process already owns this named mutex. The mutex
             // is held for the process lifetime, so later starts can detect it.
             Mutex instanceFlag = new Mutex(true, "Torvavel.Solar.DatCom.SolarAccess", out isNewInstance);
+            // Mono does not share named mutexes between processes; the file lock tells it there.
+            isNewInstance = Classes.InstanceLock.TryAcquire("Torvavel.Solar.DatCom.SolarAccess") && isNewInstance;
 
             Torvavel.Solar.DatCom.SolarAccess.Properties.Settings userSettings = new Torvavel.Solar.DatCom.SolarAccess.Properties.Settings();
             // The ChangedLng flag is consumed here and saved back as false, so only the first

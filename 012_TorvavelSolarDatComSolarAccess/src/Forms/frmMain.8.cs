@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
 using Torvavel.Solar.DatCom.Database;
-using Torvavel.Solar.DatCom.SolarAccess.Forms.Administration;
-using Torvavel.Solar.DatCom.SolarAccess.Forms.StartSite;
 
 namespace Torvavel.Solar.DatCom.SolarAccess.Forms
 {

@@ -12,7 +12,6 @@ using Torvavel.Solar.DatCom.Database;
 using Torvavel.Solar.DatCom.Plugin;
 using Torvavel.Solar.DatCom.Plugin.Classes;
 using Torvavel.Solar.DatCom.Resource;
-using Torvavel.Solar.DatCom.SolarAccess.Controls;
 using Torvavel.Solar.DatCom.SolarAccess.Properties;
 using Torvavel.Solar.DatCom.Utils;
 using log4net;

@@ -4,7 +4,6 @@ using System.Collections;
 using System.Windows.Forms;
 
 using Torvavel.LocalNetV3.Shared;
-using Torvavel.Solar.DatCom.Utils.General;
 using Torvavel.Solar.DatCom.Plugin.Classes;
 using Torvavel.Solar.DatCom.Resource;
 #endregion
@@ -52,12 +51,10 @@ namespace Torvavel.Solar.DatCom.SolarAccess.Forms
 				// as floats. Here too, -1 in a slot means the device gave no value.
 				int[] tmpENSAcVoltCfg = node.GetIgEnsAcVoltCfg(receiver);
 				if (tmpENSAcVoltCfg[0] != -1){
-					// The minimum voltage field is wired to txtAcVoltCfgMin_TextChanged, not to an
-					// ENS-specific handler. The detach here and the re-attach must name that same
-					// handler, or the field ends up with a duplicate handler or none at all.
-					txtENSAcVoltCfgMin.TextChanged -= new System.EventHandler(txtAcVoltCfgMin_TextChanged);
+					// The handler is the one the designer wires (txtENSAcVoltCfgMin_TextChanged).
+					txtENSAcVoltCfgMin.TextChanged -= new System.EventHandler(txtENSAcVoltCfgMin_TextChanged);
 					txtENSAcVoltCfgMin.Text = tmpENSAcVoltCfg[0].ToString();
-					txtENSAcVoltCfgMin.TextChanged += new System.EventHandler(txtAcVoltCfgMin_TextChanged);
+					txtENSAcVoltCfgMin.TextChanged += new System.EventHandler(txtENSAcVoltCfgMin_TextChanged);
 				}
 				if (tmpENSAcVoltCfg[1] != -1){
 					txtENSAcVoltCfgMax.TextChanged -= new System.EventHandler(txtENSAcVoltCfgMax_TextChanged);
@@ -67,9 +64,9 @@ namespace Torvavel.Solar.DatCom.SolarAccess.Forms
 			} catch(Exception ex) {
 				log.Error("Error in ENS Netzspannung min/max"+ex.Message, ex);
 				
-				txtENSAcVoltCfgMin.TextChanged -= new System.EventHandler(txtAcVoltCfgMin_TextChanged);
+				txtENSAcVoltCfgMin.TextChanged -= new System.EventHandler(txtENSAcVoltCfgMin_TextChanged);
 				txtENSAcVoltCfgMin.Text = "";
-				txtENSAcVoltCfgMin.TextChanged += new System.EventHandler(txtAcVoltCfgMin_TextChanged);
+				txtENSAcVoltCfgMin.TextChanged += new System.EventHandler(txtENSAcVoltCfgMin_TextChanged);
 				
 				txtENSAcVoltCfgMax.TextChanged -= new System.EventHandler(txtENSAcVoltCfgMax_TextChanged);
 				txtENSAcVoltCfgMax.Text = "";
@@ -231,7 +228,7 @@ namespace Torvavel.Solar.DatCom.SolarAccess.Forms
                         item = (NodeInfoDisplayMember)cboOutsideTemp.SelectedItem;
                         try
                         {
-                            retValue = node.SetIgSKCfgPanelTemp(receivers, item.LnNodeInformation.NodeType, Convert.ToByte(cboOutsideTempChannel.SelectedIndex));
+                            retValue = node.SetIgSKCfgEnvTemp(receivers, item.LnNodeInformation.NodeType, Convert.ToByte(cboOutsideTempChannel.SelectedIndex));
                         }
                         catch (Exception ex)
                         {
@@ -244,7 +241,7 @@ namespace Torvavel.Solar.DatCom.SolarAccess.Forms
                         {
                             // The irradiation channel index is sent offset by 2. For example, the
                             // first entry, index 0, is sent as channel 2.
-                            retValue = node.SetIgSKCfgPanelTemp(receivers, item.LnNodeInformation.NodeType, Convert.ToByte(cboIrradiationChannel.SelectedIndex + 2));
+                            retValue = node.SetIgSKCfgIrradiation(receivers, item.LnNodeInformation.NodeType, Convert.ToByte(cboIrradiationChannel.SelectedIndex + 2));
                         }
                         catch (Exception ex)
                         {
@@ -257,7 +254,7 @@ namespace Torvavel.Solar.DatCom.SolarAccess.Forms
                         {
                             // The energy-use channel index is sent offset by 3. For example, index
                             // 0 is sent as channel 3.
-                            retValue = node.SetIgSKCfgPanelTemp(receivers, item.LnNodeInformation.NodeType, Convert.ToByte(cboEnergyUseChannel.SelectedIndex + 3));
+                            retValue = node.SetIgSKCfgEnergyMeas(receivers, item.LnNodeInformation.NodeType, Convert.ToByte(cboEnergyUseChannel.SelectedIndex + 3));
                         }
                         catch (Exception ex)
                         {

@@ -15,8 +15,6 @@ namespace Torvavel.Solar.DatCom.SolarAccess.Forms
     {
         private static readonly ILog log = LogManager.GetLogger(MethodBase.GetCurrentMethod().DeclaringType);
 
-        public static frmToolsInverter1 myInstance = null;
-
         /// <summary>
         /// Resets the inverter controller of the selected inverter. With more than one inverter in
         /// the list, a choice dialog lets the user add others first. Any failure or false result,

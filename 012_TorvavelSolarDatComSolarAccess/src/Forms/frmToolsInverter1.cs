@@ -12,10 +12,7 @@ using Torvavel.Solar.DatCom.MessageFactory;
 using Torvavel.Solar.DatCom.Plugin;
 using Torvavel.Solar.DatCom.SolarAccess.Properties;
 using Torvavel.Solar.DatCom.Utils;
-using Torvavel.Solar.DatCom.Utils.Properties;
-using Torvavel.Solar.DatCom.Utils.Win;
 using log4net;
-using Torvavel.Solar.DatCom.Plugin.Serial;
 
 #endregion
 

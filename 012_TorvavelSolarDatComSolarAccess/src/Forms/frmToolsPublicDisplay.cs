@@ -14,9 +14,6 @@ using Torvavel.Solar.DatCom.Resource;
 using Torvavel.LocalNetV3.Shared;
 using log4net;
 using Torvavel.Solar.DatCom.Database;
-using Torvavel.Solar.DatCom.Database.Item;
-using Torvavel.Solar.DatCom.Database.Filter;
-using Torvavel.Solar.DatCom.Database.Comparer;
 
 
 namespace Torvavel.Solar.DatCom.SolarAccess.Forms

@@ -1,0 +1,10 @@
+// Stand-in for the Dundas Chart for Windows Forms library, which can't be had here.
+// Only what SolarAccess (012) uses; see Chart.cs for how the chart draws.
+
+namespace Dundas.Charting.WinControl
+{
+    /// <summary>
+    /// Handler of Chart.PrePaint; sender is the element about to be drawn.
+    /// </summary>
+    public delegate void PaintEventHandler(object sender, ChartPaintEventArgs e);
+}
