@@ -7,7 +7,6 @@ using NPOI.SS.UserModel;
 using NUnit.Framework;
 using Torvavel.Solar.DatCom.ChartBL;
 using Torvavel.Solar.DatCom.Database;
-using Torvavel.Solar.DatCom.Database.Utils;
 
 namespace Tests
 {
@@ -30,26 +29,13 @@ namespace Tests
         [SetUp]
         public void CreatePlantWithValues()
         {
-            plant = new DBPVSystem();
-            plant.DataloggerID = "chart." + DateTime.Now.Ticks;
-            plant.Name = "Chart test";
+            plant = TestPlant.Create("chart." + DateTime.Now.Ticks, "Chart test");
             plant.Multiplicator = 2;
-            plant.Country = factory.GetCountryDao().GetById(162, false);
-            plant.Currency = factory.GetCurrencyDao().GetById(1, false);
-            plant.TimeZone = factory.GetSWTimeZoneDao().GetById(16, false);
+            inverter = TestPlant.AddInverter(plant, "60", "IG", 1, 4000);
+            sumChannel = TestPlant.AddChannel(inverter, 0, "sum", "1");
+            detailChannel = TestPlant.AddChannel(inverter, 5, "detail", "1");
 
-            inverter = new DBDevice();
-            inverter.PVSystem = plant;
-            inverter.NodeType = "60";
-            inverter.NameIndex = 1;
-            inverter.DeviceType = "IG";
-            inverter.DeviceGroup = "Wechselrichter";
-            inverter.KWPeak = 4000;
-            plant.Devices.Add(inverter);
-            sumChannel = AddChannel(0, "sum");
-            detailChannel = AddChannel(5, "detail");
-
-            InTransaction(() =>
+            TestPlant.InTransaction(() =>
             {
                 factory.GetPVSystemDao().Save(plant);
                 for (int i = 0; i < 2; i++)
@@ -82,8 +68,7 @@ namespace Tests
         [TearDown]
         public void DeletePlant()
         {
-            NHibernateSessionManager.Instance.CloseSession();
-            new ClearDatabase().ClearPVSystem(plant);
+            TestPlant.Delete(plant);
         }
 
         [Test]
@@ -184,31 +169,6 @@ namespace Tests
             {
                 File.Delete(file);
             }
-        }
-
-        private DBChannelDescription AddChannel(int channelID, string level)
-        {
-            DBChannelDescription channel = new DBChannelDescription();
-            channel.Device = inverter;
-            channel.ChannelID = channelID;
-            channel.ChannelLevel = level;
-            channel.Name = "Energy";
-            channel.UnitID = "1";
-            inverter.ChannelDescriptions.Add(channel);
-            return channel;
-        }
-
-        /// <summary>
-        /// Writes in a session and transaction of their own, as the program does, and starts a new
-        /// session so that what the test reads next comes from the database.
-        /// </summary>
-        private void InTransaction(Action write)
-        {
-            NHibernateSessionManager.Instance.CloseSession();
-            NHibernateSessionManager.Instance.BeginTransaction();
-            write();
-            NHibernateSessionManager.Instance.CommitTransaction();
-            NHibernateSessionManager.Instance.CloseSession();
         }
     }
 }

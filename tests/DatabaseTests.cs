@@ -25,37 +25,18 @@ namespace Tests
         [SetUp]
         public void CreatePlant()
         {
-            plant = new DBPVSystem();
-            plant.DataloggerID = "test." + DateTime.Now.Ticks;
-            plant.Name = "Database test";
-            plant.Country = factory.GetCountryDao().GetById(162, false);
-            plant.Currency = factory.GetCurrencyDao().GetById(1, false);
-            plant.TimeZone = factory.GetSWTimeZoneDao().GetById(16, false);
-
-            inverter = new DBDevice();
-            inverter.PVSystem = plant;
-            inverter.NodeType = "2";
-            inverter.DeviceType = "IG";
-            inverter.DeviceGroup = "Wechselrichter";
-            inverter.KWPeak = 5000;
-            plant.Devices.Add(inverter);
-            dayChannel = AddChannel(0, "day");
-            detailChannel = AddChannel(5, "detail");
-
-            DBConnection connection = new DBConnection();
-            connection.PVSystem = plant;
-            connection.ConnectionType = "lntcp";
-            connection.ConnectionObject = "lntcp://127.0.0.1:50100";
-            plant.ConnectionStrings.Add(connection);
-
-            InTransaction(() => factory.GetPVSystemDao().Save(plant));
+            plant = TestPlant.Create("test." + DateTime.Now.Ticks, "Database test");
+            inverter = TestPlant.AddInverter(plant, "2", "IG", 0, 5000);
+            dayChannel = TestPlant.AddChannel(inverter, 0, "day", "Wh");
+            detailChannel = TestPlant.AddChannel(inverter, 5, "detail", "Wh");
+            TestPlant.AddConnection(plant, "lntcp", "lntcp://127.0.0.1:50100");
+            TestPlant.Save(plant);
         }
 
         [TearDown]
         public void DeletePlant()
         {
-            NHibernateSessionManager.Instance.CloseSession();
-            new ClearDatabase().ClearPVSystem(plant);
+            TestPlant.Delete(plant);
         }
 
         [Test]
@@ -75,7 +56,7 @@ namespace Tests
         public void LastDownloadIsTheImportWithTheLatestLogRange()
         {
             List<DBImport> imports = new List<DBImport>();
-            InTransaction(() =>
+            TestPlant.InTransaction(() =>
             {
                 foreach (int days in new int[] { 3, 5, 1 })
                 {
@@ -92,7 +73,7 @@ namespace Tests
             finally
             {
                 // ClearDatabase leaves a plant's imports
-                InTransaction(() => imports.ForEach(import => factory.GetImport().Delete(import)));
+                TestPlant.InTransaction(() => imports.ForEach(import => factory.GetImport().Delete(import)));
             }
         }
 
@@ -111,7 +92,7 @@ namespace Tests
         {
             ILogDayValuesDao dao = factory.GetLogDayValuesDao();
             Assert.AreEqual(-1, dao.QueryMaxValue(dayChannel.ID), "no values yet");
-            InTransaction(() =>
+            TestPlant.InTransaction(() =>
             {
                 for (int i = 0; i < 3; i++)
                 {
@@ -144,7 +125,7 @@ namespace Tests
         [Test]
         public void MonthAndYearValueQueries()
         {
-            InTransaction(() =>
+            TestPlant.InTransaction(() =>
             {
                 for (int i = 0; i < 2; i++)
                 {
@@ -182,7 +163,7 @@ namespace Tests
         public void DetailAndMinMaxValueQueries()
         {
             ILogDetailValuesDao dao = factory.GetLogDetailValuesDao();
-            InTransaction(() =>
+            TestPlant.InTransaction(() =>
             {
                 for (int i = 0; i < 4; i++)
                 {
@@ -219,7 +200,7 @@ namespace Tests
         [Test]
         public void ClearDatabaseDeletesPlantWithItsValues()
         {
-            InTransaction(() =>
+            TestPlant.InTransaction(() =>
             {
                 DBLogDayValues v = new DBLogDayValues();
                 v.ID = new DBLogDayValuesID();
@@ -234,31 +215,6 @@ namespace Tests
             Assert.Throws<NotFoundException>(() => factory.GetPVSystemDao().GetById(plant.ID, false));
             Assert.AreEqual(0, factory.GetLogDayValuesDao().QueryDeviceWerte(dayChannel.ID, Day, Day).Count);
             Assert.AreEqual(0, factory.GetChannelDescriptionDao().QueryChannelDesc(inverter.ID).Count);
-        }
-
-        private DBChannelDescription AddChannel(int channelID, string level)
-        {
-            DBChannelDescription channel = new DBChannelDescription();
-            channel.Device = inverter;
-            channel.ChannelID = channelID;
-            channel.ChannelLevel = level;
-            channel.Name = "Energy";
-            channel.UnitID = "Wh";
-            inverter.ChannelDescriptions.Add(channel);
-            return channel;
-        }
-
-        /// <summary>
-        /// Writes in a session and transaction of their own, as the program does, and starts a new
-        /// session so that what the test reads next comes from the database.
-        /// </summary>
-        private void InTransaction(Action write)
-        {
-            NHibernateSessionManager.Instance.CloseSession();
-            NHibernateSessionManager.Instance.BeginTransaction();
-            write();
-            NHibernateSessionManager.Instance.CommitTransaction();
-            NHibernateSessionManager.Instance.CloseSession();
         }
     }
 }

@@ -130,12 +130,11 @@ namespace Tests
             // the plant appended to: same inverter and channels, Day1 with less, Day2 with more energy than the archive
             DBPVSystem target = CreatePlant("IE target", 0, "60");
             int targetSum = target.Devices[0].GetChannelDescription(1, "sum").ID;
-            InTransaction(() =>
+            TestPlant.InTransaction(() =>
             {
                 SaveDayValue(targetSum, Day1, 1);
                 SaveDayValue(targetSum, Day2, 99999);
             });
-            NHibernateSessionManager.Instance.CloseSession();
 
             string archive = Export(true, new DateTime(), new DateTime(), null, source);
             ImportSystem imp;
@@ -208,33 +207,17 @@ namespace Tests
         /// </summary>
         private DBPVSystem CreatePlant(string name, int dayBase, params string[] nodeTypes)
         {
-            DBPVSystem plant = new DBPVSystem();
-            plant.DataloggerID = "ie." + DateTime.Now.Ticks;
-            plant.Name = name + " " + DateTime.Now.Ticks;
-            plant.Country = factory.GetCountryDao().GetById(162, false);
-            plant.Currency = factory.GetCurrencyDao().GetById(1, false);
-            plant.TimeZone = factory.GetSWTimeZoneDao().GetById(16, false);
-            DBConnection connection = new DBConnection();
-            connection.PVSystem = plant;
-            connection.ConnectionType = "3";
-            connection.ConnectionObject = "lntcp://127.0.0.1:50100";
-            plant.ConnectionStrings.Add(connection);
+            DBPVSystem plant = TestPlant.Create("ie." + DateTime.Now.Ticks, name + " " + DateTime.Now.Ticks);
+            TestPlant.AddConnection(plant, "3", "lntcp://127.0.0.1:50100");
             for (int i = 0; i < nodeTypes.Length; i++)
             {
-                DBDevice inverter = new DBDevice();
-                inverter.PVSystem = plant;
-                inverter.NodeType = nodeTypes[i];
-                inverter.DeviceType = "FC";
-                inverter.DeviceGroup = "Wechselrichter";
-                inverter.NameIndex = i;
-                inverter.KWPeak = 3000;
+                DBDevice inverter = TestPlant.AddInverter(plant, nodeTypes[i], "FC", i, 3000);
                 inverter.IsMonitored = true;
-                plant.Devices.Add(inverter);
                 AddChannel(inverter, 1, "sum");
                 AddChannel(inverter, 5, "detail");
             }
 
-            InTransaction(() =>
+            TestPlant.InTransaction(() =>
             {
                 factory.GetPVSystemDao().Save(plant);
                 plantIds.Add(plant.ID);
@@ -281,21 +264,14 @@ namespace Tests
                     factory.GetLogErrorDao().Save(error);
                 }
             });
-            NHibernateSessionManager.Instance.CloseSession();
             return factory.GetPVSystemDao().GetById(plant.ID, false);
         }
 
         private static void AddChannel(DBDevice device, int channelId, string level)
         {
-            DBChannelDescription channel = new DBChannelDescription();
-            channel.Device = device;
-            channel.ChannelID = channelId;
-            channel.ChannelLevel = level;
-            channel.Name = "Energy";
-            channel.UnitID = "1";
+            DBChannelDescription channel = TestPlant.AddChannel(device, channelId, level, "1");
             channel.ResID = "Energy";
             channel.DateChanged = Day1;
-            device.ChannelDescriptions.Add(channel);
         }
 
         private void SaveDayValue(int channelId, DateTime day, double sum)
@@ -387,13 +363,6 @@ namespace Tests
             Assert.That(finished.success, Is.True, finished.errorText);
             for (int i = 0; i < 100 && imp.ImportIsRunning(); i++) Thread.Sleep(100);
             return finished.systemIDs;
-        }
-
-        private static void InTransaction(Action action)
-        {
-            NHibernateSessionManager.Instance.BeginTransaction();
-            action();
-            NHibernateSessionManager.Instance.CommitTransaction();
         }
     }
 }

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Threading;
 using NUnit.Framework;
+using Tests;
 using Torvavel.Solar.DatCom.BLDataImport;
 using Torvavel.Solar.DatCom.BLDataImport.Args;
 using Torvavel.Solar.DatCom.Converter;
@@ -35,17 +36,9 @@ namespace Torvavel.Solar.DatCom.Tests
             int number = (int)(DateTime.Now.Ticks / 10000 % 0xFFFFFF);
             serial = new byte[] { (byte)(number >> 16), (byte)(number >> 8), (byte)number };
 
-            plant = new DBPVSystem();
-            plant.DataloggerID = UNIT + "." + number;
-            plant.Name = "Import test";
+            plant = TestPlant.Create(UNIT + "." + number, "Import test");
             plant.YieldFactor = 500;
-            plant.Country = factory.GetCountryDao().GetById(162, false);
-            plant.Currency = factory.GetCurrencyDao().GetById(1, false);
-            plant.TimeZone = factory.GetSWTimeZoneDao().GetById(16, false);
-            NHibernateSessionManager.Instance.BeginTransaction();
-            factory.GetPVSystemDao().Save(plant);
-            NHibernateSessionManager.Instance.CommitTransaction();
-            NHibernateSessionManager.Instance.CloseSession();
+            TestPlant.Save(plant);
         }
 
         [TearDown]

@@ -6,7 +6,6 @@ using System.Linq;
 using System.Reflection;
 using NUnit.Framework;
 using Torvavel.Solar.DatCom.Database;
-using Torvavel.Solar.DatCom.Database.Utils;
 
 namespace Tests
 {
@@ -27,26 +26,15 @@ namespace Tests
         [SetUp]
         public void CreatePlant()
         {
-            plant = new DBPVSystem();
-            plant.DataloggerID = "main." + DateTime.Now.Ticks;
-            plant.Name = "Main window test " + DateTime.Now.Ticks;
+            plant = TestPlant.Create("main." + DateTime.Now.Ticks, "Main window test " + DateTime.Now.Ticks);
             plant.Multiplicator = 1;
-            plant.Country = factory.GetCountryDao().GetById(162, false);
-            plant.Currency = factory.GetCurrencyDao().GetById(1, false);
-            plant.TimeZone = factory.GetSWTimeZoneDao().GetById(16, false);
-
-            NHibernateSessionManager.Instance.CloseSession();
-            NHibernateSessionManager.Instance.BeginTransaction();
-            factory.GetPVSystemDao().Save(plant);
-            NHibernateSessionManager.Instance.CommitTransaction();
-            NHibernateSessionManager.Instance.CloseSession();
+            TestPlant.Save(plant);
         }
 
         [TearDown]
         public void DeletePlant()
         {
-            NHibernateSessionManager.Instance.CloseSession();
-            new ClearDatabase().ClearPVSystem(plant);
+            TestPlant.Delete(plant);
         }
 
         [Test]

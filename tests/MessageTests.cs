@@ -6,7 +6,6 @@ using NPOI.HSSF.UserModel;
 using NPOI.SS.UserModel;
 using NUnit.Framework;
 using Torvavel.Solar.DatCom.Database;
-using Torvavel.Solar.DatCom.Database.Utils;
 using Torvavel.Solar.DatCom.MessageFactory;
 
 namespace Tests
@@ -64,7 +63,7 @@ namespace Tests
         public void DeletePlant()
         {
             NHibernateSessionManager.Instance.CloseSession();
-            InTransaction(() =>
+            TestPlant.InTransaction(() =>
             {
                 foreach (DBImport import in imports)
                 {
@@ -76,7 +75,7 @@ namespace Tests
                 while ((report = factory.GetEnergyReportDao().QueryLastSendDate(plant.ID)) != null) factory.GetEnergyReportDao().Delete(report);
             });
             imports.Clear();
-            new ClearDatabase().ClearPVSystem(plant);
+            TestPlant.Delete(plant);
             // the Excel files the messages attached, where the code saved them
             string folder = Environment.GetFolderPath(Environment.SpecialFolder.ProgramFiles) + "\\Torvavel Austria\\Solar.access\\" + plant.Name;
             string day = DateTime.Now.ToString("yyMMdd");
@@ -188,12 +187,7 @@ namespace Tests
         /// </summary>
         private void CreatePlant(bool receivers)
         {
-            plant = new DBPVSystem();
-            plant.DataloggerID = "test." + DateTime.Now.Ticks;
-            plant.Name = "Msg" + (DateTime.Now.Ticks % 100000000);
-            plant.Country = factory.GetCountryDao().GetById(162, false);
-            plant.Currency = factory.GetCurrencyDao().GetById(1, false);
-            plant.TimeZone = factory.GetSWTimeZoneDao().GetById(16, false);
+            plant = TestPlant.Create("test." + DateTime.Now.Ticks, "Msg" + (DateTime.Now.Ticks % 100000000));
             plant.IsServiceMailActive = true;
             plant.IsYieldServiceActive = true;
             plant.YieldDeviance = 20;
@@ -214,30 +208,15 @@ namespace Tests
             }
             inverter1 = AddInverter("60", 1);
             inverter2 = AddInverter("61", 2);
-            InTransaction(() => factory.GetPVSystemDao().Save(plant));
+            TestPlant.Save(plant);
         }
 
         private DBDevice AddInverter(string nodeType, int nameIndex)
         {
-            DBDevice inverter = new DBDevice();
-            inverter.PVSystem = plant;
-            inverter.NodeType = nodeType;
-            inverter.DeviceType = "FA";
-            inverter.DeviceGroup = "Wechselrichter";
-            inverter.NameIndex = nameIndex;
+            DBDevice inverter = TestPlant.AddInverter(plant, nodeType, "FA", nameIndex, 5000);
             inverter.IsMonitored = true;
-            inverter.KWPeak = 5000;
-            foreach (string level in new string[] { "day", "detail" })
-            {
-                DBChannelDescription channel = new DBChannelDescription();
-                channel.Device = inverter;
-                channel.ChannelID = level == "day" ? 0 : 5;
-                channel.ChannelLevel = level;
-                channel.Name = "Energy";
-                channel.UnitID = "Wh";
-                inverter.ChannelDescriptions.Add(channel);
-            }
-            plant.Devices.Add(inverter);
+            TestPlant.AddChannel(inverter, 0, "day", "Wh");
+            TestPlant.AddChannel(inverter, 5, "detail", "Wh");
             return inverter;
         }
 
@@ -246,7 +225,7 @@ namespace Tests
         /// </summary>
         private void AddDayValues(DateTime day, double energy1, double energy2)
         {
-            InTransaction(() =>
+            TestPlant.InTransaction(() =>
             {
                 foreach (KeyValuePair<DBDevice, double> value in new Dictionary<DBDevice, double> { { inverter1, energy1 }, { inverter2, energy2 } })
                 {
@@ -273,7 +252,7 @@ namespace Tests
             error.ID.ErrorSubdevice = "0";
             error.ErrorType = 1;
             error.SendErrorMessage = 1;
-            InTransaction(() => factory.GetLogErrorDao().Save(error));
+            TestPlant.InTransaction(() => factory.GetLogErrorDao().Save(error));
         }
 
         private DBImport AddImport()
@@ -281,7 +260,7 @@ namespace Tests
             DBImport import = new DBImport();
             import.PVSystem = plant;
             import.ImportEndTime = Day.AddDays(1);
-            InTransaction(() => factory.GetImport().Save(import));
+            TestPlant.InTransaction(() => factory.GetImport().Save(import));
             imports.Add(import);
             return import;
         }
@@ -313,15 +292,6 @@ namespace Tests
                         cells.Add(cell.CellType == CellType.Numeric ? cell.NumericCellValue.ToString() : cell.StringCellValue);
             }
             return cells;
-        }
-
-        private void InTransaction(Action write)
-        {
-            NHibernateSessionManager.Instance.CloseSession();
-            NHibernateSessionManager.Instance.BeginTransaction();
-            write();
-            NHibernateSessionManager.Instance.CommitTransaction();
-            NHibernateSessionManager.Instance.CloseSession();
         }
     }
 }
