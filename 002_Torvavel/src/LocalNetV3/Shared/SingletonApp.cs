@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Threading;
 
 namespace Torvavel.LocalNetV3.Shared
@@ -6,12 +7,13 @@ namespace Torvavel.LocalNetV3.Shared
 	/// <summary>
 	/// Keeps a program to one running instance with a named mutex: TryStart takes the mutex and
 	/// holds it for the life of the process, IsAlreadyRunning tells whether some process holds it.
-	/// (Mono on Linux keeps named mutexes inside one process, so there other processes do not
-	/// see it.)
+	/// Mono on Linux keeps named mutexes inside one process, so a lock on a file of the same name
+	/// in the temp folder tells other processes too; it is released when the process ends.
 	/// </summary>
 	public static class SingletonApp
 	{
 		private static Mutex mutex;
+		private static FileStream lockFile;
 		private static readonly object lockObject = new object();
 
 		/// <summary>
@@ -30,7 +32,19 @@ namespace Torvavel.LocalNetV3.Shared
 				existing.Close();
 				return true;
 			}
-			return false;
+			using (FileStream file = OpenLockFile(mutexName))
+			{
+				try
+				{
+					file.Lock(0, 1);
+					file.Unlock(0, 1);
+					return false;
+				}
+				catch (IOException)
+				{
+					return true;
+				}
+			}
 		}
 
 		/// <summary>
@@ -49,9 +63,26 @@ namespace Torvavel.LocalNetV3.Shared
 					m.Close();
 					return false;
 				}
+				FileStream file = OpenLockFile(mutexName);
+				try
+				{
+					file.Lock(0, 1);
+				}
+				catch (IOException)
+				{
+					file.Dispose();
+					m.Close();
+					return false;
+				}
 				mutex = m;
+				lockFile = file;
 				return true;
 			}
+		}
+
+		private static FileStream OpenLockFile(string name)
+		{
+			return new FileStream(Path.Combine(Path.GetTempPath(), name.Replace('\\', '_') + ".lock"), FileMode.OpenOrCreate, FileAccess.ReadWrite, FileShare.ReadWrite);
 		}
 	}
 }
