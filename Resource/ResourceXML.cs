@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using System.Reflection;
 using System.Xml;
 
 namespace Torvavel.Solar.DatCom.Resource
@@ -11,14 +10,11 @@ namespace Torvavel.Solar.DatCom.Resource
     /// </summary>
     public class ResourceXML
     {
-        private static Assembly resourceAssembly;
-
         /// <summary>
-        /// Picks the assembly the files are read from. GetXML calls it when nobody has.
+        /// Nothing to prepare: the files are embedded in this assembly, which GetXML reads.
         /// </summary>
         public static void InitializeResources()
         {
-            resourceAssembly = typeof(ResourceXML).Assembly;
         }
 
         /// <summary>
@@ -28,11 +24,7 @@ namespace Torvavel.Solar.DatCom.Resource
         /// </summary>
         public static XmlDocument GetXML(string name)
         {
-            if (resourceAssembly == null)
-            {
-                InitializeResources();
-            }
-            using (Stream stream = resourceAssembly.GetManifestResourceStream(name))
+            using (Stream stream = typeof(ResourceXML).Assembly.GetManifestResourceStream(name))
             {
                 if (stream == null)
                 {

@@ -104,7 +104,8 @@ namespace Torvavel.Solar.DatCom.Tests
                 server.Dispose();
             }
         }
-            /// <summary>
+
+        /// <summary>
         /// An lntcp net (the way the device jobs run here): the router connects to the peer, a
         /// bus init frame from the peer goes through the server's node and comes back with the
         /// node's (node type, device type) pair appended.

@@ -1,5 +1,4 @@
 using System;
-using System.Collections;
 using System.Data;
 
 namespace Torvavel.Solar.DatCom.BLDataImport
@@ -12,21 +11,7 @@ namespace Torvavel.Solar.DatCom.BLDataImport
     /// </summary>
     public class DSErrorValues : DataSet
     {
-        private LOG_ERRORDataTable tableLOG_ERROR;
-
-        public DSErrorValues()
-        {
-            this.DataSetName = "DSErrorValues";
-            this.tableLOG_ERROR = new LOG_ERRORDataTable();
-            this.Tables.Add(this.tableLOG_ERROR);
-        }
-
-        public LOG_ERRORDataTable LOG_ERROR
-        {
-            get { return this.tableLOG_ERROR; }
-        }
-
-        public class LOG_ERRORDataTable : DataTable, IEnumerable
+        public class LOG_ERRORDataTable : DataTable
         {
             public LOG_ERRORDataTable()
                 : base("LOG_ERROR")
@@ -51,11 +36,6 @@ namespace Torvavel.Solar.DatCom.BLDataImport
                 this.PrimaryKey = new DataColumn[] { deviceID, logDate, errorNumber, subdevice, stringControl };
             }
 
-            public int Count
-            {
-                get { return this.Rows.Count; }
-            }
-
             public LOG_ERRORRow NewLOG_ERRORRow()
             {
                 return (LOG_ERRORRow)this.NewRow();
@@ -69,11 +49,6 @@ namespace Torvavel.Solar.DatCom.BLDataImport
             public LOG_ERRORRow FindByFK_DEVICE_IDLOG_DATUMFEHLER_NUMMERFEHLER_SUBDEVICESTRINGCONTROL_SUBNT(decimal FK_DEVICE_ID, DateTime LOG_DATUM, decimal FEHLER_NUMMER, string FEHLER_SUBDEVICE, decimal STRINGCONTROL_SUBNT)
             {
                 return (LOG_ERRORRow)this.Rows.Find(new object[] { FK_DEVICE_ID, LOG_DATUM, FEHLER_NUMMER, FEHLER_SUBDEVICE, STRINGCONTROL_SUBNT });
-            }
-
-            public IEnumerator GetEnumerator()
-            {
-                return this.Rows.GetEnumerator();
             }
 
             protected override DataTable CreateInstance()

@@ -1,5 +1,4 @@
 using System;
-using System.Collections;
 using System.Data;
 
 namespace Torvavel.Solar.DatCom.BLDataImport
@@ -12,21 +11,7 @@ namespace Torvavel.Solar.DatCom.BLDataImport
     /// </summary>
     public class DSLogDetailValues : DataSet
     {
-        private LOG_DETAIL_VALUESDataTable tableLOG_DETAIL_VALUES;
-
-        public DSLogDetailValues()
-        {
-            this.DataSetName = "DSLogDetailValues";
-            this.tableLOG_DETAIL_VALUES = new LOG_DETAIL_VALUESDataTable();
-            this.Tables.Add(this.tableLOG_DETAIL_VALUES);
-        }
-
-        public LOG_DETAIL_VALUESDataTable LOG_DETAIL_VALUES
-        {
-            get { return this.tableLOG_DETAIL_VALUES; }
-        }
-
-        public class LOG_DETAIL_VALUESDataTable : DataTable, IEnumerable
+        public class LOG_DETAIL_VALUESDataTable : DataTable
         {
             public LOG_DETAIL_VALUESDataTable()
                 : base("LOG_DETAIL_VALUES")
@@ -62,11 +47,6 @@ namespace Torvavel.Solar.DatCom.BLDataImport
             public LOG_DETAIL_VALUESRow FindByLOG_DATEFK_CHANNEL_ID(DateTime LOG_DATE, decimal FK_CHANNEL_ID)
             {
                 return (LOG_DETAIL_VALUESRow)this.Rows.Find(new object[] { LOG_DATE, FK_CHANNEL_ID });
-            }
-
-            public IEnumerator GetEnumerator()
-            {
-                return this.Rows.GetEnumerator();
             }
 
             protected override DataTable CreateInstance()

@@ -57,18 +57,13 @@ namespace Torvavel.Solar.DatCom.BLDataImport
         /// <summary>
         /// Device: one row per Solar.Net device ID.
         /// </summary>
-        public class DeviceDataTable : DataTable, IEnumerable
+        public class DeviceDataTable : DataTable
         {
             public DeviceDataTable()
                 : base("Device")
             {
                 DataColumn deviceID = this.Columns.Add("DeviceID", typeof(int));
                 this.PrimaryKey = new DataColumn[] { deviceID };
-            }
-
-            public int Count
-            {
-                get { return this.Rows.Count; }
             }
 
             public DeviceRow AddDeviceRow(int deviceID)
@@ -82,11 +77,6 @@ namespace Torvavel.Solar.DatCom.BLDataImport
             public DeviceRow FindByDeviceID(int deviceID)
             {
                 return (DeviceRow)this.Rows.Find(deviceID);
-            }
-
-            public IEnumerator GetEnumerator()
-            {
-                return this.Rows.GetEnumerator();
             }
 
             protected override DataTable CreateInstance()
@@ -122,7 +112,7 @@ namespace Torvavel.Solar.DatCom.BLDataImport
         /// <summary>
         /// DetailValues: one logged value per device, channel number and time.
         /// </summary>
-        public class DetailValuesDataTable : DataTable, IEnumerable
+        public class DetailValuesDataTable : DataTable
         {
             public DetailValuesDataTable()
                 : base("DetailValues")
@@ -139,11 +129,6 @@ namespace Torvavel.Solar.DatCom.BLDataImport
                 this.PrimaryKey = new DataColumn[] { deviceID, channelID, date };
             }
 
-            public int Count
-            {
-                get { return this.Rows.Count; }
-            }
-
             public DetailValuesRow AddDetailValuesRow(int deviceID, int channelID, DateTime date)
             {
                 DetailValuesRow row = (DetailValuesRow)this.NewRow();
@@ -152,11 +137,6 @@ namespace Torvavel.Solar.DatCom.BLDataImport
                 row.Date = date;
                 this.Rows.Add(row);
                 return row;
-            }
-
-            public IEnumerator GetEnumerator()
-            {
-                return this.Rows.GetEnumerator();
             }
 
             protected override DataTable CreateInstance()
@@ -240,7 +220,7 @@ namespace Torvavel.Solar.DatCom.BLDataImport
         /// <summary>
         /// DayValues: the aggregates of one day per device and channel number.
         /// </summary>
-        public class DayValuesDataTable : DataTable, IEnumerable
+        public class DayValuesDataTable : DataTable
         {
             public DayValuesDataTable()
                 : base("DayValues")
@@ -269,11 +249,6 @@ namespace Torvavel.Solar.DatCom.BLDataImport
                 row.Date = date;
                 this.Rows.Add(row);
                 return row;
-            }
-
-            public IEnumerator GetEnumerator()
-            {
-                return this.Rows.GetEnumerator();
             }
 
             protected override DataTable CreateInstance()

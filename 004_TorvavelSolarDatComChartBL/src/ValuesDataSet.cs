@@ -1,5 +1,4 @@
 using System;
-using System.Collections;
 using System.Data;
 
 namespace Torvavel.Solar.DatCom.ChartBL
@@ -16,7 +15,7 @@ namespace Torvavel.Solar.DatCom.ChartBL
         /// DetailValues (detail and three-day values).
         /// </summary>
         [Serializable]
-        public class MyDataTable : DataTable, IEnumerable
+        public class MyDataTable : DataTable
         {
             private DataColumn columnday_value_data_table;
 
@@ -53,11 +52,6 @@ namespace Torvavel.Solar.DatCom.ChartBL
             public void AddMyDataRow( MyDataRow row )
             {
                 Rows.Add( row );
-            }
-
-            public IEnumerator GetEnumerator()
-            {
-                return Rows.GetEnumerator();
             }
 
             protected override DataRow NewRowFromBuilder( DataRowBuilder builder )

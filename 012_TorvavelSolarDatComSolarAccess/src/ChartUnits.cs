@@ -25,33 +25,26 @@ namespace Torvavel.Solar.DatCom.SolarAccess
         private static readonly string[] factors = new string[] { "D", "A", "7", baseFactor };
 
         private double m_value;
-        private DataUnit m_unit;
 
         public ChartUnits()
         {
         }
 
         /// <summary>
-        /// Converts a value in the base unit of unitID; Value and Unit then hold the result.
+        /// Converts a value in the base unit of unitID; Value then holds the result.
         /// </summary>
         public ChartUnits(double value, string unitID)
         {
             ValueAndUnit vu = CalcValue(value, unitID, baseFactor);
             m_value = vu.Value;
-            m_unit = vu.Unit;
         }
 
         /// <summary>
-        /// The value given to the constructor, in Unit.
+        /// The value given to the constructor, in the unit that suits its size.
         /// </summary>
         public double Value
         {
             get { return m_value; }
-        }
-
-        public DataUnit Unit
-        {
-            get { return m_unit; }
         }
 
         private static DataUnitFactory Factory

@@ -47,11 +47,6 @@ namespace Torvavel.Solar.DatCom.SolarAccess
 				get { return Rows.Count; }
 			}
 
-			public treeview_dataRow this[int index]
-			{
-				get { return (treeview_dataRow)Rows[index]; }
-			}
-
 			protected override Type GetRowType()
 			{
 				return typeof(treeview_dataRow);
@@ -73,19 +68,16 @@ namespace Torvavel.Solar.DatCom.SolarAccess
 			public int id
 			{
 				get { return (int)this["ID"]; }
-				set { this["ID"] = value; }
 			}
 
 			public int parent_id
 			{
 				get { return (int)this["parent_id"]; }
-				set { this["parent_id"] = value; }
 			}
 
 			public ITreeInfoObject TreeInfoObject
 			{
 				get { return (ITreeInfoObject)this["ITreeInfoObject"]; }
-				set { this["ITreeInfoObject"] = value; }
 			}
 		}
 	}

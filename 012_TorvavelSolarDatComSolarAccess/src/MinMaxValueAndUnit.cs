@@ -8,11 +8,7 @@ namespace Torvavel.Solar.DatCom.SolarAccess
     /// </summary>
     public class MinMaxValueAndUnit : ValueAndUnit
     {
-        private double m_minVal;
-
-        public MinMaxValueAndUnit()
-        {
-        }
+        private readonly double m_minVal;
 
         public MinMaxValueAndUnit(double minVal, double maxVal, DataUnit unit)
             : base(maxVal, unit)
@@ -35,7 +31,6 @@ namespace Torvavel.Solar.DatCom.SolarAccess
         public double MinVal
         {
             get { return m_minVal; }
-            set { m_minVal = value; }
         }
     }
 }

@@ -11,10 +11,6 @@ namespace Torvavel.Solar.DatCom.SolarAccess
         private double m_value;
         private DataUnit m_unit;
 
-        public ValueAndUnit()
-        {
-        }
-
         public ValueAndUnit(double value, DataUnit unit)
         {
             m_value = value;

@@ -16,21 +16,21 @@ namespace Torvavel.Solar.DatCom.Utils
         /// <summary>
         /// Modem of the datalogger. RT, V22bis, V32, GSM and UMTS follow the datalogger items 230
         /// to 234 as frmDaloModem writes them; Internal, External, Internal56k and External56k are
-        /// the names the main window gives the same items; Analog is what it tests for the modem
-        /// message.
+        /// the names the main window gives the items 230 to 233; Analog is what it tests for the
+        /// modem message.
         /// </summary>
         public enum ModemType
         {
             Analog,
-            Internal,
-            External,
-            Internal56k,
-            External56k,
             GSM,
             RT,
             V22bis,
             V32,
-            UMTS
+            UMTS,
+            Internal = RT,
+            External = V22bis,
+            Internal56k = V32,
+            External56k = GSM
         }
 
         /// <summary>
@@ -52,9 +52,9 @@ namespace Torvavel.Solar.DatCom.Utils
             NoCheck,
             POP3Check,
             SMTPAuthentification,
-            SSL,
-            SSTLS,
-            TLS
+            SSL = NoCheck,
+            SSTLS = POP3Check,
+            TLS = SMTPAuthentification
         }
     }
 }

@@ -4,8 +4,7 @@ namespace Amib.Threading
 {
     /// <summary>
     /// Handle of a queued work item, returned by QueueWorkItem and waited for by
-    /// SmartThreadPool.WaitAll. The work item behind it keeps the callback's result, or the
-    /// exception the callback threw.
+    /// SmartThreadPool.WaitAll.
     /// </summary>
     public interface IWorkItemResult
     {

@@ -6,8 +6,8 @@ using System.Threading;
 namespace Amib.Threading
 {
     /// <summary>
-    /// One queued callback with its state. Run on a worker thread, it keeps the callback's result or
-    /// the exception it threw (an exception does not end the worker thread), then signals that it is done.
+    /// One queued callback with its state. Run on a worker thread (an exception the callback throws
+    /// does not end the worker thread), then signals that it is done.
     /// </summary>
     internal class WorkItem : IWorkItemResult
     {
@@ -15,24 +15,12 @@ namespace Amib.Threading
         private readonly object m_State;
         private readonly WorkItemsGroup m_Group;
         private readonly ManualResetEvent m_Done = new ManualResetEvent(false);
-        private object m_Result;
-        private Exception m_Exception;
 
         internal WorkItem(WorkItemCallback callback, object state, WorkItemsGroup group)
         {
             m_Callback = callback;
             m_State = state;
             m_Group = group;
-        }
-
-        internal object Result
-        {
-            get { return m_Result; }
-        }
-
-        internal Exception Exception
-        {
-            get { return m_Exception; }
         }
 
         /// <summary>
@@ -47,16 +35,15 @@ namespace Amib.Threading
         {
             try
             {
-                m_Result = m_Callback(m_State);
+                m_Callback(m_State);
             }
-            catch (Exception e)
+            catch (Exception)
             {
-                m_Exception = e;
             }
             finally
             {
                 m_Done.Set();
-                if (m_Group != null) m_Group.WorkItemDone();
+                m_Group.WorkItemDone();
             }
         }
     }

@@ -3,8 +3,8 @@
 namespace Amib.Threading
 {
     /// <summary>
-    /// The work a work item does. state is the object given to QueueWorkItem; the return value is
-    /// kept as the work item's result.
+    /// The work a work item does. state is the object given to QueueWorkItem; no caller reads the
+    /// return value.
     /// </summary>
     public delegate object WorkItemCallback(object state);
 }

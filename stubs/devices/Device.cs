@@ -8,12 +8,11 @@ namespace Torvavel.DeviceStandIn
 {
 	/// <summary>
 	/// A device on the bus. Every device answers the read options request (0xFE: the request's data and 8
-	/// option bytes, little endian), the device version request (0xFF) and the read property request
-	/// (0xFD: the property number and a 16-bit value); the rest is the device's own (Handle).
+	/// option bytes, little endian) and the device version request (0xFF); the rest is the device's own
+	/// (Handle).
 	/// </summary>
 	public abstract class Device
 	{
-		public const byte ReadProperty = 0xFD;
 		public const byte ReadOptions = 0xFE;
 		public const byte GetDeviceVersion = 0xFF;
 		public const byte Ack = 0x06;
@@ -50,9 +49,6 @@ namespace Torvavel.DeviceStandIn
 			{
 				case ReadOptions:
 					link.Send(f.Answer(BitConverter.GetBytes(Options)));
-					return true;
-				case ReadProperty:
-					link.Send(f.With(f[0], f[1], 0, 0));
 					return true;
 				case GetDeviceVersion:
 					SendVersion(f, link, f.Data.Length > 0 ? VersionOf(f[0]) : VersionOf(null));

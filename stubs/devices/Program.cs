@@ -23,9 +23,9 @@
 //
 //     if (ConfigMenu.Handle(f, plant, this)) return;
 //
-// ConfigMenu.cs gets every request to the datalogger (after the read options, device version and
-// read property requests every device answers) before the datalogger does, and returns true for those
-// it answered, with link.Send, or link.SendBigData for big data (the old protocol is the one of 001's
+// ConfigMenu.cs gets every request to the datalogger (after the read options and device version
+// requests every device answers) before the datalogger does, and returns true for those
+// it answered, with link.Send, or link.SendBigData for big data (the old protocol is the one of 002's
 // BigDataReceiverAsync); it can read and change the plant's state (e.g. plant.Datalogger.UserPassword,
 // AdminPassword). It runs under the plant's lock on the connection's receive thread.
 using System;

@@ -12,20 +12,6 @@ namespace Torvavel.Solar.DatCom.ImportExport.DataSets
     /// </summary>
     public class AutoDownloadDs : DataSet
     {
-        private ANLAGE_AUTODOWNLOADDataTable tableANLAGE_AUTODOWNLOAD;
-
-        public AutoDownloadDs()
-        {
-            this.DataSetName = "AutoDownloadDs";
-            this.tableANLAGE_AUTODOWNLOAD = new ANLAGE_AUTODOWNLOADDataTable();
-            this.Tables.Add(this.tableANLAGE_AUTODOWNLOAD);
-        }
-
-        public ANLAGE_AUTODOWNLOADDataTable ANLAGE_AUTODOWNLOAD
-        {
-            get { return this.tableANLAGE_AUTODOWNLOAD; }
-        }
-
         public class ANLAGE_AUTODOWNLOADDataTable : DataTable
         {
             public ANLAGE_AUTODOWNLOADDataTable()
@@ -38,11 +24,6 @@ namespace Torvavel.Solar.DatCom.ImportExport.DataSets
                 this.Columns.Add("WEEKLY", typeof(decimal));
                 this.Columns.Add("DAILY", typeof(decimal));
                 this.Columns.Add("HOURLY", typeof(decimal));
-            }
-
-            public ANLAGE_AUTODOWNLOADRow NewANLAGE_AUTODOWNLOADRow()
-            {
-                return (ANLAGE_AUTODOWNLOADRow)this.NewRow();
             }
 
             protected override DataTable CreateInstance()

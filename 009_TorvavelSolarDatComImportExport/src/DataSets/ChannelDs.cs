@@ -12,20 +12,6 @@ namespace Torvavel.Solar.DatCom.ImportExport.DataSets
     /// </summary>
     public class ChannelDs : DataSet
     {
-        private CHANNELSDataTable tableCHANNELS;
-
-        public ChannelDs()
-        {
-            this.DataSetName = "ChannelDs";
-            this.tableCHANNELS = new CHANNELSDataTable();
-            this.Tables.Add(this.tableCHANNELS);
-        }
-
-        public CHANNELSDataTable CHANNELS
-        {
-            get { return this.tableCHANNELS; }
-        }
-
         public class CHANNELSDataTable : DataTable
         {
             public CHANNELSDataTable()

@@ -13,20 +13,6 @@ namespace Torvavel.Solar.DatCom.ImportExport.DataSets
     /// </summary>
     public class ConnectionDs : DataSet
     {
-        private ANLAGE_VERBINDUNGDataTable tableANLAGE_VERBINDUNG;
-
-        public ConnectionDs()
-        {
-            this.DataSetName = "ConnectionDs";
-            this.tableANLAGE_VERBINDUNG = new ANLAGE_VERBINDUNGDataTable();
-            this.Tables.Add(this.tableANLAGE_VERBINDUNG);
-        }
-
-        public ANLAGE_VERBINDUNGDataTable ANLAGE_VERBINDUNG
-        {
-            get { return this.tableANLAGE_VERBINDUNG; }
-        }
-
         public class ANLAGE_VERBINDUNGDataTable : DataTable
         {
             public ANLAGE_VERBINDUNGDataTable()
@@ -37,11 +23,6 @@ namespace Torvavel.Solar.DatCom.ImportExport.DataSets
                 this.Columns.Add("VERBINDUNGSOBJEKT", typeof(string));
                 this.Columns.Add("FK_ANLAGE_ID", typeof(decimal));
                 this.Columns.Add("COMMENT", typeof(string));
-            }
-
-            public ANLAGE_VERBINDUNGRow NewANLAGE_VERBINDUNGRow()
-            {
-                return (ANLAGE_VERBINDUNGRow)this.NewRow();
             }
 
             protected override DataTable CreateInstance()

@@ -11,31 +11,12 @@ namespace Torvavel.Solar.DatCom.ImportExport.DataSets
     /// </summary>
     public class CountDetailVals : DataSet
     {
-        private DataTable1DataTable tableDataTable1;
-
-        public CountDetailVals()
-        {
-            this.DataSetName = "CountDetailVals";
-            this.tableDataTable1 = new DataTable1DataTable();
-            this.Tables.Add(this.tableDataTable1);
-        }
-
-        public DataTable1DataTable DataTable1
-        {
-            get { return this.tableDataTable1; }
-        }
-
         public class DataTable1DataTable : DataTable
         {
             public DataTable1DataTable()
                 : base("DataTable1")
             {
                 this.Columns.Add("Column1", typeof(int));
-            }
-
-            public DataTable1Row NewDataTable1Row()
-            {
-                return (DataTable1Row)this.NewRow();
             }
 
             protected override DataTable CreateInstance()

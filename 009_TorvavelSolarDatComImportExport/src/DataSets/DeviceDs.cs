@@ -11,20 +11,6 @@ namespace Torvavel.Solar.DatCom.ImportExport.DataSets
     /// </summary>
     public class DeviceDs : DataSet
     {
-        private DEVICEDataTable tableDEVICE;
-
-        public DeviceDs()
-        {
-            this.DataSetName = "DeviceDs";
-            this.tableDEVICE = new DEVICEDataTable();
-            this.Tables.Add(this.tableDEVICE);
-        }
-
-        public DEVICEDataTable DEVICE
-        {
-            get { return this.tableDEVICE; }
-        }
-
         public class DEVICEDataTable : DataTable
         {
             public DEVICEDataTable()

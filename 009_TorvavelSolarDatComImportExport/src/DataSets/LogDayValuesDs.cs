@@ -12,20 +12,6 @@ namespace Torvavel.Solar.DatCom.ImportExport.DataSets
     /// </summary>
     public class LogDayValuesDs : DataSet
     {
-        private LOG_DAY_VALUESDataTable tableLOG_DAY_VALUES;
-
-        public LogDayValuesDs()
-        {
-            this.DataSetName = "LogDayValuesDs";
-            this.tableLOG_DAY_VALUES = new LOG_DAY_VALUESDataTable();
-            this.Tables.Add(this.tableLOG_DAY_VALUES);
-        }
-
-        public LOG_DAY_VALUESDataTable LOG_DAY_VALUES
-        {
-            get { return this.tableLOG_DAY_VALUES; }
-        }
-
         public class LOG_DAY_VALUESDataTable : DataTable
         {
             public LOG_DAY_VALUESDataTable()

@@ -12,20 +12,6 @@ namespace Torvavel.Solar.DatCom.ImportExport.DataSets
     /// </summary>
     public class LogDetailValuesDs : DataSet
     {
-        private LOG_DETAIL_VALUESDataTable tableLOG_DETAIL_VALUES;
-
-        public LogDetailValuesDs()
-        {
-            this.DataSetName = "LogDetailValuesDs";
-            this.tableLOG_DETAIL_VALUES = new LOG_DETAIL_VALUESDataTable();
-            this.Tables.Add(this.tableLOG_DETAIL_VALUES);
-        }
-
-        public LOG_DETAIL_VALUESDataTable LOG_DETAIL_VALUES
-        {
-            get { return this.tableLOG_DETAIL_VALUES; }
-        }
-
         public class LOG_DETAIL_VALUESDataTable : DataTable
         {
             public LOG_DETAIL_VALUESDataTable()

@@ -12,20 +12,6 @@ namespace Torvavel.Solar.DatCom.ImportExport.DataSets
     /// </summary>
     public class LogErrorDs : DataSet
     {
-        private LOG_ERRORDataTable tableLOG_ERROR;
-
-        public LogErrorDs()
-        {
-            this.DataSetName = "LogErrorDs";
-            this.tableLOG_ERROR = new LOG_ERRORDataTable();
-            this.Tables.Add(this.tableLOG_ERROR);
-        }
-
-        public LOG_ERRORDataTable LOG_ERROR
-        {
-            get { return this.tableLOG_ERROR; }
-        }
-
         public class LOG_ERRORDataTable : DataTable
         {
             public LOG_ERRORDataTable()

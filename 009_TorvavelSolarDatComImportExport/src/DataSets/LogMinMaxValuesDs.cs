@@ -12,20 +12,6 @@ namespace Torvavel.Solar.DatCom.ImportExport.DataSets
     /// </summary>
     public class LogMinMaxValuesDs : DataSet
     {
-        private LOG_MIN_MAX_VALUESDataTable tableLOG_MIN_MAX_VALUES;
-
-        public LogMinMaxValuesDs()
-        {
-            this.DataSetName = "LogMinMaxValuesDs";
-            this.tableLOG_MIN_MAX_VALUES = new LOG_MIN_MAX_VALUESDataTable();
-            this.Tables.Add(this.tableLOG_MIN_MAX_VALUES);
-        }
-
-        public LOG_MIN_MAX_VALUESDataTable LOG_MIN_MAX_VALUES
-        {
-            get { return this.tableLOG_MIN_MAX_VALUES; }
-        }
-
         public class LOG_MIN_MAX_VALUESDataTable : DataTable
         {
             public LOG_MIN_MAX_VALUESDataTable()
@@ -35,11 +21,6 @@ namespace Torvavel.Solar.DatCom.ImportExport.DataSets
                 this.Columns.Add("FK_CHANNEL_ID", typeof(decimal));
                 this.Columns.Add("VALUE_MIN", typeof(decimal));
                 this.Columns.Add("VALUE_MAX", typeof(decimal));
-            }
-
-            public LOG_MIN_MAX_VALUESRow NewLOG_MIN_MAX_VALUESRow()
-            {
-                return (LOG_MIN_MAX_VALUESRow)this.NewRow();
             }
 
             protected override DataTable CreateInstance()

@@ -21,16 +21,6 @@ namespace Torvavel.Solar.DatCom.SolarAccess.Classes
 			this.maxDate = maxDate;
 		}
 
-		public double MaxVal
-		{
-			get { return maxVal; }
-		}
-
-		public double MinVal
-		{
-			get { return minVal; }
-		}
-
 		/// <summary>
 		/// The day (log date) of the values.
 		/// </summary>

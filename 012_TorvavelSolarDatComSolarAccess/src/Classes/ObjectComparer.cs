@@ -5,8 +5,8 @@ using System.Reflection;
 namespace Torvavel.Solar.DatCom.SolarAccess.Classes
 {
 	/// <summary>
-	/// Compares two objects by the values of the named properties, the first name first; used by
-	/// Array.Sort, e.g. LnNodeInfo[] by "NodeType" or menu items by "Text".
+	/// Compares two objects by the values of the named public fields, the first name first; used
+	/// by Array.Sort, e.g. LnNodeInfo[] by "NodeType".
 	/// </summary>
 	public class ObjectComparer : IComparer
 	{
@@ -24,9 +24,6 @@ namespace Torvavel.Solar.DatCom.SolarAccess.Classes
 
 		public int Compare(object x, object y)
 		{
-			if (x == null || y == null)
-				return Comparer.Default.Compare(x, y);
-
 			foreach (string name in propertyNames)
 			{
 				int result = Comparer.Default.Compare(GetValue(x, name), GetValue(y, name));
@@ -38,15 +35,11 @@ namespace Torvavel.Solar.DatCom.SolarAccess.Classes
 
 		private static object GetValue(object obj, string name)
 		{
-			PropertyInfo property = obj.GetType().GetProperty(name, BindingFlags.Public | BindingFlags.Instance);
-			if (property != null)
-				return property.GetValue(obj, null);
-
 			FieldInfo field = obj.GetType().GetField(name, BindingFlags.Public | BindingFlags.Instance);
 			if (field != null)
 				return field.GetValue(obj);
 
-			throw new ArgumentException("No property " + name + " in " + obj.GetType().FullName);
+			throw new ArgumentException("No field " + name + " in " + obj.GetType().FullName);
 		}
 	}
 }

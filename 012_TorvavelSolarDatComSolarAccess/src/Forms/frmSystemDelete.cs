@@ -3,13 +3,14 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Windows.Forms;
 using Torvavel.Solar.DatCom.Database;
+using Torvavel.Solar.DatCom.Database.Utils;
 using Torvavel.Solar.DatCom.Resource;
 
 namespace Torvavel.Solar.DatCom.SolarAccess.Forms
 {
 	/// <summary>
 	/// Administration > delete PV system: lists the plants; the chosen plant is deleted from the
-	/// database (with its devices, channels and logs, as the mappings cascade) after the user
+	/// database with its devices, channels and logs (ClearDatabase.ClearPVSystem) after the user
 	/// confirms, and taken out of the main window's plant list.
 	/// </summary>
 	public class frmSystemDelete : Form
@@ -52,22 +53,11 @@ namespace Torvavel.Solar.DatCom.SolarAccess.Forms
 
 			try
 			{
-				NHibernateSessionManager.Instance.BeginTransaction();
-				daoFactory.GetPVSystemDao().Delete(system);
-				daoFactory.GetPVSystemDao().CommitChanges();
-				NHibernateSessionManager.Instance.CommitTransaction();
+				new ClearDatabase().ClearPVSystem(system);
 			}
 			catch (Exception ex)
 			{
 				log.Error("Deleting " + system.Name + " failed: " + ex.Message, ex);
-				try
-				{
-					NHibernateSessionManager.Instance.RollbackTransaction();
-				}
-				catch (Exception)
-				{
-					log.Info("Rollback failed");
-				}
 				MessageBox.Show(ResourceText.GetString("DeleteFailed"), ResourceText.GetString("Torvavel.SolarAccess"), MessageBoxButtons.OK, MessageBoxIcon.Error);
 				return;
 			}

@@ -13,13 +13,6 @@ namespace Torvavel.Solar.DatCom.SolarAccess.Properties
 	/// </summary>
 	internal sealed class Settings : ApplicationSettingsBase
 	{
-		private static readonly Settings defaultInstance = (Settings)Synchronized(new Settings());
-
-		public static Settings Default
-		{
-			get { return defaultInstance; }
-		}
-
 		/// <summary>
 		/// Set before the program restarts itself after a language change, so that the new
 		/// instance is let through the single-instance check once.

@@ -30,8 +30,8 @@ namespace Torvavel.LocalNetV3.Shared
 		public const int MaxDataLength = 10;
 
 		private byte sender;
-		private byte receiver;
-		private byte msgId;
+		private readonly byte receiver;
+		private readonly byte msgId;
 		private readonly BoundedBytesCollection data = new BoundedBytesCollection(MaxDataLength);
 
 		/// <summary>
@@ -76,13 +76,11 @@ namespace Torvavel.LocalNetV3.Shared
 		public byte Receiver
 		{
 			get { return receiver; }
-			set { receiver = value; }
 		}
 
 		public byte MsgId
 		{
 			get { return msgId; }
-			set { msgId = value; }
 		}
 
 		public BoundedBytesCollection Data

@@ -140,7 +140,6 @@ namespace Torvavel.LocalNetV3.Shared
         /// </summary>
         public const byte NoNodeType = 0xFF;
         private const byte Broadcast = 0;
-        private const byte LnBusInit = 0;
         private const int DefaultBusInitTimeout = 5000;
         #endregion
 
@@ -280,7 +279,7 @@ namespace Torvavel.LocalNetV3.Shared
         /// </summary>
         public override void ProcessMessage(LnMessage msg)
         {
-            if (msg.Receiver == Broadcast && msg.MsgId == LnBusInit && msg.Data.Count > 0)
+            if (msg.Receiver == Broadcast && msg.MsgId == LNConstants.LnBusinit && msg.Data.Count > 0)
             {
                 processBusInit(msg);
                 return;

@@ -31,15 +31,6 @@ namespace LidorSystems.IntegralUI.Lists.Collections
             get { return m_Tree ?? m_Owner.TreeView; }
         }
 
-        /// <summary>
-        /// Adds the node at the end and returns its index.
-        /// </summary>
-        public new int Add(TreeNode node)
-        {
-            base.Add(node);
-            return Count - 1;
-        }
-
         protected override void InsertItem(int index, TreeNode item)
         {
             if (item == null)
@@ -54,12 +45,6 @@ namespace LidorSystems.IntegralUI.Lists.Collections
             base.InsertItem(index, item);
             TreeViewControl.Attach(item, Tree);
             Changed();
-        }
-
-        protected override void SetItem(int index, TreeNode item)
-        {
-            RemoveItem(index);
-            InsertItem(index, item);
         }
 
         protected override void RemoveItem(int index)

@@ -18,11 +18,6 @@ namespace Torvavel.LocalNetV3.Shared.Conversion
 			this.endianness = endianness;
 		}
 
-		public Endianness Endianness
-		{
-			get { return endianness; }
-		}
-
 		public short ToInt16(byte[] value, int startIndex)
 		{
 			return (short)FromBytes(value, startIndex, 2);

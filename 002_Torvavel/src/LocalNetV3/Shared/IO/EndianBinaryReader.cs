@@ -33,11 +33,6 @@ namespace Torvavel.LocalNetV3.Shared.IO
 			get { return encoding; }
 		}
 
-		public EndianBitConverter BitConverter
-		{
-			get { return converter; }
-		}
-
 		public byte ReadByte()
 		{
 			fill(1);

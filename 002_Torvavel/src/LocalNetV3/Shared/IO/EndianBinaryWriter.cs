@@ -32,11 +32,6 @@ namespace Torvavel.LocalNetV3.Shared.IO
 			get { return encoding; }
 		}
 
-		public EndianBitConverter BitConverter
-		{
-			get { return converter; }
-		}
-
 		public void Write(byte value)
 		{
 			stream.WriteByte(value);

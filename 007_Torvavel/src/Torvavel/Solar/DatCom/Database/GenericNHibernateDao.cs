@@ -45,7 +45,7 @@ namespace Torvavel.Solar.DatCom.Database
 
         public List<T> GetAll()
         {
-            return GetByCriteria();
+            return ConvertToGenericList(session.CreateCriteria(persitentType).List());
         }
 
         public List<T> GetOrderedBy(string column, OrderBy order)
@@ -134,16 +134,6 @@ namespace Torvavel.Solar.DatCom.Database
         public void CommitChanges()
         {
             session.Flush();
-        }
-
-        private List<T> GetByCriteria(params ICriterion[] criterion)
-        {
-            ICriteria criteria = session.CreateCriteria(persitentType);
-            foreach (ICriterion criterium in criterion)
-            {
-                criteria.Add(criterium);
-            }
-            return ConvertToGenericList(criteria.List());
         }
 
         /// <summary>
