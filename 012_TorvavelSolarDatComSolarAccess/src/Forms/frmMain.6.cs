@@ -38,7 +38,7 @@ namespace Torvavel.Solar.DatCom.SolarAccess.Forms
             // is held for the process lifetime, so later starts can detect it.
             Mutex instanceFlag = new Mutex(true, "Torvavel.Solar.DatCom.SolarAccess", out isNewInstance);
             // Mono does not share named mutexes between processes; the file lock tells it there.
-            isNewInstance = Classes.InstanceLock.TryAcquire("Torvavel.Solar.DatCom.SolarAccess") && isNewInstance;
+            isNewInstance = SingletonApp.TryLock("Torvavel.Solar.DatCom.SolarAccess") && isNewInstance;
 
             Torvavel.Solar.DatCom.SolarAccess.Properties.Settings userSettings = new Torvavel.Solar.DatCom.SolarAccess.Properties.Settings();
             // The ChangedLng flag is consumed here and saved back as false, so only the first

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Threading;
 
@@ -13,7 +14,8 @@ namespace Torvavel.LocalNetV3.Shared
 	public static class SingletonApp
 	{
 		private static Mutex mutex;
-		private static FileStream lockFile;
+		// the file locks this process holds, for its lifetime
+		private static readonly List<FileStream> lockFiles = new List<FileStream>();
 		private static readonly object lockObject = new object();
 
 		/// <summary>
@@ -63,21 +65,37 @@ namespace Torvavel.LocalNetV3.Shared
 					m.Close();
 					return false;
 				}
-				FileStream file = OpenLockFile(mutexName);
-				try
+				if (!TryLock(mutexName))
 				{
-					file.Lock(0, 1);
-				}
-				catch (IOException)
-				{
-					file.Dispose();
 					m.Close();
 					return false;
 				}
 				mutex = m;
-				lockFile = file;
 				return true;
 			}
+		}
+
+		/// <summary>
+		/// Locks the file of that name for the life of this process; false if another process
+		/// holds it. A program that keeps its own mutex uses this alone for other processes.
+		/// </summary>
+		public static bool TryLock(string name)
+		{
+			FileStream file = OpenLockFile(name);
+			try
+			{
+				file.Lock(0, 1);
+			}
+			catch (IOException)
+			{
+				file.Dispose();
+				return false;
+			}
+			lock (lockObject)
+			{
+				lockFiles.Add(file);
+			}
+			return true;
 		}
 
 		private static FileStream OpenLockFile(string name)
