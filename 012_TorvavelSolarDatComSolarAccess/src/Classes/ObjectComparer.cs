@@ -5,8 +5,8 @@ using System.Reflection;
 namespace Torvavel.Solar.DatCom.SolarAccess.Classes
 {
 	/// <summary>
-	/// Compares two objects by the values of the named public fields, the first name first; used
-	/// by Array.Sort, e.g. LnNodeInfo[] by "NodeType".
+	/// Compares two objects by the values of the named public fields or properties, the first name
+	/// first; used by Array.Sort, e.g. LnNodeInfo[] by "NodeType", menu items by "Text".
 	/// </summary>
 	public class ObjectComparer : IComparer
 	{
@@ -38,8 +38,11 @@ namespace Torvavel.Solar.DatCom.SolarAccess.Classes
 			FieldInfo field = obj.GetType().GetField(name, BindingFlags.Public | BindingFlags.Instance);
 			if (field != null)
 				return field.GetValue(obj);
+			PropertyInfo property = obj.GetType().GetProperty(name, BindingFlags.Public | BindingFlags.Instance);
+			if (property != null)
+				return property.GetValue(obj, null);
 
-			throw new ArgumentException("No field " + name + " in " + obj.GetType().FullName);
+			throw new ArgumentException("No field or property " + name + " in " + obj.GetType().FullName);
 		}
 	}
 }
