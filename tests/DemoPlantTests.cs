@@ -158,6 +158,10 @@ namespace Tests
                     idleEvent.AddEventHandler(null, idleHandler);
                     AppDomain.CurrentDomain.ExecuteAssembly(exePath);
                     idleEvent.RemoveEventHandler(null, idleHandler);
+                    // Main keeps its single-instance mutex, owned by this thread, for the life of the
+                    // process; released here, a later start in this process (MainWindowTests) runs.
+                    using (System.Threading.Mutex instance = System.Threading.Mutex.OpenExisting("Torvavel.Solar.DatCom.SolarAccess"))
+                        instance.ReleaseMutex();
                 }
                 finally
                 {
