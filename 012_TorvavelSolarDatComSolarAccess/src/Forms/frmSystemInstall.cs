@@ -20,9 +20,10 @@ namespace Torvavel.Solar.DatCom.SolarAccess.Forms
 
 		/// <summary>
 		/// Connection types as stored in CONNECTION: 2 serial (lncom), 3 modem (lntapi), 4 USB
-		/// (lnusb), TCP for a net over TCP or a datalogger reached by IP.
+		/// (lnusb), 5 for a net over TCP or a datalogger reached by IP (numbers, as the plant
+		/// export writes them).
 		/// </summary>
-		private static readonly string[] ConnectionTypes = new string[] { "4", "2", "3", "TCP" };
+		private static readonly string[] ConnectionTypes = new string[] { "4", "2", "3", "5" };
 		private static readonly string[] ConnectionTypeKeys = new string[] { "ConnectionUSB", "ConnectionCOM", "ConnectionModem", "ConnectionTCP" };
 
 		private readonly NHibernateDaoFactory daoFactory = new NHibernateDaoFactory();
