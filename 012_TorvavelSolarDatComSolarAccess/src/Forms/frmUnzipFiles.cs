@@ -89,8 +89,9 @@ namespace Torvavel.Solar.DatCom.SolarAccess.Forms
             
             // Success stays false unless this finished event arrives.
             success = e.success;
-            // The form hides rather than closes, so the caller can still read success afterwards.
-            this.Visible = false;
+            // Closing ends the modal dialog (Mono keeps the caller disabled after a hide); a closed
+            // modal form is not disposed, so the caller can still read success afterwards.
+            this.Close();
         }
 
     }
