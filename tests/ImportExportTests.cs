@@ -75,7 +75,8 @@ namespace Tests
         public void ExportedPlantsImportAsNewPlantsWithTheirValues()
         {
             DBPVSystem plantA = CreatePlant("IE A", 1000, "60", "61");
-            DBPVSystem plantB = CreatePlant("IE B", 2000, "60");
+            // a plant reached over TCP/IP, connection type 5 as frmSystemInstall stores it
+            DBPVSystem plantB = CreatePlant("IE B", 2000, "5", new[] { "60" });
 
             string archive = Export(true, new DateTime(), new DateTime(), null, plantA, plantB);
             ImportSystem imp;
@@ -99,6 +100,7 @@ namespace Tests
                 Assert.AreNotEqual(source.ID, imported.ID);
                 Assert.AreEqual(source.DataloggerID, imported.DataloggerID);
                 Assert.AreEqual("lntcp://127.0.0.1:50100", ((DBConnection)imported.ConnectionStrings[0]).ConnectionObject);
+                Assert.AreEqual(((DBConnection)source.ConnectionStrings[0]).ConnectionType, ((DBConnection)imported.ConnectionStrings[0]).ConnectionType);
                 Assert.AreEqual(source.Devices.Select(d => d.NodeType).ToArray(), imported.Devices.Select(d => d.NodeType).ToArray());
                 for (int i = 0; i < source.Devices.Count; i++)
                 {
@@ -207,8 +209,13 @@ namespace Tests
         /// </summary>
         private DBPVSystem CreatePlant(string name, int dayBase, params string[] nodeTypes)
         {
+            return CreatePlant(name, dayBase, "3", nodeTypes);
+        }
+
+        private DBPVSystem CreatePlant(string name, int dayBase, string connectionType, string[] nodeTypes)
+        {
             DBPVSystem plant = TestPlant.Create("ie." + DateTime.Now.Ticks, name + " " + DateTime.Now.Ticks);
-            TestPlant.AddConnection(plant, "3", "lntcp://127.0.0.1:50100");
+            TestPlant.AddConnection(plant, connectionType, "lntcp://127.0.0.1:50100");
             for (int i = 0; i < nodeTypes.Length; i++)
             {
                 DBDevice inverter = TestPlant.AddInverter(plant, nodeTypes[i], "FC", i, 3000);
