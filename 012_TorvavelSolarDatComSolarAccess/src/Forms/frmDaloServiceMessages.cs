@@ -99,7 +99,7 @@ namespace Torvavel.Solar.DatCom.SolarAccess.Forms
                 cboTimeZone.Items.Add(getTimeZone);
             }
 
-            cboTimeZone.DisplayMember = "tZone.Name";
+            cboTimeZone.DisplayMember = "Name";
         }
         private static void ShowMessageBox(string text, MessageBoxIcon icon)
         {

@@ -682,7 +682,7 @@ namespace Torvavel.Solar.DatCom.SolarAccess.Forms
                 // DisplayMember is set with the handler detached so the change cannot trigger a
                 // date reload.
                 this.cboSystem.SelectedIndexChanged -= cboSystem_SelectedIndexChanged;
-                this.cboSystem.DisplayMember = "system.Name";
+                this.cboSystem.DisplayMember = "Name";
                 this.cboSystem.SelectedIndexChanged += cboSystem_SelectedIndexChanged;
                 this.FindSystem(allSystems);
             }

@@ -460,12 +460,13 @@ namespace Torvavel.Solar.DatCom.SolarAccess.Forms {
             }
 			PVSystemModifiedEventArgs pvArgs = (PVSystemModifiedEventArgs) args;
 			PvSystem = pvArgs.PVSystem;
-			// Menu entries are matched by name, and every entry with that name gets the new object
-			// as its tag.
+			// Menu entries are matched by ID, and every entry with that ID gets the new object
+			// as its tag and its name as text.
 			foreach(ToolStripItem item in toolStripDropDownBtnSystem.DropDownItems){
 				DBPVSystem sys = (DBPVSystem)item.Tag;
-				if(sys.Name.Equals(((PVSystemModifiedEventArgs) args).PVSystem.Name)){
+				if(sys.ID == ((PVSystemModifiedEventArgs) args).PVSystem.ID){
 					item.Tag = ((PVSystemModifiedEventArgs) args).PVSystem; 
+					item.Text = ((PVSystemModifiedEventArgs) args).PVSystem.Name;
 					}
 				}
 			}

@@ -553,7 +553,9 @@ namespace Torvavel.Solar.DatCom.SolarAccess.Forms {
             timerTimeoutConnect.Dispose();
 
             // Window state and size are saved after all connections are released. This happens on
-            // every close, including a minimized or maximized state.
+            // every close, including a minimized or maximized state. Mono's provider writes every
+            // value, so the values other forms saved meanwhile are read first.
+            userSettings.Reload();
             userSettings.WindowState = WindowState;
             userSettings.WindowSize = Size;
             userSettings.Save();

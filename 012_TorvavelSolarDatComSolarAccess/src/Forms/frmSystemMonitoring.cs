@@ -337,7 +337,7 @@ namespace Torvavel.Solar.DatCom.SolarAccess.Forms
             energyReport = new EnergyReport(ResourceText.GetString("FirstDayOfTheMonth"), "Month");
             cboEnergyReport.Items.Add(energyReport);
             cboEnergyReport.SelectedIndexChanged -= new EventHandler(cboEnergyReport_SelectedIndexChanged);
-            cboEnergyReport.DisplayMember = "eReport.text";
+            cboEnergyReport.DisplayMember = "text";
             cboEnergyReport.ValueMember = "eReport.val";
             cboEnergyReport.SelectedIndexChanged += new EventHandler(cboEnergyReport_SelectedIndexChanged);
         }
@@ -400,7 +400,7 @@ namespace Torvavel.Solar.DatCom.SolarAccess.Forms
                     cboCurrency.SelectedIndex = -1;
                 }
             }
-            cboCurrency.DisplayMember = "currency.Code";
+            cboCurrency.DisplayMember = "Code";
             cboCurrency.SelectedIndexChanged += new EventHandler(cboCurrency_SelectedIndexChanged);
             cboCurrency.TextChanged += new EventHandler(cboCurrency_TextChanged);
 			txtBoxYield.TextChanged -= new EventHandler(txtBoxYield_TextChanged);
@@ -2049,7 +2049,8 @@ namespace Torvavel.Solar.DatCom.SolarAccess.Forms
 				// rejects.
 				String[] recipients = this.txtBoxRecipient.Text.Split(';');
                 
-                MailMessage message = new MailMessage();
+                // .NET gives an unset Body as ""; Mono keeps null, which its SmtpClient cannot send.
+                MailMessage message = new MailMessage() { Body = String.Empty };
                 message.From = from;
                 foreach (string recipient in recipients)
                 {
@@ -2108,7 +2109,7 @@ namespace Torvavel.Solar.DatCom.SolarAccess.Forms
 
                         String[] recipients = this.txtBoxRecipient.Text.Split(';');
 
-                        MailMessage message = new MailMessage();
+                        MailMessage message = new MailMessage() { Body = String.Empty };
                         message.From = from;
                         foreach (string recipient in recipients)
                         {
@@ -2146,7 +2147,7 @@ namespace Torvavel.Solar.DatCom.SolarAccess.Forms
 
                         String[] recipients = this.txtBoxRecipient.Text.Split(';');
 
-                        MailMessage message = new MailMessage();
+                        MailMessage message = new MailMessage() { Body = String.Empty };
                         message.From = from;
                         foreach (string recipient in recipients)
                         {
@@ -2250,7 +2251,7 @@ namespace Torvavel.Solar.DatCom.SolarAccess.Forms
 
                 String[] recipients = this.txtBoxSolarweb.Text.Split(';');
 
-                MailMessage message = new MailMessage();
+                MailMessage message = new MailMessage() { Body = String.Empty };
                 message.From = from;
                 foreach (string recipient in recipients)
                 {
@@ -2297,7 +2298,7 @@ namespace Torvavel.Solar.DatCom.SolarAccess.Forms
 
                         String[] recipients = this.txtBoxSolarweb.Text.Split(';');
 
-                        MailMessage message = new MailMessage();
+                        MailMessage message = new MailMessage() { Body = String.Empty };
                         message.From = from;
                         foreach (string recipient in recipients)
                         {
@@ -2335,7 +2336,7 @@ namespace Torvavel.Solar.DatCom.SolarAccess.Forms
 
                         String[] recipients = this.txtBoxSolarweb.Text.Split(';');
 
-                        MailMessage message = new MailMessage();
+                        MailMessage message = new MailMessage() { Body = String.Empty };
                         message.From = from;
                         foreach (string recipient in recipients)
                         {

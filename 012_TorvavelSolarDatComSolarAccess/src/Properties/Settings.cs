@@ -9,7 +9,7 @@ namespace Torvavel.Solar.DatCom.SolarAccess.Properties
 	/// <summary>
 	/// The user's settings of SolarAccess (per user, kept by the settings provider beside the
 	/// user's profile): the language, the main window's state and size, the mail configuration
-	/// and the start page's image. The defaults stand in app.config's userSettings as well.
+	/// and the start page's image. The defaults stand here only (see app.config).
 	/// </summary>
 	internal sealed class Settings : ApplicationSettingsBase
 	{
