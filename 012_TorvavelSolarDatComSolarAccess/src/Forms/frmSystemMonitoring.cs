@@ -382,6 +382,8 @@ namespace Torvavel.Solar.DatCom.SolarAccess.Forms
             IList<DBCurrency> currencys = dao.GetCurrencyDao().GetAll();
             cboCurrency.TextChanged -= new EventHandler(cboCurrency_TextChanged);
             cboCurrency.SelectedIndexChanged -= new EventHandler(cboCurrency_SelectedIndexChanged);
+            // Set before an item is selected: Mono's ComboBox keeps the text of the selection.
+            cboCurrency.DisplayMember = "Code";
             foreach (DBCurrency c in currencys)
             {
                 cboCurrency.Items.Add(c);
@@ -400,7 +402,6 @@ namespace Torvavel.Solar.DatCom.SolarAccess.Forms
                     cboCurrency.SelectedIndex = -1;
                 }
             }
-            cboCurrency.DisplayMember = "Code";
             cboCurrency.SelectedIndexChanged += new EventHandler(cboCurrency_SelectedIndexChanged);
             cboCurrency.TextChanged += new EventHandler(cboCurrency_TextChanged);
 			txtBoxYield.TextChanged -= new EventHandler(txtBoxYield_TextChanged);
