@@ -367,6 +367,8 @@ namespace Torvavel.Solar.DatCom.SolarAccess.Forms
                     log.Info("DisconnecLnServer thorows an exception");
                 }
                 cInfo = (CultureInfo)this.toolStripCboLanguage.ComboBox.Items[(this.toolStripCboLanguage.ComboBox.SelectedIndex)];
+                // Mono's provider writes every value: the values other forms saved meanwhile are read first.
+                this.userSettings.Reload();
                 this.userSettings.CultureInformation = cInfo;
                 this.userSettings.ChangedLng = true;
                 this.userSettings.Save();
