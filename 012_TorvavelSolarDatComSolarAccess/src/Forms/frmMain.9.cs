@@ -240,13 +240,25 @@ namespace Torvavel.Solar.DatCom.SolarAccess.Forms
         }
 
         /// <summary>
+        /// Hands a document or URL to the shell, as Process.Start does on Windows. Mono 6.8 on Linux
+        /// throws Win32Exception there instead of handing it to xdg-open, so xdg-open is started.
+        /// </summary>
+        private static void StartWithShell(string fileOrUrl)
+        {
+            if (Environment.OSVersion.Platform != PlatformID.Unix)
+                Process.Start(fileOrUrl);
+            else
+                Process.Start(new ProcessStartInfo("xdg-open", "\"" + fileOrUrl + "\"") { UseShellExecute = false });
+        }
+
+        /// <summary>
         /// A failure to open the browser is ignored and not reported to the user.
         /// </summary>
         private void ToolStripMenuItemWWW_Click(object sender, EventArgs e)
         {
             try
             {
-                System.Diagnostics.Process.Start("http://www.vendor.example/");
+                StartWithShell("http://www.vendor.example/");
             }
             catch (Exception)
             {
@@ -286,7 +298,7 @@ namespace Torvavel.Solar.DatCom.SolarAccess.Forms
             
             try
             {
-                p.Start();
+                StartWithShell(p.StartInfo.FileName);
             }
             catch (Exception)
             {
@@ -325,7 +337,7 @@ namespace Torvavel.Solar.DatCom.SolarAccess.Forms
             {
                 // The chosen file is opened with its associated program. An exception here is not
                 // caught, and the timer would then stay stopped.
-                System.Diagnostics.Process.Start(openFileDialogEnergyReport.FileName);
+                StartWithShell(openFileDialogEnergyReport.FileName);
             }
 
             EnableAndStartTimerAutoDownload();
@@ -390,7 +402,7 @@ namespace Torvavel.Solar.DatCom.SolarAccess.Forms
 
             if (openFileDialogEnergyReport.ShowDialog() == DialogResult.OK)
             {
-                System.Diagnostics.Process.Start(openFileDialogEnergyReport.FileName);
+                StartWithShell(openFileDialogEnergyReport.FileName);
             }
 
             EnableAndStartTimerAutoDownload();
