@@ -100,19 +100,16 @@ namespace Torvavel.Solar.DatCom.SolarAccess
             switch (view)
             {
                 case PointOfView.Month:
-                case PointOfView.Monthly:
                     max = chartValues.GetDayMaxValue(alltogether, kwp, channels);
                     if (avg)
                         min = chartValues.GetDayMinAvgValue(channels);
                     break;
                 case PointOfView.Year:
-                case PointOfView.Yearly:
                     max = chartValues.GetMonthMaxValue(alltogether, kwp, channels);
                     if (avg)
                         min = chartValues.GetMonthMinAvgValue(channels);
                     break;
                 case PointOfView.Total:
-                case PointOfView.Overall:
                     max = chartValues.GetYearMaxValue(alltogether, kwp, channels);
                     if (avg)
                         min = chartValues.GetYearMinAvgValue(channels);

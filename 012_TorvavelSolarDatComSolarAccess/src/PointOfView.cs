@@ -1,10 +1,10 @@
 namespace Torvavel.Solar.DatCom.SolarAccess
 {
     /// <summary>
-    /// The time span a chart shows. The start page and the draw objects use Day, Month, Year,
-    /// Total, Interday (a day's detail values) and HourLastDay; the archive form walks
+    /// The time span a chart shows. The start page and the draw objects use Day (a day's detail
+    /// values), Month, Year, Total, Interday and HourLastDay; the archive form walks
     /// Minutes -> Month -> Year -> Overall; the park form uses Daily, Monthly, Yearly, Total and
-    /// ThreeDays.
+    /// ThreeDays. The names of one view are one value, so ChartStuff's switches know them all.
     /// </summary>
     public enum PointOfView
     {
@@ -14,11 +14,12 @@ namespace Torvavel.Solar.DatCom.SolarAccess
         Total,
         Interday,
         HourLastDay,
-        Minutes,
-        Overall,
-        Daily,
-        Monthly,
-        Yearly,
-        ThreeDays
+        ThreeDays,
+
+        // Names the archive and park forms use for the views above.
+        Minutes = Day, Daily = Day,
+        Monthly = Month,
+        Yearly = Year,
+        Overall = Total
     }
 }
