@@ -385,9 +385,9 @@ namespace Torvavel.Solar.DatCom.SolarAccess.Classes
                 ValuesDataSet.MyDataRow vdr = (ValuesDataSet.MyDataRow)dr;
                 this.MinMaxPoints = new List<ChartMinMaxDataPoints>();
 
-                // Interday shows the stored detail values. Every other view shows the daily
-                // aggregates.
-                if (View == PointOfView.Interday) 
+                // Day (ChartStuff's detail view) and Interday show the stored detail values.
+                // Every other view shows the day, month or year aggregates.
+                if (View == PointOfView.Day || View == PointOfView.Interday) 
                 {
                     DetailValueDataSet.ValueDataTable dvdt = vdr.DetailValues;
                     foreach (DetailValueDataSet.ValueDataRow dvdr in dvdt)

@@ -561,13 +561,13 @@ namespace Torvavel.Solar.DatCom.SolarAccess.Forms
             // its own series.
             if (Alltogether)
             {
-                cStuff.ListDrawObjects.Add(new DrawChannelObject(m_channels, begin, end));
+                cStuff.ListDrawObjects.Add(new DrawChannelObject(m_channels, begin, end) { View = view });
             }
             else
             {
                 foreach (DBChannelDescription channel in m_channels)
                 {
-                    cStuff.ListDrawObjects.Add(new DrawChannelObject(channel, begin, end));
+                    cStuff.ListDrawObjects.Add(new DrawChannelObject(channel, begin, end) { View = view });
                 }
 
                 // A note belongs to one channel, one device or the plant, so the editor is hidden
