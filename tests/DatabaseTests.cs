@@ -110,7 +110,7 @@ namespace Tests
 
             Assert.AreEqual(3, dao.QueryDeviceWerte(dayChannel.ID, Day, Day.AddDays(2)).Count);
             Assert.AreEqual(20, dao.QueryChartValues(dayChannel.ID, Day, Day.AddDays(2))[1].YValue);
-            Assert.AreEqual(102, dao.QueryMaxValue(dayChannel.ID));
+            Assert.AreEqual(30, dao.QueryMaxValue(dayChannel.ID), "the largest day sum");
             Assert.AreEqual(Day.AddDays(2), dao.QueryMaxDate(dayChannel.ID));
             Assert.AreEqual(30, dao.QuerySumValue(dayChannel.ID, Day.AddDays(2)));
             Assert.AreEqual(Day.AddDays(1), dao.QueryMinMaxDateFromRange(dayChannel.ID, Day.AddDays(1), Day.AddDays(5)).MinDate);
@@ -148,7 +148,7 @@ namespace Tests
             ILogMonthValuesDao months = factory.GetLogMonthValuesDao();
             Assert.AreEqual(2, months.QueryDeviceValues(dayChannel.ID, Day).Count);
             Assert.AreEqual(601, months.QueryYearReport(dayChannel.ID, Day).Sum);
-            Assert.AreEqual(8, months.QueryMaxValue(dayChannel.ID));
+            Assert.AreEqual(301, months.QueryMaxValue(dayChannel.ID), "the largest month sum");
             IList parkMonths = months.QueryParkMonthValues(plant.ID, 0, Day, Day.AddMonths(1));
             Assert.AreEqual(301, ((DBParkMonthValues)parkMonths[1]).SumValue);
 

@@ -84,7 +84,8 @@ namespace Torvavel.Solar.DatCom.SolarAccess
         /// <summary>
         /// The highest and lowest value the channels reach in the view's time span (Day: the
         /// detail values; Month: the day values; Year: the month values; Total: the year values),
-        /// in the unit that suits the highest. With alltogether the channels' values are summed;
+        /// in the unit that suits the highest: the largest sum, or for units shown as averages the
+        /// largest average, as the chart draws them. With alltogether the channels' values are summed;
         /// with kwp they are divided by the plant's kWp (see ChartValues). The lowest value is
         /// only asked for units shown as averages; summed units start at 0.
         /// </summary>
@@ -100,17 +101,17 @@ namespace Torvavel.Solar.DatCom.SolarAccess
             switch (view)
             {
                 case PointOfView.Month:
-                    max = chartValues.GetDayMaxValue(alltogether, kwp, channels);
+                    max = avg ? chartValues.GetDayMaxAvgValue(channels) : chartValues.GetDayMaxValue(alltogether, kwp, channels);
                     if (avg)
                         min = chartValues.GetDayMinAvgValue(channels);
                     break;
                 case PointOfView.Year:
-                    max = chartValues.GetMonthMaxValue(alltogether, kwp, channels);
+                    max = avg ? chartValues.GetMonthMaxAvgValue(channels) : chartValues.GetMonthMaxValue(alltogether, kwp, channels);
                     if (avg)
                         min = chartValues.GetMonthMinAvgValue(channels);
                     break;
                 case PointOfView.Total:
-                    max = chartValues.GetYearMaxValue(alltogether, kwp, channels);
+                    max = avg ? chartValues.GetYearMaxAvgValue(channels) : chartValues.GetYearMaxValue(alltogether, kwp, channels);
                     if (avg)
                         min = chartValues.GetYearMinAvgValue(channels);
                     break;
