@@ -21,6 +21,7 @@ namespace Dundas.Charting.WinControl
 
         /// <summary>
         /// Prints the chart; with showPrintDialog the user picks the printer first and may cancel.
+        /// Without a printer it shows a message instead.
         /// </summary>
         public void Print(bool showPrintDialog)
         {
@@ -40,7 +41,16 @@ namespace Dundas.Charting.WinControl
                         }
                     }
                 }
-                document.Print();
+                try
+                {
+                    document.Print();
+                }
+                catch (InvalidPrinterException e)
+                {
+                    // No printer is installed: answered with a message, as the Windows print
+                    // dialog does, and the program goes on.
+                    MessageBox.Show(m_Chart.FindForm(), e.Message, "Print", MessageBoxButtons.OK, MessageBoxIcon.Information);
+                }
             }
         }
 
