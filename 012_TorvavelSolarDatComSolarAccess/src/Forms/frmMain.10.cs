@@ -434,8 +434,12 @@ namespace Torvavel.Solar.DatCom.SolarAccess.Forms
 						try
 						{
 							ClearDatabase clearDatabase = new ClearDatabase();
-							// Only the first channel description of the node is cleared.
+							// The node holds the channel's sum description; the import also keeps the
+							// channel's detail values under a detail description, which is cleared too.
 							clearDatabase.ClearDBChannel(dbChannelDescriptions[0]);
+							DBChannelDescription detailChannel = deviceToDelete.GetChannelDescription(dbChannelDescriptions[0], "detail");
+							if (detailChannel != null)
+								clearDatabase.ClearDBChannel(detailChannel);
 						}
 						catch (Exception)
 						{
