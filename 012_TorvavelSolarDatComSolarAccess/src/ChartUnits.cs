@@ -85,9 +85,9 @@ namespace Torvavel.Solar.DatCom.SolarAccess
         /// The highest and lowest value the channels reach in the view's time span (Day: the
         /// detail values; Month: the day values; Year: the month values; Total: the year values),
         /// in the unit that suits the highest: the largest sum, or for units shown as averages the
-        /// largest average, as the chart draws them. With alltogether the channels' values are summed;
-        /// with kwp they are divided by the plant's kWp (see ChartValues). The lowest value is
-        /// only asked for units shown as averages; summed units start at 0.
+        /// largest average, as the chart draws them. With alltogether the channels' values are
+        /// summed; with kwp they are divided by the plant's kWp (see ChartValues). The lowest value
+        /// is only asked for units shown as averages; summed units start at 0.
         /// </summary>
         public MinMaxValueAndUnit GetAxisYMaxAndAxisYMin(DBChannelDescription[] channels, PointOfView view, bool alltogether, bool kwp)
         {
