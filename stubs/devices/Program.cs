@@ -6,9 +6,13 @@
 // lntcp://127.0.0.1:<port> (002's TcpRouter) reaches it, one net per connection.
 //
 //   mono DeviceStandIn.exe [port] [--password PW] [--admin-password PW] [--dalo-id UNIT.SERIAL]
-//                          [--days N] [--verbose]
+//                          [--days N] [--ip-port N] [--http-port N] [--verbose]
 //
 //   port              TCP port on 127.0.0.1, default 50010
+//   --ip-port         the datalogger's own port, for a plant whose connection is its IP address
+//                     (LocalNetv3TCP's SecuredTcpClient), default 50011: the client sends "LNV3" and
+//                     a challenge of 8 bytes, the datalogger sends them back, then the frames follow
+//   --http-port       the datalogger's web pages (WebPages.cs) on 127.0.0.1, default 80
 //   --password        the datalogger's user password (empty: none; then the datalogger asks no
 //                     PC node for one and takes any password)
 //   --admin-password  the datalogger's admin (master) password (empty: master password not active)
@@ -29,8 +33,10 @@
 // BigDataReceiverAsync); it can read and change the plant's state (e.g. plant.Datalogger.UserPassword,
 // AdminPassword). It runs under the plant's lock on the connection's receive thread.
 using System;
+using System.IO;
 using System.Net;
 using System.Net.Sockets;
+using System.Text;
 using System.Threading;
 
 namespace Torvavel.DeviceStandIn
@@ -42,6 +48,8 @@ namespace Torvavel.DeviceStandIn
 		public string AdminPassword = "";
 		public string DaloId = "5.66051";
 		public int Days = 14;
+		public int IpPort = 50011;
+		public int HttpPort = 80;
 		public bool Verbose;
 
 		public static Options Parse(string[] args)
@@ -55,6 +63,8 @@ namespace Torvavel.DeviceStandIn
 					case "--admin-password": o.AdminPassword = args[++i]; break;
 					case "--dalo-id": o.DaloId = args[++i]; break;
 					case "--days": o.Days = int.Parse(args[++i]); break;
+					case "--ip-port": o.IpPort = int.Parse(args[++i]); break;
+					case "--http-port": o.HttpPort = int.Parse(args[++i]); break;
 					case "--verbose": o.Verbose = true; break;
 					default: o.Port = int.Parse(args[i]); break;
 				}
@@ -74,7 +84,7 @@ namespace Torvavel.DeviceStandIn
 			}
 			catch (Exception)
 			{
-				Console.Error.WriteLine("usage: DeviceStandIn.exe [port] [--password PW] [--admin-password PW] [--dalo-id UNIT.SERIAL] [--days N] [--verbose]");
+				Console.Error.WriteLine("usage: DeviceStandIn.exe [port] [--password PW] [--admin-password PW] [--dalo-id UNIT.SERIAL] [--days N] [--ip-port N] [--http-port N] [--verbose]");
 				return 2;
 			}
 			Plant plant = new Plant(options);
@@ -89,6 +99,21 @@ namespace Torvavel.DeviceStandIn
 				return 1;
 			}
 			Console.WriteLine("DeviceStandIn listens on 127.0.0.1:{0} (net URL lntcp://127.0.0.1:{0})", options.Port);
+			try
+			{
+				TcpListener ipListener = new TcpListener(IPAddress.Loopback, options.IpPort);
+				ipListener.Start();
+				Thread ipAccept = new Thread(() => AcceptVerified(ipListener, plant, options.Verbose));
+				ipAccept.IsBackground = true;
+				ipAccept.Start();
+				Console.WriteLine("DeviceStandIn listens on 127.0.0.1:{0} (the datalogger's own port)", options.IpPort);
+				new WebPages(plant).Start(options.HttpPort);
+				Console.WriteLine("DeviceStandIn serves the datalogger's web pages on http://127.0.0.1:{0}/", options.HttpPort);
+			}
+			catch (Exception e)
+			{
+				Console.Error.WriteLine("DeviceStandIn: the path by IP address is not served: " + e.Message);
+			}
 			// the sums since the plant was installed, computed once before the first request needs them
 			SolarModel.Since(SolarModel.InstallDate, plant.Now);
 			while (true)
@@ -97,6 +122,44 @@ namespace Torvavel.DeviceStandIn
 				socket.NoDelay = true;
 				Console.WriteLine("Connected: " + socket.RemoteEndPoint);
 				new Link(plant, socket, options.Verbose).Start();
+			}
+		}
+
+		/// <summary>
+		/// The datalogger's own port: a connection is verified (its first 12 bytes, "LNV3" and the
+		/// challenge, go back unchanged) before the bus is played on it as on the lntcp port.
+		/// </summary>
+		private static void AcceptVerified(TcpListener listener, Plant plant, bool verbose)
+		{
+			while (true)
+			{
+				Socket socket = listener.AcceptSocket();
+				socket.NoDelay = true;
+				Console.WriteLine("Connected by IP: " + socket.RemoteEndPoint);
+				try
+				{
+					socket.ReceiveTimeout = 10000;
+					byte[] hello = new byte[12];
+					int n = 0;
+					while (n < hello.Length)
+					{
+						int r = socket.Receive(hello, n, hello.Length - n, SocketFlags.None);
+						if (r <= 0)
+							throw new SocketException((int)SocketError.ConnectionReset);
+						n += r;
+					}
+					if (Encoding.ASCII.GetString(hello, 0, 4) != "LNV3")
+						throw new InvalidDataException("not verified");
+					socket.ReceiveTimeout = 0;
+					socket.Send(hello);
+				}
+				catch (Exception e)
+				{
+					Console.WriteLine("Disconnected (" + e.Message + ")");
+					socket.Close();
+					continue;
+				}
+				new Link(plant, socket, verbose).Start();
 			}
 		}
 	}
