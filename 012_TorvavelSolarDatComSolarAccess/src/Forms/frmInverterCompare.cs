@@ -745,6 +745,7 @@ namespace Torvavel.Solar.DatCom.SolarAccess.Forms
                     reader.XmlResolver = null;
                     var doc = new XmlDocument();
                     doc.Load(reader);
+                    result.Close();
                     factory = InverterCompareXMLFactory.Instance(doc);
                     comparedata = factory.GetInverterCompare();
                     factory.setInstanceToNull();
@@ -834,6 +835,7 @@ namespace Torvavel.Solar.DatCom.SolarAccess.Forms
                         reader.XmlResolver = null;
                         var doc = new XmlDocument();
                         doc.Load(reader);
+                        result.Close();
                         factory = InverterCompareXMLFactory.Instance(doc);
                         comparedata = factory.GetInverterCompare();
                         factory.setInstanceToNull();

@@ -226,8 +226,8 @@ namespace Torvavel.Solar.DatCom.SolarAccess.Forms {
 			// window to the offline state and clears the navigation flags.
 			UnloadFormConnecting();
             if ( node != null ) {
-                // The net object is kept here, so a later reconnect can reuse it. The archive tree
-                // is rebuilt in offline mode.
+                // The net object is kept here; the next connect (StartLnClient) releases it. The
+                // archive tree is rebuilt in offline mode.
                 DisconnectLnServerWithoutDisposingNet();
                 CreateArchiveTree(true);
             }
@@ -431,6 +431,22 @@ namespace Torvavel.Solar.DatCom.SolarAccess.Forms {
         }
         public void StartLnClient() {
 			statusBarPanel1.Text = ResourceText.GetString("Offline");
+            // The client and net that DisconnectLnServerWithoutDisposingNet kept are released first:
+            // while a client holds it, the server hands that net out again for its URL, and the net
+            // of a datalogger reached by IP never connects its socket again. That connection is
+            // over, so the new client's first notification (no server yet) must not end this one.
+            if (lnClient != null) {
+                wasOnline = false;
+                lnClient.LocalNetServerChanged -= this.lnClient_LocalNetServerChanged;
+                try {
+                    if (net != null)
+                        net.Dispose();
+                } catch (Exception) {
+                    log.Info("Net could not be disposed");
+                }
+                net = null;
+                lnClient.Dispose();
+            }
             lnClient = new LnClientServices();
             lnClient.LocalNetServerChanged+=new LocalNetServerChangedHandler(this.lnClient_LocalNetServerChanged);
         }

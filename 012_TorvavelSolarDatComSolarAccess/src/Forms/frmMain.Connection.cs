@@ -98,8 +98,8 @@ namespace Torvavel.Solar.DatCom.SolarAccess.Forms
 		}
 
 		/// <summary>
-		/// Like DisconnectLnServer, but the net object is kept (it reported itself inactive and
-		/// may come back).
+		/// Like DisconnectLnServer, but the net object and the LocalNet client are kept (the net
+		/// reported itself inactive); StartLnClient releases them on the next connect.
 		/// </summary>
 		private void DisconnectLnServerWithoutDisposingNet()
 		{

@@ -441,13 +441,13 @@ namespace Torvavel.Solar.DatCom.SolarAccess.Forms
 							return;
 						}
 
-						// If the net is already active, the handler is called directly, because
-						// subscribing afterwards would miss the transition that has already
-						// happened.
+						// The handler is subscribed before the net is asked whether it is active
+						// already: a net that turns active in between still reaches it (it creates
+						// the node only once).
+						net.StatusChanged += myNet_onStatusChanged;
+
 						if (net.IsActive)
 							myNet_onStatusChanged(this, new StatusChangedArgs(true));
-
-						net.StatusChanged += myNet_onStatusChanged;
 
 					}
 			}
@@ -569,10 +569,10 @@ namespace Torvavel.Solar.DatCom.SolarAccess.Forms
 				}
 				try
 				{
+					net.StatusChanged += myNet_onStatusChanged;
+
 					if (net.IsActive)
 						myNet_onStatusChanged(this, new StatusChangedArgs(true));
-
-					net.StatusChanged += myNet_onStatusChanged;
 				}
 				catch
 				{
