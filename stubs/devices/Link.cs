@@ -31,6 +31,12 @@ namespace Torvavel.DeviceStandIn
 		private readonly Dictionary<int, BigDataSender> bigData = new Dictionary<int, BigDataSender>();
 		private volatile bool closed;
 
+		/// <summary>
+		/// False on the datalogger's own port (a plant reached by its IP address): there its web
+		/// server asks for the user password (reauth.html), the bus does not.
+		/// </summary>
+		public bool AsksForPasswords = true;
+
 		public Link(Plant plant, Socket socket, bool verbose)
 		{
 			this.plant = plant;
@@ -152,7 +158,8 @@ namespace Torvavel.DeviceStandIn
 			{
 				foreach (Frame f in plant.BusInitFrames())
 					Send(f);
-				AskForPasswords();
+				if (AsksForPasswords)
+					AskForPasswords();
 				Thread.Sleep(BusInitInterval);
 			}
 		}

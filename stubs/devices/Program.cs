@@ -11,7 +11,8 @@
 //   port              TCP port on 127.0.0.1, default 50010
 //   --ip-port         the datalogger's own port, for a plant whose connection is its IP address
 //                     (LocalNetv3TCP's SecuredTcpClient), default 50011: the client sends "LNV3" and
-//                     a challenge of 8 bytes, the datalogger sends them back, then the frames follow
+//                     a challenge of 8 bytes, the datalogger sends them back, then the frames follow;
+//                     there the web server asks for the user password (reauth.html), the bus does not
 //   --http-port       the datalogger's web pages (WebPages.cs) on 127.0.0.1, default 80
 //   --password        the datalogger's user password (empty: none; then the datalogger asks no
 //                     PC node for one and takes any password)
@@ -159,7 +160,9 @@ namespace Torvavel.DeviceStandIn
 					socket.Close();
 					continue;
 				}
-				new Link(plant, socket, verbose).Start();
+				Link link = new Link(plant, socket, verbose);
+				link.AsksForPasswords = false;
+				link.Start();
 			}
 		}
 	}
