@@ -243,7 +243,7 @@ namespace Torvavel.Solar.DatCom.SolarAccess.Forms
         /// Hands a document or URL to the shell, as Process.Start does on Windows. Mono 6.8 on Linux
         /// throws Win32Exception there instead of handing it to xdg-open, so xdg-open is started.
         /// </summary>
-        private static void StartWithShell(string fileOrUrl)
+        internal static void StartWithShell(string fileOrUrl)
         {
             if (Environment.OSVersion.Platform != PlatformID.Unix)
                 Process.Start(fileOrUrl);

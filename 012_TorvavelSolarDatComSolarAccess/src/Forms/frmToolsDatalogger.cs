@@ -60,12 +60,7 @@ namespace Torvavel.Solar.DatCom.SolarAccess.Forms
 		{
 			try
 			{
-				// Mono 6.8 on Linux throws Win32Exception for a URL instead of handing it to the
-				// desktop's opener, as Windows does; there xdg-open is started.
-				if (Environment.OSVersion.Platform != PlatformID.Unix)
-					Process.Start(PageUrl);
-				else
-					Process.Start(new ProcessStartInfo("xdg-open", "\"" + PageUrl + "\"") { UseShellExecute = false });
+				frmMain.StartWithShell(PageUrl);
 			}
 			catch (Exception ex)
 			{
