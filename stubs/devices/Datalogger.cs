@@ -50,7 +50,7 @@ namespace Torvavel.DeviceStandIn
 		public Datalogger(Plant plant, Options options)
 			: base(plant, 1, 0xFE, "Datalogger")
 		{
-			version = 4; subVersion = 2; build = 17;
+			version = 5; subVersion = 2; build = 17;
 			UserPassword = options.Password;
 			AdminPassword = options.AdminPassword;
 			FlashDays = options.Days;
@@ -59,6 +59,20 @@ namespace Torvavel.DeviceStandIn
 			Serial = int.Parse(id[1]) & 0xFFFFFF;
 			LoggingChannels[96] = 0x80 | 15;
 			LoggingChannels[51] = 0x80 | 15;
+		}
+
+		/// <summary>
+		/// The modules the program reads of the datalogger's version: the board (type 1, "2.0B"), the
+		/// firmware (type 2) and the LocalNet id (type 3: the unit as version, the serial's low two bytes
+		/// swapped as assembly version and its high byte as sub version, as HandleComponents.CalculateID
+		/// reads them back).
+		/// </summary>
+		protected override byte[] VersionOf(byte? subNt)
+		{
+			return VersionPayload(Name, version, subVersion, build,
+				new Module(1, NodeType, 1, 2, 0, 1, "Board"),
+				new Module(2, NodeType, 2, version, subVersion, build, Name + " firmware"),
+				new Module(3, NodeType, 3, Unit, (byte)(Serial >> 16), (ushort)((Serial & 0xFF) << 8 | (Serial >> 8) & 0xFF), "LocalNet id"));
 		}
 
 		/// <summary>Id starting with 252: an old datalogger, whose download uses the old big data protocol.</summary>

@@ -6,7 +6,7 @@ using System.Collections.Generic;
 namespace Torvavel.DeviceStandIn
 {
 	/// <summary>
-	/// A string control with four measuring elements (sub nodes 1-4, device type 1), five string lines
+	/// A string control (device type FE) with four measuring elements (sub nodes 1-4, device type 1), five string lines
 	/// each. Requests (the sub node is data[0]):
 	///   5A bus init {0, sender, 0} -> {0, sender, 0, (sub node, device type) x 3, 0}, then frames
 	///      {index, (sub node, device type) x up to 4[, 0]}; a frame shorter than 10 bytes is the last
@@ -45,7 +45,7 @@ namespace Torvavel.DeviceStandIn
 		private readonly SortedDictionary<byte, Element> elements = new SortedDictionary<byte, Element>();
 
 		public StringControl(Plant plant, byte nodeType)
-			: base(plant, nodeType, 0x01, "String Control")
+			: base(plant, nodeType, 0xFE, "String Control")
 		{
 			version = 2; subVersion = 1; build = 9;
 			for (byte sub = 1; sub <= 4; sub++)

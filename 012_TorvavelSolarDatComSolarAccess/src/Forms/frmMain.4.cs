@@ -424,6 +424,9 @@ namespace Torvavel.Solar.DatCom.SolarAccess.Forms
             drShowDevice["ITreeInfoObject"] = tioShowDevice;
             dsNodeStruct.Tables[0].Rows.Add(drShowDevice);
 
+            // The settings of each device and the datalogger's pages (through the config module).
+            CreateSettingsTreeView();
+
             this._dataProvider = new DataProviderDatabase();
             this._dataProvider.DataTable = dsNodeStruct.treeview_data;
             this.treeNavigateMain.DataSource = this._dataProvider;
