@@ -62,7 +62,7 @@ namespace Torvavel.Solar.DatCom.SolarAccess.Forms
             HandleComponents HandleComp = new HandleComponents();
             this.lblDaloIdVal.Text = string.Format("{0}.{1}",
                                     devModul.Version.ToString(),
-                                    HandleComp.CalculateID((byte)devModul.AssemblyVersion,devModul.SubVersion).ToString());
+                                    HandleComp.CalculateID(devModul.AssemblyVersion,devModul.SubVersion).ToString());
           }
         }
       }
