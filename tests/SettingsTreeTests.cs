@@ -1,0 +1,393 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Data;
+using System.Diagnostics;
+using System.Globalization;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Reflection;
+using NUnit.Framework;
+using Torvavel.LocalNetV3.Plugins.ConfigModule;
+using Torvavel.Solar.DatCom.Database;
+using Torvavel.Solar.DatCom.Resource;
+
+namespace Tests
+{
+    /// <summary>
+    /// The settings tree (012): the program (Main in out/, as MainWindowTests starts it) connects to
+    /// a plant on the device stand-in (an old datalogger, "252.x", whose connect asks no password)
+    /// through the LocalNet server; the connect builds the settings tree with a node per device kind
+    /// and, once the config module's refresh ended, the datalogger's pages. Then a string control's
+    /// limit (frmToolsStrctrl) and the inverters' logging interval (frmDaloLoop) are changed through
+    /// the forms' own save buttons and read back by a new form from the stand-in. The program must
+    /// not run meanwhile (its single-instance check).
+    /// </summary>
+    [TestFixture]
+    public class SettingsTreeTests
+    {
+        private const string ExeName = "Torvavel.Solar.DatCom.SolarAccess.exe";
+        private const string DaloId = "252.66051";
+
+        private DBPVSystem plant;
+        private Process standIn;
+        private Process lnServer;
+        private SettingsProbe.Outcome outcome;
+
+        [OneTimeSetUp]
+        public void ConnectTheProgram()
+        {
+            string outDir = FindOutFolder();
+            TcpListener free = new TcpListener(IPAddress.Loopback, 0);
+            free.Start();
+            int port = ((IPEndPoint)free.LocalEndpoint).Port;
+            free.Stop();
+            standIn = Start(Path.Combine(outDir, "DeviceStandIn.exe"), port + " --dalo-id " + DaloId, outDir);
+            string serverDir = Path.Combine(outDir, "Torvavel", "LocalNetV3");
+            lnServer = Start(Path.Combine(serverDir, "LocalNetServer.exe"), "", serverDir);
+
+            plant = TestPlant.Create(DaloId, "S12 Settings tree " + DateTime.Now.Ticks);
+            plant.Multiplicator = 1;
+            TestPlant.AddConnection(plant, "TCP", "lntcp://127.0.0.1:" + port);
+            TestPlant.Save(plant);
+
+            AppDomainSetup setup = new AppDomainSetup();
+            setup.ApplicationBase = outDir;
+            setup.ConfigurationFile = Path.Combine(outDir, ExeName + ".config");
+            AppDomain domain = AppDomain.CreateDomain("SolarAccess", null, setup);
+            string workingFolder = Environment.CurrentDirectory;
+            try
+            {
+                Environment.CurrentDirectory = outDir;
+                SettingsProbe probe = (SettingsProbe)domain.CreateInstanceFromAndUnwrap(typeof(SettingsProbe).Assembly.Location, typeof(SettingsProbe).FullName);
+                outcome = probe.Run(Path.Combine(outDir, ExeName), plant.Name);
+            }
+            finally
+            {
+                Environment.CurrentDirectory = workingFolder;
+                AppDomain.Unload(domain);
+            }
+        }
+
+        [OneTimeTearDown]
+        public void StopAll()
+        {
+            if (plant != null)
+                TestPlant.Delete(plant);
+            Stop(lnServer);
+            Stop(standIn);
+        }
+
+        [Test]
+        public void TheConnectBuildsANodePerDeviceKindAndTheDataloggersPages()
+        {
+            Assert.That(outcome, Is.Not.Null, "the main window did not open (does the program run already?)");
+            Assert.That(outcome.Error, Is.Null);
+            Dictionary<string, List<string>> tree = outcome.Children;
+            Assert.That(tree[ResourceText.GetString("frmMain.Settings")], Is.SupersetOf(new[]
+            {
+                ResourceText.GetString("Datalogger"), ResourceText.GetString("frmMain.Inverter"),
+                ResourceText.GetString("frmMain.Strctrl"), ResourceText.GetString("frmMain.Sensor"),
+                ResourceText.GetString("frmMain.PublicDisplay")
+            }));
+            Assert.That(tree[ResourceText.GetString("Datalogger")], Is.EquivalentTo(new[]
+            {
+                ResourceText.GetString("DaloPassword"), ResourceText.GetString("DaloTimeDate"), ResourceText.GetString("DaloSolarWeb"),
+                ResourceText.GetString("DaloEmail"), ResourceText.GetString("DaloService"), ResourceText.GetString("DataLoop"),
+                ResourceText.GetString("DaloModem"), ResourceText.GetString("DaloSMS"), ResourceText.GetString("DaloSysInfo")
+            }));
+            // the inverters appear twice (Present and Settings), the string control's measuring elements too
+            Assert.That(tree[ResourceText.GetString("frmMain.Inverter")], Has.Count.EqualTo(4));
+            Assert.That(tree[ResourceText.GetString("frmMain.Strctrl")], Has.Count.EqualTo(8)
+                .And.Contains(string.Format(ResourceText.GetString("frmMain.Strctrldevice"), 1)));
+            Assert.That(tree[ResourceText.GetString("frmMain.Sensor")], Is.EqualTo(new[] { string.Format(ResourceText.GetString("frmMain.Sk"), 0) }));
+            Assert.That(tree[ResourceText.GetString("frmMain.PublicDisplay")], Is.EqualTo(new[] { string.Format(ResourceText.GetString("frmMain.PublicDisplayDevice"), 0) }));
+        }
+
+        [Test]
+        public void TheStringControlsLimitIsWrittenAndReadBack()
+        {
+            Assert.That(outcome, Is.Not.Null, "the main window did not open (does the program run already?)");
+            Assert.That(outcome.Error, Is.Null);
+            Assert.That(outcome.LimitBefore, Is.EqualTo(12.ToString(CultureInfo.CurrentCulture)));
+            Assert.That(outcome.LimitBox, Is.EqualTo(ResourceText.GetString("ChangesAssumed")));
+            Assert.That(outcome.LimitAfter, Is.EqualTo(7.25.ToString(CultureInfo.CurrentCulture)));
+        }
+
+        [Test]
+        public void TheDataloggersLoggingIntervalIsWrittenAndReadBack()
+        {
+            Assert.That(outcome, Is.Not.Null, "the main window did not open (does the program run already?)");
+            Assert.That(outcome.Error, Is.Null);
+            // 15 minutes (index 2) to 5 minutes (index 0)
+            Assert.That(outcome.LoopBefore, Is.EqualTo(2));
+            Assert.That(outcome.LoopBox, Is.EqualTo(ResourceText.GetString("ChangesAssumed")));
+            Assert.That(outcome.LoopAfter, Is.EqualTo(0));
+        }
+
+        private static string FindOutFolder()
+        {
+            DirectoryInfo dir = new DirectoryInfo(TestContext.CurrentContext.TestDirectory);
+            while (dir != null && !File.Exists(Path.Combine(dir.FullName, "out", ExeName)))
+                dir = dir.Parent;
+            Assert.That(dir, Is.Not.Null, "out/" + ExeName + " is not built");
+            return Path.Combine(dir.FullName, "out");
+        }
+
+        private static Process Start(string exe, string args, string dir)
+        {
+            FileAssert.Exists(exe);
+            ProcessStartInfo psi = new ProcessStartInfo("mono", "\"" + exe + "\" " + args);
+            psi.UseShellExecute = false;
+            psi.WorkingDirectory = dir;
+            psi.RedirectStandardOutput = true;
+            Process p = Process.Start(psi);
+            p.OutputDataReceived += delegate { };
+            p.BeginOutputReadLine();
+            return p;
+        }
+
+        private static void Stop(Process p)
+        {
+            if (p == null)
+                return;
+            if (!p.HasExited)
+                p.Kill();
+            p.WaitForExit(10000);
+            p.Dispose();
+        }
+
+        /// <summary>
+        /// Lives in the program's domain and drives it on its UI thread with two timers (the forms
+        /// are reached by reflection: this project does not reference Windows Forms): one picks the
+        /// plant, waits for the tree and uses the forms; the other answers each message box the
+        /// forms show and keeps its text.
+        /// </summary>
+        public class SettingsProbe : MarshalByRefObject
+        {
+            private const BindingFlags Members = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Static;
+            private const string Forms = "System.Windows.Forms.{0}, System.Windows.Forms, Version=4.0.0.0, Culture=neutral, PublicKeyToken=b77a5c561934e089";
+
+            [Serializable]
+            public class Outcome
+            {
+                public Dictionary<string, List<string>> Children = new Dictionary<string, List<string>>();
+                public string LimitBefore, LimitAfter, LimitBox, Error;
+                public int LoopBefore = -1, LoopAfter = -1;
+                public string LoopBox;
+            }
+
+            private readonly Outcome outcome = new Outcome();
+            private Assembly program;
+            private Type mainType;
+            private object main;
+            private object driver, closer;
+            private int step;
+            private bool busy;
+            private string lastBox;
+            private readonly Stopwatch clock = Stopwatch.StartNew();
+
+            public Outcome Run(string exePath, string plantName)
+            {
+                this.plantName = plantName;
+                driver = NewTimer(Drive);
+                closer = NewTimer(AnswerMessageBoxes);
+                AppDomain.CurrentDomain.ExecuteAssembly(exePath);
+                return step > 0 ? outcome : null;
+            }
+
+            private string plantName;
+
+            private object NewTimer(EventHandler tick)
+            {
+                Type timerType = Type.GetType(string.Format(Forms, "Timer"), true);
+                object timer = Activator.CreateInstance(timerType);
+                Set(timer, "Interval", 300);
+                timerType.GetEvent("Tick").AddEventHandler(timer, tick);
+                Set(timer, "Enabled", true);
+                return timer;
+            }
+
+            private void Drive(object sender, EventArgs e)
+            {
+                if (busy)
+                    return;
+                busy = true;
+                try
+                {
+                    if (!Step() && clock.Elapsed.TotalSeconds > 150)
+                        throw new TimeoutException("step " + step + " did not finish");
+                }
+                catch (Exception ex)
+                {
+                    outcome.Error = ex.ToString();
+                    Finish();
+                }
+                finally
+                {
+                    busy = false;
+                }
+            }
+
+            /// <summary>Runs the next step; false while it still waits.</summary>
+            private bool Step()
+            {
+                switch (step)
+                {
+                    case 0:
+                        program = Assembly.Load("Torvavel.Solar.DatCom.SolarAccess");
+                        mainType = program.GetType("Torvavel.Solar.DatCom.SolarAccess.Forms.frmMain", true);
+                        main = mainType.GetField("myInstance", Members).GetValue(null);
+                        if (main == null || !(bool)Get(main, "Visible"))
+                            return false;
+                        foreach (object item in (IEnumerable)Get(Get(main, "toolStripDropDownBtnSystem"), "DropDownItems"))
+                            if (plantName.Equals(Get(item, "Text")))
+                                Call(item, "PerformClick");
+                        step = 1;
+                        return true;
+                    case 1:
+                        // the datalogger's pages come once the config module's refresh ended
+                        DataTable rows = ((DataSet)Get(main, "dsNodeStruct")).Tables[0];
+                        if (Get(main, "cModuleObject") == null || !Texts(rows).ContainsValue(ResourceText.GetString("DaloSysInfo")))
+                            return false;
+                        Dictionary<int, string> texts = Texts(rows);
+                        foreach (DataRow row in rows.Rows)
+                        {
+                            int parent = Convert.ToInt32(row["parent_id"]);
+                            if (!texts.ContainsKey(parent))
+                                continue;
+                            if (!outcome.Children.ContainsKey(texts[parent]))
+                                outcome.Children[texts[parent]] = new List<string>();
+                            outcome.Children[texts[parent]].Add(texts[Convert.ToInt32(row["ID"])]);
+                        }
+                        step = 2;
+                        return true;
+                    case 2:
+                        {
+                            // as ShowMdiForm opens a string control's settings (its first measuring element)
+                            object form = StringControlForm();
+                            object limit = Get(form, "txtLimit");
+                            outcome.LimitBefore = (string)Get(limit, "Text");
+                            Set(limit, "Text", 7.25.ToString(CultureInfo.CurrentCulture));
+                            lastBox = null;
+                            Call(form, "btnOK_Click", null, EventArgs.Empty);
+                            outcome.LimitBox = lastBox;
+                            Call(form, "Close");
+                            form = StringControlForm();
+                            outcome.LimitAfter = (string)Get(Get(form, "txtLimit"), "Text");
+                            Call(form, "Close");
+                            step = 3;
+                            return true;
+                        }
+                    case 3:
+                        {
+                            object form = LoopForm();
+                            object inverters = Get(form, "cboLoopInverters");
+                            outcome.LoopBefore = (int)Get(inverters, "SelectedIndex");
+                            Set(inverters, "SelectedIndex", 0);
+                            lastBox = null;
+                            Call(form, "btnAccept_Click", null, EventArgs.Empty);
+                            outcome.LoopBox = lastBox;
+                            Call(form, "Close");
+                            form = LoopForm();
+                            outcome.LoopAfter = (int)Get(Get(form, "cboLoopInverters"), "SelectedIndex");
+                            Call(form, "Close");
+                            Finish();
+                            return true;
+                    }
+                }
+                return true;
+            }
+
+            private object StringControlForm()
+            {
+                object form = Activator.CreateInstance(program.GetType("Torvavel.Solar.DatCom.SolarAccess.frmToolsStrctrl", true));
+                Set(form, "Node", Get(main, "node"));
+                Set(form, "Receiver", (byte)1);
+                Set(form, "Net", Get(main, "net"));
+                Set(form, "Strctrl", Get(main, "allStrctrls"));
+                return Show(form);
+            }
+
+            private object LoopForm()
+            {
+                object form = Activator.CreateInstance(program.GetType("Torvavel.Solar.DatCom.SolarAccess.Forms.frmDaloLoop", true));
+                Set(form, "Node", Get(main, "node"));
+                Set(form, "ConfigDialog", (IConfigurationDialog)Get(main, "configDialog"));
+                return Show(form);
+            }
+
+            private object Show(object form)
+            {
+                Set(form, "MdiParent", main);
+                Call(form, "Show");
+                return form;
+            }
+
+            private void Finish()
+            {
+                step = 4;
+                Set(driver, "Enabled", false);
+                Call(main, "Close");
+            }
+
+            /// <summary>Answers an open message box with OK and keeps its text.</summary>
+            private void AnswerMessageBoxes(object sender, EventArgs e)
+            {
+                Type application = Type.GetType(string.Format(Forms, "Application"), true);
+                foreach (object form in new ArrayList((ICollection)application.GetProperty("OpenForms").GetValue(null, null)))
+                {
+                    if (!form.GetType().Name.Contains("MessageBox"))
+                        continue;
+                    lastBox = (string)Get(form, "msgbox_text");
+                    Set(form, "DialogResult", Enum.Parse(Type.GetType(string.Format(Forms, "DialogResult"), true), "OK"));
+                }
+            }
+
+            private static Dictionary<int, string> Texts(DataTable rows)
+            {
+                Dictionary<int, string> texts = new Dictionary<int, string>();
+                foreach (DataRow row in rows.Rows)
+                    if (row["ITreeInfoObject"] != DBNull.Value)
+                        texts[Convert.ToInt32(row["ID"])] = (string)Call(row["ITreeInfoObject"], "GetTreeViewItemNodeText") ?? "";
+                return texts;
+            }
+
+            private static MemberInfo Member(Type type, string name)
+            {
+                for (; type != null; type = type.BaseType)
+                {
+                    MemberInfo[] found = type.GetMember(name, MemberTypes.Field | MemberTypes.Property, Members | BindingFlags.DeclaredOnly);
+                    if (found.Length > 0)
+                        return found[0];
+                }
+                throw new MissingMemberException(name);
+            }
+
+            private static object Get(object o, string name)
+            {
+                MemberInfo m = Member(o.GetType(), name);
+                return m is FieldInfo ? ((FieldInfo)m).GetValue(o) : ((PropertyInfo)m).GetValue(o, null);
+            }
+
+            private static void Set(object o, string name, object value)
+            {
+                MemberInfo m = Member(o.GetType(), name);
+                if (m is FieldInfo)
+                    ((FieldInfo)m).SetValue(o, value);
+                else
+                    ((PropertyInfo)m).SetValue(o, value, null);
+            }
+
+            private static object Call(object o, string name, params object[] args)
+            {
+                for (Type type = o.GetType(); type != null; type = type.BaseType)
+                    foreach (MethodInfo method in type.GetMethods(Members | BindingFlags.DeclaredOnly))
+                        if (method.Name == name && method.GetParameters().Length == args.Length)
+                            return method.Invoke(o, args);
+                throw new MissingMethodException(o.GetType().Name, name);
+            }
+        }
+    }
+}
