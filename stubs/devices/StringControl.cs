@@ -18,8 +18,8 @@ namespace Torvavel.DeviceStandIn
 	///   5E current sums {sub, 0, type (0 day, 1 year, 2 total)} -> three frames holding five sums of
 	///      1/100 Ah (4 bytes each, big endian): {sub, 0, type, 7 bytes}, {sub, 1, 8 bytes}, {sub, 2, 5 bytes}
 	///   62 last error {sub} -> four frames {sub, index, ...}: day, month, year - 2000, hour, minute,
-	///      error code (2), then u1-u3, grid voltage, i1-i3, input power, output power (2 each, big
-	///      endian, continued across the frames) and the operating timer (4)
+	///      the five line currents (1/100 A), their deviations from the median (1/10 %; 2 each, big
+	///      endian, continued across the frames) and the median (mA, 4)
 	///   63 now data {sub} -> {sub, 0, four line currents (mA, 2 bytes each)}, {sub, 1, fifth current}
 	///   FF device version {sub} -> the sub node's version
 	/// </summary>
@@ -181,16 +181,31 @@ namespace Torvavel.DeviceStandIn
 			link.Send(f.With(Concat(new byte[] { f[0], 2 }, sums.GetRange(15, 5).ToArray())));
 		}
 
+		/// <summary>
+		/// The last fault as 011's StrctrlLastError reads it: the time, the five line currents at that
+		/// time (1/100 A, one line fell to 40 %), their deviation from the median (1/10 %) and the
+		/// median (mA); a reset fault (FF) reports zeros.
+		/// </summary>
 		private void LastError(Frame f, Link link, Element e)
 		{
 			byte sub = f[0];
 			DateTime t = e.ErrorTime;
-			int u1 = 612, u2 = 608, u3 = 0, grid = 231, i1 = 790, i2 = 784, i3 = 0, pin = 940, pac = 905;
-			int timer = 3600 * 24 * 400 + sub * 77;
-			link.Send(f.With(sub, 0, (byte)t.Day, (byte)t.Month, (byte)(t.Year - 2000), (byte)t.Hour, (byte)t.Minute, Hi(e.ErrorCode), Lo(e.ErrorCode), Hi(u1)));
-			link.Send(f.With(sub, 1, Lo(u1), Hi(u2), Lo(u2), Hi(u3), Lo(u3), Hi(grid), Lo(grid), Hi(i1)));
-			link.Send(f.With(sub, 2, Lo(i1), Hi(i2), Lo(i2), Hi(i3), Lo(i3), Hi(pin), Lo(pin), Hi(pac)));
-			link.Send(f.With(sub, 3, Lo(pac), (byte)(timer >> 24), (byte)(timer >> 16), (byte)(timer >> 8), (byte)timer));
+			int[] ma = e.ErrorCode == 0 ? new int[5] : Currents(e, t);
+			if (e.ErrorCode != 0)
+				ma[sub % 5] = ma[sub % 5] * 4 / 10;
+			int[] sorted = (int[])ma.Clone();
+			Array.Sort(sorted);
+			int median = sorted[2];
+			int[] c = new int[5], p = new int[5];
+			for (int i = 0; i < 5; i++)
+			{
+				c[i] = ma[i] / 10;
+				p[i] = median == 0 ? 0 : (ma[i] - median) * 1000 / median;
+			}
+			link.Send(f.With(sub, 0, (byte)t.Day, (byte)t.Month, (byte)(t.Year - 2000), (byte)t.Hour, (byte)t.Minute, Hi(c[0]), Lo(c[0]), Hi(c[1])));
+			link.Send(f.With(sub, 1, Lo(c[1]), Hi(c[2]), Lo(c[2]), Hi(c[3]), Lo(c[3]), Hi(c[4]), Lo(c[4]), Hi(p[0])));
+			link.Send(f.With(sub, 2, Lo(p[0]), Hi(p[1]), Lo(p[1]), Hi(p[2]), Lo(p[2]), Hi(p[3]), Lo(p[3]), Hi(p[4])));
+			link.Send(f.With(sub, 3, Lo(p[4]), (byte)(median >> 24), (byte)(median >> 16), (byte)(median >> 8), (byte)median));
 		}
 
 		private static byte[] Concat(byte[] a, byte[] b)
