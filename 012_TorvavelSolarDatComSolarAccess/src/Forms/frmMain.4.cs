@@ -424,7 +424,9 @@ namespace Torvavel.Solar.DatCom.SolarAccess.Forms
             drShowDevice["ITreeInfoObject"] = tioShowDevice;
             dsNodeStruct.Tables[0].Rows.Add(drShowDevice);
 
-            // The settings of each device and the datalogger's pages (through the config module).
+            // The settings of each device and the datalogger's pages (through the config module);
+            // the rebuilt tree has no datalogger pages yet, so the next refresh adds them again.
+            TreeViewHasChanged = false;
             CreateSettingsTreeView();
 
             this._dataProvider = new DataProviderDatabase();
