@@ -8,6 +8,7 @@ using System.IO;
 using System.Net;
 using System.Net.Sockets;
 using System.Reflection;
+using System.Threading;
 using NUnit.Framework;
 using Torvavel.LocalNetV3.Plugins.ConfigModule;
 using Torvavel.Solar.DatCom.Database;
@@ -191,6 +192,18 @@ namespace Tests
             public Outcome Run(string exePath, string plantName)
             {
                 this.plantName = plantName;
+                // Mono keeps a named mutex after the domain that made it is gone: an earlier start
+                // of Main in this process (MainWindowTests) leaves Main's single-instance mutex,
+                // owned by this thread, and its check would end this start at once.
+                try
+                {
+                    Mutex earlier = Mutex.OpenExisting("Torvavel.Solar.DatCom.SolarAccess");
+                    earlier.ReleaseMutex();
+                    earlier.Close();
+                }
+                catch (Exception)
+                {
+                }
                 driver = NewTimer(Drive);
                 closer = NewTimer(AnswerMessageBoxes);
                 AppDomain.CurrentDomain.ExecuteAssembly(exePath);
