@@ -69,6 +69,8 @@ namespace Tests
                 Environment.CurrentDirectory = workingFolder;
                 AppDomain.Unload(domain);
             }
+            // the general text table (another test may have left a named one active)
+            ResourceText.InitializeResources();
         }
 
         [OneTimeTearDown]
