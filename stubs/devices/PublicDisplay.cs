@@ -11,7 +11,7 @@ namespace Torvavel.DeviceStandIn
 	///   33 command {command} -> {command, 06}
 	/// Attributes: 01 current meter (7 bytes), 02 system factor and 03 currency factor (float, little
 	/// endian), 04 energy offset (value (2, big endian), unit, factor), 05 display type, 06 preferred
-	/// value, 07 currency (3 characters, last first), 10 display values (8), 11 display interval (s);
+	/// value, 07 currency (3 characters, last first), 10 display values (8; FF: none), 11 display interval (s);
 	/// any other attribute is a text of 8 characters, last first.
 	/// </summary>
 	public class PublicDisplay : Device
@@ -34,7 +34,7 @@ namespace Torvavel.DeviceStandIn
 			settings[0x05] = new byte[] { 1 };
 			settings[0x06] = new byte[] { 0 };
 			settings[0x07] = new byte[] { (byte)'R', (byte)'U', (byte)'E' };
-			settings[0x10] = new byte[] { 1, 2, 3, 4, 0, 0, 0, 0 };
+			settings[0x10] = new byte[] { 1, 2, 3, 4, 0xFF, 0xFF, 0xFF, 0xFF };
 			settings[0x11] = new byte[] { 5 };
 		}
 
