@@ -462,7 +462,7 @@ namespace Torvavel.Solar.DatCom.SolarAccess
                         cboStrctrl.SelectedItem = sub;
                     }
                 }
-                cboStrctrl.DisplayMember = "StrctrlSubNT.Description";
+                cboStrctrl.DisplayMember = "Description";
                 cboStrctrl.ValueMember = "StrctrlSubNT.SubNT";
 				cboStrctrl.SelectedIndexChanged += new System.EventHandler(this.cboStrctrl_SelectedIndexChanged);
 				// Each load has its own try so one failure does not stop the rest. Line failures

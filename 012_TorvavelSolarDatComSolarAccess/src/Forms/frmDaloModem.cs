@@ -126,7 +126,7 @@ namespace Torvavel.Solar.DatCom.SolarAccess.Forms
             cboCountry.Items.Add(new ModemCountries(ResourceText.GetString("SouthAfrica"), 22));
             cboCountry.Items.Add(new ModemCountries(ResourceText.GetString("OtherCountries"), 26));
 
-            cboCountry.DisplayMember = "ModemCountries.description";
+            cboCountry.DisplayMember = "description";
             cboCountry.ValueMember = "ModemCountries.id";
         }
 

@@ -123,27 +123,27 @@ namespace Torvavel.Solar.DatCom.SolarAccess.Forms
 					// DisplayMember and ValueMember are set with the handler detached because
 					// changing them on a filled combo box can raise SelectedIndexChanged.
 					cboInverter.SelectedIndexChanged -= new System.EventHandler(cboInverter_SelectedIndexChanged);
-					cboInverter.DisplayMember = "nInfoDisplay.DisplayMember";
+					cboInverter.DisplayMember = "DisplayMember";
 					cboInverter.ValueMember = "nInfoDisplay.LnNodeInformation.NodeType";
 					cboInverter.SelectedIndexChanged += new System.EventHandler(cboInverter_SelectedIndexChanged);
 
 					cboPanelTemp.SelectedIndexChanged -= new System.EventHandler(cboPanelTemp_SelectedIndexChanged);
-					cboPanelTemp.DisplayMember = "nInfoDisplay.DisplayMember";
+					cboPanelTemp.DisplayMember = "DisplayMember";
 					cboPanelTemp.ValueMember = "nInfoDisplay.LnNodeInformation.NodeType";
 					cboPanelTemp.SelectedIndexChanged += new System.EventHandler(cboPanelTemp_SelectedIndexChanged);
 
 					cboOutsideTemp.SelectedIndexChanged -= new System.EventHandler(cboOutsideTemp_SelectedIndexChanged);
-					cboOutsideTemp.DisplayMember = "nInfoDisplay.DisplayMember";
+					cboOutsideTemp.DisplayMember = "DisplayMember";
 					cboOutsideTemp.ValueMember = "nInfoDisplay.LnNodeInformation.NodeType";
 					cboOutsideTemp.SelectedIndexChanged += new System.EventHandler(cboOutsideTemp_SelectedIndexChanged);
 
 					cboIrradiation.SelectedIndexChanged -= new System.EventHandler(cboIrradiation_SelectedIndexChanged);
-					cboIrradiation.DisplayMember = "nInfoDisplay.DisplayMember";
+					cboIrradiation.DisplayMember = "DisplayMember";
 					cboIrradiation.ValueMember = "nInfoDisplay.LnNodeInformation.NodeType";
 					cboIrradiation.SelectedIndexChanged += new System.EventHandler(cboIrradiation_SelectedIndexChanged);
 
 					cboEnergyUse.SelectedIndexChanged -= new System.EventHandler(this.comboBox4_SelectedIndexChanged);
-					cboEnergyUse.DisplayMember = "nInfoDisplay.DisplayMember";
+					cboEnergyUse.DisplayMember = "DisplayMember";
 					cboEnergyUse.ValueMember = "nInfoDisplay.LnNodeInformation.NodeType";
 					cboEnergyUse.SelectedIndexChanged += new System.EventHandler(this.comboBox4_SelectedIndexChanged);
 				}

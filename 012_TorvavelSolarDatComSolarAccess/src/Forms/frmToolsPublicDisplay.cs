@@ -1047,15 +1047,15 @@ namespace Torvavel.Solar.DatCom.SolarAccess.Forms
                 // The handlers are detached while the display and value members are set, so no
                 // change is marked during setup.
                 cboSensorcard1.SelectedIndexChanged -= new EventHandler(cboSensorcard1_SelectedIndexChanged);
-                cboSensorcard1.DisplayMember = "nInfoDisplay.DisplayMember";
+                cboSensorcard1.DisplayMember = "DisplayMember";
                 cboSensorcard1.ValueMember = "nInfoDisplay.LnNodeInformation.NodeType";
                 cboSensorcard1.SelectedIndexChanged += new EventHandler(cboSensorcard1_SelectedIndexChanged);
                 cboSensorcard2.SelectedIndexChanged -= new EventHandler(cboSensorcard2_SelectedIndexChanged);
-                cboSensorcard2.DisplayMember = "nInfoDisplay.DisplayMember";
+                cboSensorcard2.DisplayMember = "DisplayMember";
                 cboSensorcard2.ValueMember = "nInfoDisplay.LnNodeInformation.NodeType";
                 cboSensorcard2.SelectedIndexChanged += new EventHandler(cboSensorcard2_SelectedIndexChanged);
                 cboSensorcard3.SelectedIndexChanged -= new EventHandler(cboSensorcard3_SelectedIndexChanged);
-                cboSensorcard3.DisplayMember = "nInfoDisplay.DisplayMember";
+                cboSensorcard3.DisplayMember = "DisplayMember";
                 cboSensorcard3.ValueMember = "nInfoDisplay.LnNodeInformation.NodeType";
                 cboSensorcard3.SelectedIndexChanged += new EventHandler(cboSensorcard3_SelectedIndexChanged);
                 // Mode 2 means the meter is switched on. With any other mode the lists are filled
@@ -1208,7 +1208,7 @@ namespace Torvavel.Solar.DatCom.SolarAccess.Forms
                     cboUnits.Items.Add(unitKWH);
                     cboUnits.Items.Add(unitWH);
                     cboUnits.Items.Add(unitMWH);
-                    cboUnits.DisplayMember = "DataUnit.Name";
+                    cboUnits.DisplayMember = "Name";
                     cboUnits.ValueMember = "DataUnit.unitID";
                     cboUnits.SelectedIndexChanged -= new EventHandler(cboUnits_SelectedIndexChanged);
                     // Only the unit names kWh and Wh are checked. Any other name falls back to the
@@ -1546,7 +1546,7 @@ namespace Torvavel.Solar.DatCom.SolarAccess.Forms
 						        }
 				        }
                         cboPublicDisplay.SelectedIndexChanged -= new EventHandler(cboPublicDisplay_SelectedIndexChanged);
-                        cboPublicDisplay.DisplayMember = "nInfoDisplay.DisplayMember";
+                        cboPublicDisplay.DisplayMember = "DisplayMember";
 						cboPublicDisplay.ValueMember = "nInfoDisplay.LnNodeInformation.NodeType";
                         cboPublicDisplay.SelectedIndexChanged += new EventHandler(cboPublicDisplay_SelectedIndexChanged);
 				        

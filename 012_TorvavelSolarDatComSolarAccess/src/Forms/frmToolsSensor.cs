@@ -403,7 +403,7 @@ namespace Torvavel.Solar.DatCom.SolarAccess.Forms
                     // The handler is detached so that changing the display and value members
                     // cannot reload the card.
                     this.cboSensorcard.SelectedIndexChanged -= this.cboSensorcard_SelectedIndexChanged;
-                    this.cboSensorcard.DisplayMember = "nInfoDisplay.DisplayMember";
+                    this.cboSensorcard.DisplayMember = "DisplayMember";
                     this.cboSensorcard.ValueMember = "nInfoDisplay.LnNodeInformation.NodeType";
                     this.cboSensorcard.SelectedIndexChanged += this.cboSensorcard_SelectedIndexChanged;
                 }
@@ -765,7 +765,7 @@ namespace Torvavel.Solar.DatCom.SolarAccess.Forms
                     var grad1 = duf.getDataUnit("14", "4");
                     var grad2 = duf.getDataUnit("15", "4");
                     this.cboUnit.Items.AddRange(new object[] { grad1, grad2 });
-                    this.cboUnit.DisplayMember = "DataUnit.Name";
+                    this.cboUnit.DisplayMember = "Name";
                     this.cboUnit.ValueMember = "DataUnit.unitID";
 
                     this.cboUnit.SelectedIndexChanged -= this.cboUnit_SelectedIndexChanged;
@@ -812,7 +812,7 @@ namespace Torvavel.Solar.DatCom.SolarAccess.Forms
                     // Einheit
                     DataUnit degree = duf.getDataUnit("1B", "4");
                     this.cboUnit.Items.AddRange(new object[] { degree });
-                    this.cboUnit.DisplayMember = "DataUnit.Name";
+                    this.cboUnit.DisplayMember = "Name";
                     this.cboUnit.ValueMember = "DataUnit.unitID";
 
                     this.cboUnit.SelectedIndexChanged -= this.cboUnit_SelectedIndexChanged;
@@ -880,7 +880,7 @@ namespace Torvavel.Solar.DatCom.SolarAccess.Forms
                         }
                     }
 
-                    this.cboUnit.DisplayMember = "DataUnit.Name";
+                    this.cboUnit.DisplayMember = "Name";
                     this.cboUnit.ValueMember = "DataUnit.unitID";
 
                     // Messbereich
@@ -922,7 +922,7 @@ namespace Torvavel.Solar.DatCom.SolarAccess.Forms
                         }
                     }
 
-                    this.cboUnit.DisplayMember = "DataUnit.Name";
+                    this.cboUnit.DisplayMember = "Name";
                     this.cboUnit.ValueMember = "DataUnit.unitID";
 
                     // Messbereich
