@@ -13,15 +13,13 @@ namespace Tests
 {
     /// <summary>
     /// The plant administration and the user settings of the program (012), run as
-    /// MainWindowTests runs it: Main in out/ in an application domain of its own, and once the
+    /// TestProgram runs it: Main in out/ in an application domain of its own, and once the
     /// main window shows, the job goes through the program's own forms. The user settings go to a
     /// temporary folder (XDG_DATA_HOME, where Mono keeps user.config).
     /// </summary>
     [TestFixture]
     public class AdministrationTests
     {
-        private const string ExeName = "Torvavel.Solar.DatCom.SolarAccess.exe";
-
         private readonly IDaoFactory factory = new NHibernateDaoFactory();
         private readonly List<string> plantNames = new List<string>();
         private string ticks;
@@ -105,40 +103,18 @@ namespace Tests
 
         private static string[] StartProgram(string job, string value, int plantID)
         {
-            string outDir = FindOutFolder();
-            AppDomainSetup setup = new AppDomainSetup();
-            setup.ApplicationBase = outDir;
-            setup.ConfigurationFile = Path.Combine(outDir, ExeName + ".config");
-            AppDomain domain = AppDomain.CreateDomain("SolarAccess", null, setup);
-            string workingFolder = Environment.CurrentDirectory;
-            try
+            return TestProgram.Run((AdministrationProbe probe, string exe) =>
             {
-                Environment.CurrentDirectory = outDir;
-                AdministrationProbe probe = (AdministrationProbe)domain.CreateInstanceFromAndUnwrap(typeof(AdministrationProbe).Assembly.Location, typeof(AdministrationProbe).FullName);
                 // On a thread of its own: Main's named mutex is held until the thread that took it
                 // ends (Mono), so the next start in this test process passes the single-instance check.
                 string[] result = null;
-                Thread thread = new Thread(() => result = probe.Run(Path.Combine(outDir, ExeName), job, value, plantID));
+                Thread thread = new Thread(() => result = probe.Run(exe, job, value, plantID));
                 thread.SetApartmentState(ApartmentState.STA);
                 thread.Start();
                 thread.Join();
                 Assert.That(result, Is.Not.Null, "the main window did not open (does the program run already?)");
                 return result;
-            }
-            finally
-            {
-                Environment.CurrentDirectory = workingFolder;
-                AppDomain.Unload(domain);
-            }
-        }
-
-        private static string FindOutFolder()
-        {
-            DirectoryInfo dir = new DirectoryInfo(TestContext.CurrentContext.TestDirectory);
-            while (dir != null && !File.Exists(Path.Combine(dir.FullName, "out", ExeName)))
-                dir = dir.Parent;
-            Assert.That(dir, Is.Not.Null, "out/" + ExeName + " is not built");
-            return Path.Combine(dir.FullName, "out");
+            });
         }
 
         /// <summary>

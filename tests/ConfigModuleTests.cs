@@ -8,6 +8,7 @@ using System.Runtime.Serialization;
 using System.Text;
 using System.Threading;
 using NUnit.Framework;
+using Tests;
 using Torvavel.LocalNetV3.Plugins.ConfigModule;
 using Torvavel.LocalNetV3.Shared;
 using Torvavel.LocalNetV3.Shared.Remoting;
@@ -98,8 +99,8 @@ namespace Torvavel.Solar.DatCom.Tests
             free.Start();
             int port = ((IPEndPoint)free.LocalEndpoint).Port;
             free.Stop();
-            Process standIn = Start(Path.Combine(root, "out", "DeviceStandIn.exe"), port.ToString(), root);
-            Process lnServer = Start(Path.Combine(serverDir, "LocalNetServer.exe"), "", serverDir);
+            Process standIn = TestProgram.Start(Path.Combine(root, "out", "DeviceStandIn.exe"), port.ToString(), root);
+            Process lnServer = TestProgram.Start(Path.Combine(serverDir, "LocalNetServer.exe"), "", serverDir);
             LnClientServices clientServices = null;
             ILnNet net = null;
             IConfigurationDialog dlg = null;
@@ -169,8 +170,8 @@ namespace Torvavel.Solar.DatCom.Tests
                     net.Dispose();
                 if (clientServices != null)
                     clientServices.Dispose();
-                Stop(lnServer);
-                Stop(standIn);
+                TestProgram.Stop(lnServer);
+                TestProgram.Stop(standIn);
             }
         }
 
@@ -206,27 +207,6 @@ namespace Torvavel.Solar.DatCom.Tests
                 dlg.ItemChanged -= onItem;
                 dlg.RefreshFinished -= onFinished;
             }
-        }
-
-        private static Process Start(string exe, string args, string dir)
-        {
-            FileAssert.Exists(exe);
-            ProcessStartInfo psi = new ProcessStartInfo("mono", "\"" + exe + "\" " + args);
-            psi.UseShellExecute = false;
-            psi.WorkingDirectory = dir;
-            psi.RedirectStandardOutput = true;
-            Process p = Process.Start(psi);
-            p.OutputDataReceived += delegate { };
-            p.BeginOutputReadLine();
-            return p;
-        }
-
-        private static void Stop(Process p)
-        {
-            if (!p.HasExited)
-                p.Kill();
-            p.WaitForExit(10000);
-            p.Dispose();
         }
 
         private static bool WaitFor(Func<bool> condition, int ms)

@@ -18,8 +18,6 @@ namespace Tests
     [TestFixture]
     public class DemoPlantTests
     {
-        private const string ExeName = "Torvavel.Solar.DatCom.SolarAccess.exe";
-
         private readonly IDaoFactory factory = new NHibernateDaoFactory();
 
         [Test]
@@ -27,7 +25,7 @@ namespace Tests
         {
             // NHibernate is set up in this domain before the program's domain loads its own copy
             NHibernateSessionManager.Instance.CloseSession();
-            string outDir = FindOutFolder();
+            string outDir = TestProgram.OutFolder();
             string registry = Path.Combine(Path.GetTempPath(), "DemoPlantTests-" + Guid.NewGuid().ToString("N"));
             DemoProbe.Result result = StartProgram(outDir, registry);
 
@@ -77,37 +75,19 @@ namespace Tests
 
         private static DemoProbe.Result StartProgram(string outDir, string registry)
         {
-            AppDomainSetup setup = new AppDomainSetup();
-            setup.ApplicationBase = outDir;
-            setup.ConfigurationFile = Path.Combine(outDir, ExeName + ".config");
-            string workingFolder = Environment.CurrentDirectory;
             string registryPath = Environment.GetEnvironmentVariable("MONO_REGISTRY_PATH");
             // Mono reads the machine registry's folder once in each application domain.
             Environment.SetEnvironmentVariable("MONO_REGISTRY_PATH", registry);
-            AppDomain domain = AppDomain.CreateDomain("SolarAccess", null, setup);
             try
             {
-                Environment.CurrentDirectory = outDir;
-                DemoProbe probe = (DemoProbe)domain.CreateInstanceFromAndUnwrap(typeof(DemoProbe).Assembly.Location, typeof(DemoProbe).FullName);
-                return probe.Run(Path.Combine(outDir, ExeName), Path.Combine(outDir, "Demo", "Logfile.txt"));
+                return TestProgram.Run((DemoProbe probe, string exe) => probe.Run(exe, Path.Combine(outDir, "Demo", "Logfile.txt")));
             }
             finally
             {
-                Environment.CurrentDirectory = workingFolder;
-                AppDomain.Unload(domain);
                 Environment.SetEnvironmentVariable("MONO_REGISTRY_PATH", registryPath);
                 if (Directory.Exists(registry))
                     Directory.Delete(registry, true);
             }
-        }
-
-        private static string FindOutFolder()
-        {
-            DirectoryInfo dir = new DirectoryInfo(TestContext.CurrentContext.TestDirectory);
-            while (dir != null && !File.Exists(Path.Combine(dir.FullName, "out", ExeName)))
-                dir = dir.Parent;
-            Assert.That(dir, Is.Not.Null, "out/" + ExeName + " is not built");
-            return Path.Combine(dir.FullName, "out");
         }
 
         /// <summary>

@@ -10,16 +10,11 @@ using Torvavel.Solar.DatCom.Database;
 namespace Tests
 {
     /// <summary>
-    /// The program's start (012): Main of Torvavel.Solar.DatCom.SolarAccess.exe runs in out/, the
-    /// folder `./solaraccess` starts it from, with its own exe.config (in an application domain of
-    /// its own), against the MariaDB database of `./solaraccess setup`. The program must not run
-    /// meanwhile: its single-instance check would end the start at once.
+    /// The program's start (012), run as TestProgram runs it.
     /// </summary>
     [TestFixture]
     public class MainWindowTests
     {
-        private const string ExeName = "Torvavel.Solar.DatCom.SolarAccess.exe";
-
         private readonly IDaoFactory factory = new NHibernateDaoFactory();
         private DBPVSystem plant;
 
@@ -40,47 +35,12 @@ namespace Tests
         [Test]
         public void TheStartListsThePlantsOfTheDatabaseInThePlantDropDown()
         {
-            string outDir = FindOutFolder();
-            string[] shown = StartProgram(outDir);
+            string[] shown = TestProgram.Run((MainWindowProbe probe, string exe) => probe.Run(exe));
 
             Assert.That(shown, Is.Not.Null, "the main window did not open (does the program run already?)");
             List<string> expected = factory.GetPVSystemDao().GetOrderedBy("Name", OrderBy.Ascending).Select(p => p.Name).ToList();
             Assert.That(shown, Is.EqualTo(expected));
             Assert.That(shown, Has.Member(plant.Name));
-        }
-
-        /// <summary>
-        /// Runs the program's Main in out/ in a domain configured like the program's process and
-        /// returns the texts of the plant drop-down once the main window shows.
-        /// </summary>
-        private static string[] StartProgram(string outDir)
-        {
-            AppDomainSetup setup = new AppDomainSetup();
-            setup.ApplicationBase = outDir;
-            setup.ConfigurationFile = Path.Combine(outDir, ExeName + ".config");
-            AppDomain domain = AppDomain.CreateDomain("SolarAccess", null, setup);
-            string workingFolder = Environment.CurrentDirectory;
-            try
-            {
-                // Main reads and rewrites its exe.config in the working folder.
-                Environment.CurrentDirectory = outDir;
-                MainWindowProbe probe = (MainWindowProbe)domain.CreateInstanceFromAndUnwrap(typeof(MainWindowProbe).Assembly.Location, typeof(MainWindowProbe).FullName);
-                return probe.Run(Path.Combine(outDir, ExeName));
-            }
-            finally
-            {
-                Environment.CurrentDirectory = workingFolder;
-                AppDomain.Unload(domain);
-            }
-        }
-
-        private static string FindOutFolder()
-        {
-            DirectoryInfo dir = new DirectoryInfo(TestContext.CurrentContext.TestDirectory);
-            while (dir != null && !File.Exists(Path.Combine(dir.FullName, "out", ExeName)))
-                dir = dir.Parent;
-            Assert.That(dir, Is.Not.Null, "out/" + ExeName + " is not built");
-            return Path.Combine(dir.FullName, "out");
         }
 
         /// <summary>

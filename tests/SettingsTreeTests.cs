@@ -17,7 +17,7 @@ using Torvavel.Solar.DatCom.Resource;
 namespace Tests
 {
     /// <summary>
-    /// The settings tree (012): the program (Main in out/, as MainWindowTests starts it) connects to
+    /// The settings tree (012): the program (Main in out/, as TestProgram starts it) connects to
     /// a plant on the device stand-in (an old datalogger, "252.x", whose connect asks no password)
     /// through the LocalNet server; the connect builds the settings tree with a node per device kind
     /// and, once the config module's refresh ended, the datalogger's pages. Then a string control's
@@ -28,7 +28,6 @@ namespace Tests
     [TestFixture]
     public class SettingsTreeTests
     {
-        private const string ExeName = "Torvavel.Solar.DatCom.SolarAccess.exe";
         private const string DaloId = "252.66051";
 
         private DBPVSystem plant;
@@ -39,36 +38,21 @@ namespace Tests
         [OneTimeSetUp]
         public void ConnectTheProgram()
         {
-            string outDir = FindOutFolder();
+            string outDir = TestProgram.OutFolder();
             TcpListener free = new TcpListener(IPAddress.Loopback, 0);
             free.Start();
             int port = ((IPEndPoint)free.LocalEndpoint).Port;
             free.Stop();
-            standIn = Start(Path.Combine(outDir, "DeviceStandIn.exe"), port + " --dalo-id " + DaloId, outDir);
+            standIn = TestProgram.Start(Path.Combine(outDir, "DeviceStandIn.exe"), port + " --dalo-id " + DaloId, outDir);
             string serverDir = Path.Combine(outDir, "Torvavel", "LocalNetV3");
-            lnServer = Start(Path.Combine(serverDir, "LocalNetServer.exe"), "", serverDir);
+            lnServer = TestProgram.Start(Path.Combine(serverDir, "LocalNetServer.exe"), "", serverDir);
 
             plant = TestPlant.Create(DaloId, "S12 Settings tree " + DateTime.Now.Ticks);
             plant.Multiplicator = 1;
             TestPlant.AddConnection(plant, "TCP", "lntcp://127.0.0.1:" + port);
             TestPlant.Save(plant);
 
-            AppDomainSetup setup = new AppDomainSetup();
-            setup.ApplicationBase = outDir;
-            setup.ConfigurationFile = Path.Combine(outDir, ExeName + ".config");
-            AppDomain domain = AppDomain.CreateDomain("SolarAccess", null, setup);
-            string workingFolder = Environment.CurrentDirectory;
-            try
-            {
-                Environment.CurrentDirectory = outDir;
-                SettingsProbe probe = (SettingsProbe)domain.CreateInstanceFromAndUnwrap(typeof(SettingsProbe).Assembly.Location, typeof(SettingsProbe).FullName);
-                outcome = probe.Run(Path.Combine(outDir, ExeName), plant.Name);
-            }
-            finally
-            {
-                Environment.CurrentDirectory = workingFolder;
-                AppDomain.Unload(domain);
-            }
+            outcome = TestProgram.Run((SettingsProbe probe, string exe) => probe.Run(exe, plant.Name));
             // the general text table (another test may have left a named one active)
             ResourceText.InitializeResources();
         }
@@ -78,8 +62,8 @@ namespace Tests
         {
             if (plant != null)
                 TestPlant.Delete(plant);
-            Stop(lnServer);
-            Stop(standIn);
+            TestProgram.Stop(lnServer);
+            TestProgram.Stop(standIn);
         }
 
         [Test]
@@ -127,38 +111,6 @@ namespace Tests
             Assert.That(outcome.LoopBefore, Is.EqualTo(2));
             Assert.That(outcome.LoopBox, Is.EqualTo(ResourceText.GetString("ChangesAssumed")));
             Assert.That(outcome.LoopAfter, Is.EqualTo(0));
-        }
-
-        private static string FindOutFolder()
-        {
-            DirectoryInfo dir = new DirectoryInfo(TestContext.CurrentContext.TestDirectory);
-            while (dir != null && !File.Exists(Path.Combine(dir.FullName, "out", ExeName)))
-                dir = dir.Parent;
-            Assert.That(dir, Is.Not.Null, "out/" + ExeName + " is not built");
-            return Path.Combine(dir.FullName, "out");
-        }
-
-        private static Process Start(string exe, string args, string dir)
-        {
-            FileAssert.Exists(exe);
-            ProcessStartInfo psi = new ProcessStartInfo("mono", "\"" + exe + "\" " + args);
-            psi.UseShellExecute = false;
-            psi.WorkingDirectory = dir;
-            psi.RedirectStandardOutput = true;
-            Process p = Process.Start(psi);
-            p.OutputDataReceived += delegate { };
-            p.BeginOutputReadLine();
-            return p;
-        }
-
-        private static void Stop(Process p)
-        {
-            if (p == null)
-                return;
-            if (!p.HasExited)
-                p.Kill();
-            p.WaitForExit(10000);
-            p.Dispose();
         }
 
         /// <summary>
