@@ -26,6 +26,10 @@ namespace Torvavel.Solar.DatCom.SolarAccess.Forms
 		/// <param name="msgText">the message shown when the installed plant has been saved</param>
 		private void ConnectLnServer(DBConnection conn, bool sysInstall, string msgText)
 		{
+			// A connect while connected closes that connection first: its node would keep the new
+			// net from being taken (myNet_onStatusChanged) and the timeout from giving up.
+			if (node != null)
+				DisconnectLnServer();
 			SysInstall = sysInstall;
 			this.msgText = msgText;
 			conComment = conn.Comment ?? "";
