@@ -368,6 +368,9 @@ namespace Torvavel.Solar.DatCom.SolarAccess.Forms
 
                 try
                 {
+                    // Set before the cards are added and one is chosen: Mono's editable combo box
+                    // keeps the text of the chosen item as it was when chosen.
+                    this.cboSensorcard.DisplayMember = "DisplayMember";
                     foreach (LnNodeInfo info in this.nodes)
                     {
                         // Sensorkarten sind 51-60
@@ -400,10 +403,9 @@ namespace Torvavel.Solar.DatCom.SolarAccess.Forms
                         }
                     }
 
-                    // The handler is detached so that changing the display and value members
+                    // The handler is detached so that changing the value member
                     // cannot reload the card.
                     this.cboSensorcard.SelectedIndexChanged -= this.cboSensorcard_SelectedIndexChanged;
-                    this.cboSensorcard.DisplayMember = "DisplayMember";
                     this.cboSensorcard.ValueMember = "nInfoDisplay.LnNodeInformation.NodeType";
                     this.cboSensorcard.SelectedIndexChanged += this.cboSensorcard_SelectedIndexChanged;
                 }
