@@ -5,6 +5,7 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Globalization;
+using System.Linq;
 
 namespace Dundas.Charting.WinControl
 {
@@ -594,11 +595,13 @@ namespace Dundas.Charting.WinControl
                     }
                 }
                 int step = double.IsNaN(axis.Interval) || axis.Interval < 1 ? 1 : (int)axis.Interval;
+                // a series given X values (one of them may be 0) is labelled by them, else by index
+                bool byValue = labelled != null && labelled.XValueIndexed && labelled.Points.Any(q => q.XValue != 0);
                 for (int i = 1; i <= n && labelled != null; i += step)
                 {
                     DataPoint point = labelled.Points[i - 1];
                     string text = point.AxisLabel.Length > 0 ? point.AxisLabel
-                        : labelled.XValueIndexed && point.XValue != 0 ? FormatNumber(point.XValue, axis.LabelStyle.Format)
+                        : byValue ? FormatNumber(point.XValue, axis.LabelStyle.Format)
                         : i.ToString(CultureInfo.CurrentCulture);
                     p.XLabels.Add(new KeyValuePair<double, string>(i, text));
                 }
