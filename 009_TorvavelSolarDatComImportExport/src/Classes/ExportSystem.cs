@@ -375,7 +375,8 @@ namespace Torvavel.Solar.DatCom.ImportExport.Classes
                 catch (Exception) { sysW.Write(""); }
                 sysW.Write(Convert.ToInt32(sysRow.ERTRAGSABWEICHUNG));
                 sysW.Write(Convert.ToDouble(sysRow.SCHWELLWERT));
-                sysW.Write(Convert.ToInt32(sysRow.FK_WAEHRUNG_ID));
+                try { sysW.Write(Convert.ToInt32(sysRow.FK_WAEHRUNG_ID)); }
+                catch (Exception) { sysW.Write((int)-1); }
                 try { sysW.Write(sysRow.TELEFONNUMMER_VORWAHL); }
                 catch (Exception) { sysW.Write(""); }
                 try { sysW.Write(sysRow.TELEFONNUMMER_LAND); }
