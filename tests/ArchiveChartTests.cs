@@ -151,12 +151,13 @@ namespace Tests
             Chart chart = new Chart();
             chart.ChartAreas.Add("Default");
             ChartStuff cStuff = new ChartStuff(chart);
-            // The archive form's view names, as it sets them on its draw objects
+            // The archive form's view names, as it sets them on its draw objects, and the X labels
+            // of each view: its step and the format its dates are written in
             var views = new[]
             {
-                new { View = PointOfView.Minutes, Level = "detail", Expected = new[] { Point(Month.AddHours(12), 100), Point(Month.AddHours(12.25), 101), Point(Month.AddHours(12.5), 102) } },
-                new { View = PointOfView.Month, Level = "sum", Expected = new[] { Point(Month, 12), Point(Month.AddDays(1), 15.5), Point(Month.AddDays(2), 800) } },
-                new { View = PointOfView.Year, Level = "sum", Expected = new[] { Point(Month, 827.5) } },
+                new { View = PointOfView.Minutes, Level = "detail", Expected = new[] { Point(Month.AddHours(12), 100), Point(Month.AddHours(12.25), 101), Point(Month.AddHours(12.5), 102) }, Labels = "Hours t" },
+                new { View = PointOfView.Month, Level = "sum", Expected = new[] { Point(Month, 12), Point(Month.AddDays(1), 15.5), Point(Month.AddDays(2), 800) }, Labels = "Days dd" },
+                new { View = PointOfView.Year, Level = "sum", Expected = new[] { Point(Month, 827.5) }, Labels = "Months MMM yyyy" },
             };
             foreach (var view in views)
             {
@@ -168,6 +169,8 @@ namespace Tests
 
                 CollectionAssert.AreEqual(view.Expected, Points(drawn), view.View.ToString());
                 Assert.GreaterOrEqual(chart.ChartAreas["Default"].AxisY.Maximum, view.Expected.Max(p => p[1]), view.View + ": the axis holds the values");
+                Axis x = chart.ChartAreas["Default"].AxisX;
+                Assert.AreEqual(view.Labels, x.IntervalType + " " + x.LabelStyle.Format, view.View + ": the X labels");
             }
         }
 
@@ -194,6 +197,9 @@ namespace Tests
                 DateTime year = new DateTime(Month.Year, 1, 1);
                 CollectionAssert.AreEqual(new[] { Point(year, 27.5) }, Points(park[0]));
                 CollectionAssert.AreEqual(new[] { Point(year, 30) }, Points(park[1]));
+                // labelled by years
+                Axis x = ((ChartStuff)Field(form, "cStuff")).ChartArchive.ChartAreas["Default"].AxisX;
+                Assert.AreEqual("Years yyyy", x.IntervalType + " " + x.LabelStyle.Format);
             }
         }
     }

@@ -633,14 +633,6 @@ namespace Dundas.Charting.WinControl
                 {
                     return;
                 }
-                if (axis.IntervalOffset != 0)
-                {
-                    start = DateSteps.Add(start, axis.IntervalOffset, offsetUnit);
-                    while (start.ToOADate() > p.XMin && DateSteps.Add(start, -interval, unit).ToOADate() >= p.XMin)
-                    {
-                        start = DateSteps.Add(start, -interval, unit);
-                    }
-                }
                 // Labels are thinned out when they would overlap.
                 float width = m_G.MeasureString(FormatDate(DateTime.FromOADate(p.XMin), format), m_Font).Width + minSpace;
                 for (int guard = 0; guard < 20; guard++)
@@ -651,6 +643,14 @@ namespace Dundas.Charting.WinControl
                         break;
                     }
                     interval *= 2;
+                }
+                if (axis.IntervalOffset != 0)
+                {
+                    start = DateSteps.Add(start, axis.IntervalOffset, offsetUnit);
+                    while (start.ToOADate() > p.XMin && DateSteps.Add(start, -interval, unit).ToOADate() >= p.XMin)
+                    {
+                        start = DateSteps.Add(start, -interval, unit);
+                    }
                 }
                 DateTime d = start;
                 for (int n = 0; n < 500 && d.ToOADate() <= p.XMax + 1e-9; n++)

@@ -59,12 +59,13 @@ namespace Torvavel.Solar.DatCom.SolarAccess.Classes
             {
                 switch (this.View)
                 {
-                    case PointOfView.Year:
+                    case PointOfView.Total:
                         return IntervalType.Years;
-                    case PointOfView.Month:
+                    case PointOfView.Year:
                         return IntervalType.Months;
-                    case PointOfView.Day:
+                    case PointOfView.Month:
                         return IntervalType.Days;
+                    case PointOfView.Day:
                     case PointOfView.Interday:
                         return IntervalType.Hours;
                     default:
@@ -334,12 +335,13 @@ namespace Torvavel.Solar.DatCom.SolarAccess.Classes
             {
                 switch (this.View)
                 {
-                    case PointOfView.Year:
+                    case PointOfView.Total:
                         return "yyyy";
-                    case PointOfView.Month:
+                    case PointOfView.Year:
                         return "MMM yyyy";
-                    case PointOfView.Day:
+                    case PointOfView.Month:
                         return "dd";
+                    case PointOfView.Day:
                     case PointOfView.Interday:
                         return "t";
                     default:
@@ -356,12 +358,13 @@ namespace Torvavel.Solar.DatCom.SolarAccess.Classes
             {
                 switch (this.View)
                 {
-                    case PointOfView.Year:
+                    case PointOfView.Total:
                         return DateTimeIntervalType.Years;
-                    case PointOfView.Month:
+                    case PointOfView.Year:
                         return DateTimeIntervalType.Months;
-                    case PointOfView.Day:
+                    case PointOfView.Month:
                         return DateTimeIntervalType.Days;
+                    case PointOfView.Day:
                     case PointOfView.Interday:
                         return DateTimeIntervalType.Hours;
                     default:
