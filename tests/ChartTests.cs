@@ -125,6 +125,8 @@ namespace Tests
             Assert.AreEqual(1, finished.ExcelFiles.Count);
             ISheet sheet = ReadBack(finished.ExcelFiles[0]);
             Assert.AreEqual("Chart test", sheet.GetRow(0).GetCell(0).StringCellValue);
+            // The inverter's caption is the English text of "IG", not the key
+            Assert.AreEqual("Inverter 1 [Wh]", sheet.GetRow(1).GetCell(1).StringCellValue);
             Assert.AreEqual(Day.AddDays(1).ToShortDateString(), sheet.GetRow(3).GetCell(0).StringCellValue);
             // 10001.125 Wh times the plant's Multiplicator 2, rounded to 2 places
             Assert.AreEqual(20002.25, sheet.GetRow(3).GetCell(1).NumericCellValue);

@@ -63,7 +63,7 @@ namespace Torvavel.Solar.DatCom.SolarAccess.Forms
             // 
             chartArea4.AxisX.MajorGrid.LineColor = System.Drawing.Color.Gainsboro;
             chartArea4.AxisY.MajorGrid.LineColor = System.Drawing.Color.Gainsboro;
-            chartArea4.AxisY.Title = "AC Leistung [%]";
+            chartArea4.AxisY.Title = "AC power [%]";
             chartArea4.Name = "Default";
             this.chartInverterCompare.ChartAreas.Add(chartArea4);
             resources.ApplyResources(this.chartInverterCompare, "chartInverterCompare");
