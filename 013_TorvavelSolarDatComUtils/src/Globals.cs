@@ -17,20 +17,20 @@ namespace Torvavel.Solar.DatCom.Utils
         /// Modem of the datalogger. RT, V22bis, V32, GSM and UMTS follow the datalogger items 230
         /// to 234 as frmDaloModem writes them; Internal, External, Internal56k and External56k are
         /// the names the main window gives the items 230 to 233; Analog is what it tests for the
-        /// modem message.
+        /// modem message: the external analogue modem, for which frmDaloModem offers fax and e-mail.
         /// </summary>
         public enum ModemType
         {
-            Analog,
-            GSM,
             RT,
             V22bis,
             V32,
+            GSM,
             UMTS,
             Internal = RT,
             External = V22bis,
             Internal56k = V32,
-            External56k = GSM
+            External56k = GSM,
+            Analog = V22bis
         }
 
         /// <summary>

@@ -180,6 +180,11 @@ namespace Torvavel.DeviceStandIn
 			Item item;
 			if (!byId.TryGetValue(id, out item) || (item.Type != TypeNumeric && item.Type != TypeBool))
 				return;
+			// the radio items of a group are one option group: choosing one clears the others
+			if (item.Type == TypeBool && (item.Flags & FlagRadio) != 0 && value == 1)
+				foreach (Item other in items)
+					if (other.MasterId == item.MasterId && other.Type == TypeBool && (other.Flags & FlagRadio) != 0)
+						other.Num = 0;
 			item.Num = value;
 			link.Send(f.With());
 			if (id == DeleteLog && value == 1)

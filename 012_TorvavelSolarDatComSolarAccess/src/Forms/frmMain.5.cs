@@ -73,7 +73,7 @@ namespace Torvavel.Solar.DatCom.SolarAccess.Forms {
                 case 234:
                     NumChangedArgs ncArgsGsm = (NumChangedArgs)a;
                     if (ncArgsGsm.Value == 1) {
-                        cModuleObject.Modem = ModemType.GSM;
+                        cModuleObject.Modem = ModemType.UMTS;
                     }
                     break;
 
