@@ -541,9 +541,9 @@ namespace Torvavel.Solar.DatCom.SolarAccess.Forms
 
             try
             {
-                // The limit is read in tenths, so 125 gives 12.5. On failure it becomes 0, which
-                // draws no threshold line.
-                amp_threshold = node.StrctrlLimitGetconfig(Receiver) / 10.0;
+                // The limit is read in amperes. On failure it becomes 0, which draws no threshold
+                // line.
+                amp_threshold = node.StrctrlLimitGetconfig(Receiver);
             }
             catch
             {
