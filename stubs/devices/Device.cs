@@ -66,11 +66,12 @@ namespace Torvavel.DeviceStandIn
 		/// The version payload (as 002's GetDeviceVersionTransfer reads it, little endian): version, sub
 		/// version, build (2), name length, name, module count, per module id, node type, type, version,
 		/// sub version, assembly version (2), name length, name. subNt is the sub node asked for, if any.
+		/// A module's type is 1 for a board, 2 for a firmware and 3 for an id, as the program reads them.
 		/// </summary>
 		protected virtual byte[] VersionOf(byte? subNt)
 		{
 			return VersionPayload(Name, version, subVersion, build,
-				new Module(1, NodeType, DeviceType, version, subVersion, build, Name + " firmware"));
+				new Module(1, NodeType, 2, version, subVersion, build, Name + " firmware"));
 		}
 
 		protected struct Module

@@ -21,7 +21,8 @@ namespace Torvavel.DeviceStandIn
 	///      the five line currents (1/100 A), their deviations from the median (1/10 %; 2 each, big
 	///      endian, continued across the frames) and the median (mA, 4)
 	///   63 now data {sub} -> {sub, 0, four line currents (mA, 2 bytes each)}, {sub, 1, fifth current}
-	///   FF device version {sub} -> the sub node's version
+	///   FF device version {sub} -> the sub node's version: its communication and measuring firmwares
+	///      (CommCtrl, MeasCtrl) and its board, whose name the program shows with the sub node
 	/// </summary>
 	public class StringControl : Device
 	{
@@ -67,7 +68,9 @@ namespace Torvavel.DeviceStandIn
 				return base.VersionOf(subNt);
 			string name = "String Control Element " + subNt.Value;
 			return VersionPayload(name, 1, 4, (ushort)(20 + subNt.Value),
-				new Module(1, subNt.Value, 0x01, 1, 4, 20, name + " firmware"));
+				new Module(1, subNt.Value, 2, 1, 4, 20, "CommCtrl"),
+				new Module(2, subNt.Value, 2, 1, 2, 7, "MeasCtrl"),
+				new Module(3, subNt.Value, 1, 1, 0, 2, "String Control Element"));
 		}
 
 		public override void Handle(Frame f, Link link)

@@ -2,21 +2,20 @@ using System;
 using System.Collections;
 using System.Drawing;
 using System.Windows.Forms;
-using Torvavel.LocalNetV3.Shared;
+using System.Xml;
 using Torvavel.Solar.DatCom.Plugin;
 using Torvavel.Solar.DatCom.Resource;
+using Torvavel.Solar.DatCom.SolarAccess.Classes;
+using Torvavel.Solar.DatCom.SolarAccess.Interfaces;
 
 namespace Torvavel.Solar.DatCom.SolarAccess.Forms
 {
 	/// <summary>
-	/// The components of a connected plant: the datalogger's and each inverter's modules with
-	/// their versions, as the devices report them (GetDeviceVersion).
+	/// The components of a connected plant with their versions, as its Components.xml holds them.
 	/// </summary>
 	public class frmShowComponents : Form
 	{
 		private static readonly log4net.ILog log = log4net.LogManager.GetLogger(typeof(frmShowComponents));
-
-		private const byte DataloggerNodeType = 1;
 
 		private Label lblTitle;
 		private ListView listViewComponents;
@@ -55,48 +54,55 @@ namespace Torvavel.Solar.DatCom.SolarAccess.Forms
 			set { systemName = value; }
 		}
 
+		/// <summary>
+		/// The components as the plant's Components.xml holds them (HandleComponents writes it at
+		/// each connect), a component no longer found on the bus in grey.
+		/// </summary>
 		private void frmShowComponents_Load(object sender, EventArgs e)
 		{
 			lblTitle.Text = string.Format("{0} - {1}", ResourceText.GetString("ShowComponents"), systemName);
-			Cursor.Current = Cursors.WaitCursor;
+			string file = Environment.GetFolderPath(Environment.SpecialFolder.ProgramFiles)
+				+ "\\Torvavel Austria\\Solar.access\\" + systemName + "\\Components.xml";
+			XmlDocument doc = new XmlDocument();
 			try
 			{
-				AddComponents(ResourceText.GetString("Datalogger"), DataloggerNodeType);
-				foreach (LnNodeInfo inverter in allInverters)
-					AddComponents(string.Format("{0} {1}", ResourceText.GetString("frmMain.Inverter"), inverter.NodeType - 0x5F), inverter.NodeType);
-			}
-			finally
-			{
-				Cursor.Current = Cursors.Default;
-			}
-		}
-
-		private void AddComponents(string device, byte receiver)
-		{
-			ReturnValue<DeviceVersion> version;
-			try
-			{
-				version = Retrier.Retry<DeviceVersion>(() => node.GetDeviceVersion(receiver), 3);
+				doc.Load(file);
 			}
 			catch (Exception ex)
 			{
-				log.Error("GetDeviceVersion(" + receiver + "): " + ex.Message);
+				log.Error(file + ": " + ex.Message);
 				return;
 			}
-			if (version.ReturnCode != ReturnCode.OK || version.Value == null || version.Value.Modules == null)
+			foreach (IComponent component in new ComponentsXMLFactory(doc).GetAllComponentsFromXMLFile())
 			{
-				ListViewItem unknown = new ListViewItem(device);
-				unknown.SubItems.Add(ResourceText.GetString("DeviceUnknown"));
-				unknown.SubItems.Add("");
-				listViewComponents.Items.Add(unknown);
-				return;
+				AddVersions(component, component.GetHardwareVersion(), component.GetSoftwareVersion(),
+					component.GetSoftwareComControl(), component.GetSoftwareMeasControl(), component.GetID());
+				IGCTRL igctrl = component.GetIGCTRL();
+				if (igctrl != null)
+					AddVersions(component, igctrl.HardwareVersion, igctrl.SoftwareVersion, igctrl.Country, igctrl.Id);
+				foreach (PS ps in component.GetAllPS())
+					AddVersions(component, ps.HardwareVersion, ps.SoftwareVersion, ps.Id);
+				if (component.GetFANCTRL() != null)
+					AddVersions(component, component.GetFANCTRL().HardwareVersion, component.GetFANCTRL().SoftwareVersion);
+				if (component.GetENS() != null)
+					AddVersions(component, component.GetENS().SoftwareVersion);
 			}
+		}
 
-			foreach (DeviceModul module in version.Value.Modules)
+		/// <summary>
+		/// A row per version the file holds ("name = value"), in the component's colour.
+		/// </summary>
+		private void AddVersions(IComponent component, params string[] versions)
+		{
+			foreach (string version in versions)
 			{
-				ListViewItem item = new ListViewItem(device);
-				item.SubItems.Add(module.Name);
-				item.SubItems.Add(string.Format("{0}.{1}.{2}", module.Version, module.SubVersion, module.AssemblyVersion));
+				if (string.IsNullOrEmpty(version))
+					continue;
+				int split = version.IndexOf(" = ");
+				ListViewItem item = new ListViewItem(component.GetDeviceType());
+				item.SubItems.Add(split < 0 ? version : version.Substring(0, split));
+				item.SubItems.Add(split < 0 ? "" : version.Substring(split + 3));
+				item.ForeColor = component.GetTreeNodeColor();
 				listViewComponents.Items.Add(item);
 			}
 		}
@@ -124,7 +130,7 @@ namespace Torvavel.Solar.DatCom.SolarAccess.Forms
 			this.columnDevice.Text = ResourceText.GetString("Device");
 			this.columnDevice.Width = 160;
 			this.columnModule.Text = ResourceText.GetString("Module");
-			this.columnModule.Width = 220;
+			this.columnModule.Width = 260;
 			this.columnVersion.Text = ResourceText.GetString("Softwareversion");
 			this.columnVersion.Width = 120;
 			// 
