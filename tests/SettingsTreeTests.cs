@@ -9,6 +9,7 @@ using System.Net;
 using System.Net.Sockets;
 using System.Reflection;
 using System.Threading;
+using System.Xml;
 using NUnit.Framework;
 using Torvavel.LocalNetV3.Plugins.ConfigModule;
 using Torvavel.Solar.DatCom.Database;
@@ -21,9 +22,11 @@ namespace Tests
     /// a plant on the device stand-in (an old datalogger, "252.x", whose connect asks no password)
     /// through the LocalNet server; the connect builds the settings tree with a node per device kind
     /// and, once the config module's refresh ended, the datalogger's pages. Then a string control's
-    /// limit (frmToolsStrctrl) and the inverters' logging interval (frmDaloLoop) are changed through
-    /// the forms' own save buttons and read back by a new form from the stand-in. The program must
-    /// not run meanwhile (its single-instance check).
+    /// limit (frmToolsStrctrl), the inverters' logging interval (frmDaloLoop) and the modem type
+    /// (frmDaloModem) are changed through the forms' own save buttons and read back by a new form
+    /// from the stand-in, the modem after a second connect. The connects write the plant's
+    /// Components.xml (HandleComponents). The program must not run meanwhile (its single-instance
+    /// check).
     /// </summary>
     [TestFixture]
     public class SettingsTreeTests
@@ -62,6 +65,11 @@ namespace Tests
         {
             if (plant != null)
                 TestPlant.Delete(plant);
+            if (outcome != null && outcome.ComponentsFolder != null)
+            {
+                File.Delete(outcome.ComponentsFolder + "\\Components.xml");
+                Directory.Delete(outcome.ComponentsFolder);
+            }
             TestProgram.Stop(lnServer);
             TestProgram.Stop(standIn);
         }
@@ -113,6 +121,43 @@ namespace Tests
             Assert.That(outcome.LoopAfter, Is.EqualTo(0));
         }
 
+        [Test]
+        public void TheModemTypeIsReadBackAfterAConnect()
+        {
+            Assert.That(outcome, Is.Not.Null, "the main window did not open (does the program run already?)");
+            Assert.That(outcome.Error, Is.Null);
+            // GSM, the last of the screen's five types (datalogger item 234)
+            Assert.That(outcome.ModemAfter, Is.EqualTo(4));
+        }
+
+        [Test]
+        public void TheComponentsFileIsWrittenOnTheFirstConnectAndComparedOnTheSecond()
+        {
+            Assert.That(outcome, Is.Not.Null, "the main window did not open (does the program run already?)");
+            Assert.That(outcome.Error, Is.Null);
+            List<string> found = new List<string> { "Datenlogger 1 black", "StringControl 3 black", "StringControl 3 black",
+                "StringControl 3 black", "StringControl 3 black", "PublicDisplay 32 black", "SensorCard 51 black",
+                "Inverter 96 black", "Inverter 97 black" };
+            Assert.That(Components(outcome.ComponentsFirst), Is.EqualTo(found));
+            // the copy of an inverter under node type 98, which the plant does not have
+            found.Add("Inverter 98 grey");
+            Assert.That(Components(outcome.ComponentsSecond), Is.EqualTo(found));
+        }
+
+        /// <summary>
+        /// Per component: element, node type and colour, and whether it lacks a software version.
+        /// </summary>
+        private static List<string> Components(string xml)
+        {
+            XmlDocument doc = new XmlDocument();
+            doc.LoadXml(xml);
+            List<string> components = new List<string>();
+            foreach (XmlElement e in doc.DocumentElement.ChildNodes)
+                components.Add(e.Name + " " + e["NodeType"].InnerText + " " + e.GetAttribute("color")
+                    + (e.SelectSingleNode(".//*[starts-with(name(), 'Software')]") == null ? " without version" : ""));
+            return components;
+        }
+
         /// <summary>
         /// Lives in the program's domain and drives it on its UI thread with two timers (the forms
         /// are reached by reflection: this project does not reference Windows Forms): one picks the
@@ -129,8 +174,8 @@ namespace Tests
             {
                 public Dictionary<string, List<string>> Children = new Dictionary<string, List<string>>();
                 public string LimitBefore, LimitAfter, LimitBox, Error;
-                public int LoopBefore = -1, LoopAfter = -1;
-                public string LoopBox;
+                public int LoopBefore = -1, LoopAfter = -1, ModemAfter = -1;
+                public string LoopBox, ComponentsFolder, ComponentsFirst, ComponentsSecond;
             }
 
             private readonly Outcome outcome = new Outcome();
@@ -140,6 +185,7 @@ namespace Tests
             private object driver, closer;
             private int step;
             private bool busy;
+            private object firstConnect;
             private string lastBox;
             private readonly Stopwatch clock = Stopwatch.StartNew();
 
@@ -183,7 +229,7 @@ namespace Tests
                 busy = true;
                 try
                 {
-                    if (!Step() && clock.Elapsed.TotalSeconds > 150)
+                    if (!Step() && clock.Elapsed.TotalSeconds > 240)
                         throw new TimeoutException("step " + step + " did not finish");
                 }
                 catch (Exception ex)
@@ -208,9 +254,7 @@ namespace Tests
                         main = mainType.GetField("myInstance", Members).GetValue(null);
                         if (main == null || !(bool)Get(main, "Visible"))
                             return false;
-                        foreach (object item in (IEnumerable)Get(Get(main, "toolStripDropDownBtnSystem"), "DropDownItems"))
-                            if (plantName.Equals(Get(item, "Text")))
-                                Call(item, "PerformClick");
+                        ConnectThePlant();
                         step = 1;
                         return true;
                     case 1:
@@ -260,11 +304,64 @@ namespace Tests
                             form = LoopForm();
                             outcome.LoopAfter = (int)Get(Get(form, "cboLoopInverters"), "SelectedIndex");
                             Call(form, "Close");
-                            Finish();
+                            step = 4;
                             return true;
                     }
+                    case 4:
+                        {
+                            // the components the first connect wrote; a copy of an inverter's entry
+                            // under another node type; GSM saved on the modem screen; connect again
+                            outcome.ComponentsFolder = Path.GetFullPath(Environment.GetFolderPath(Environment.SpecialFolder.ProgramFiles)
+                                + "\\Torvavel Austria\\Solar.access\\" + plantName);
+                            string file = outcome.ComponentsFolder + "\\Components.xml";
+                            if (!File.Exists(file) || !File.ReadAllText(file).EndsWith("</Components>"))
+                                return false;
+                            outcome.ComponentsFirst = File.ReadAllText(file);
+                            XmlDocument doc = new XmlDocument();
+                            doc.LoadXml(outcome.ComponentsFirst);
+                            XmlNode copy = doc.DocumentElement["Inverter"].CloneNode(true);
+                            copy["NodeType"].InnerText = "98";
+                            doc.DocumentElement.AppendChild(copy);
+                            doc.Save(file);
+                            object form = ModemForm();
+                            Set(Get(form, "cboDaloModem"), "SelectedIndex", 4);
+                            Call(form, "btnSave_Click", null, EventArgs.Empty);
+                            Call(form, "Close");
+                            firstConnect = Get(main, "cModuleObject");
+                            ConnectThePlant();
+                            step = 5;
+                            return true;
+                        }
+                    case 5:
+                        {
+                            // a new refresh of the datalogger's menu ended, the components were compared
+                            object modemObject = Get(main, "cModuleObject");
+                            if (modemObject == firstConnect || !(bool)Get(main, "ComesFromConfigModule")
+                                || !File.ReadAllText(outcome.ComponentsFolder + "\\Components.xml").Contains("grey"))
+                                return false;
+                            outcome.ComponentsSecond = File.ReadAllText(outcome.ComponentsFolder + "\\Components.xml");
+                            object form = ModemForm();
+                            outcome.ModemAfter = (int)Get(Get(form, "cboDaloModem"), "SelectedIndex");
+                            Call(form, "Close");
+                            Finish();
+                            return true;
+                        }
                 }
                 return true;
+            }
+
+            private void ConnectThePlant()
+            {
+                foreach (object item in (IEnumerable)Get(Get(main, "toolStripDropDownBtnSystem"), "DropDownItems"))
+                    if (plantName.Equals(Get(item, "Text")))
+                        Call(item, "PerformClick");
+            }
+
+            private object ModemForm()
+            {
+                object form = Activator.CreateInstance(program.GetType("Torvavel.Solar.DatCom.SolarAccess.Forms.frmDaloModem", true));
+                Set(form, "ConfigDialog_", (IConfigurationDialog)Get(main, "configDialog"));
+                return Show(form);
             }
 
             private object StringControlForm()
@@ -294,7 +391,7 @@ namespace Tests
 
             private void Finish()
             {
-                step = 4;
+                step = 6;
                 Set(driver, "Enabled", false);
                 Call(main, "Close");
             }
