@@ -4,6 +4,7 @@ using System.Configuration;
 using System.IO;
 using System.Linq;
 using System.Threading;
+using System.Xml.Linq;
 using MySqlConnector;
 using NUnit.Framework;
 using Torvavel.Solar.DatCom.Database;
@@ -18,8 +19,9 @@ namespace Tests
     /// frmUnzipFiles, ImportSystem as frmImportSolarAccessDatas. The plants (inverters NT 60/61
     /// DT FC with a day-sum channel 1 and a detail channel 5, their values of the last two days
     /// and an error each) are written through 007's DAOs; every plant a test makes or imports is
-    /// deleted again through ClearDatabase. The archive lies in workFolder/archive: on Mono the
-    /// import's folders joined with "\\" are plain names in workFolder, which TearDown deletes.
+    /// deleted again through ClearDatabase; one export runs in the program after its start
+    /// (TestProgram). The archive lies in workFolder/archive: on Mono the import's folders joined
+    /// with "\\" are plain names in workFolder, which TearDown deletes.
     /// </summary>
     [TestFixture]
     public class ImportExportTests
@@ -179,6 +181,57 @@ namespace Tests
             IList<DBLogDetailValues> details = factory.GetLogDetailValuesDao().QueryDeviceWerte(device.GetChannelDescription(5, "detail").ID, Day1, Day2.AddDays(1));
             Assert.AreEqual(new[] { Day2.AddHours(12) }, details.Select(d => d.ID.LogDate).ToArray());
             Assert.AreEqual(0, factory.GetLogErrorDao().QueryDeviceErrors(device.ID).Count, "the error of Day1");
+        }
+
+        [Test]
+        public void TheProgramExportsAPlantInTheRunWhoseStartWroteTheConnectionEntry()
+        {
+            DBPVSystem plant = CreatePlant("IE start", 1000, "60");
+            // the config as a build leaves it: the start adds the entry after the config was first read
+            string config = Path.Combine(TestProgram.OutFolder(), TestProgram.ExeName + ".config");
+            XDocument doc = XDocument.Load(config);
+            doc.Descendants("connectionStrings").Remove();
+            doc.Save(config);
+
+            string archive = Path.Combine(workFolder, "archive", "plants.zip");
+            bool? success = TestProgram.Run((ExportProbe probe, string exe) => probe.Run(exe, plant.ID, archive));
+            Assert.That(success, Is.True, "the export did not end with success (null: the main window did not open)");
+            FileAssert.Exists(archive);
+        }
+
+        /// <summary>
+        /// Lives in the program's domain: starts the program and, once its main window shows,
+        /// exports the plant as frmExportSolarAccess does and closes the window.
+        /// </summary>
+        public class ExportProbe : ProgramProbe
+        {
+            private int plantID;
+            private string archive;
+            private bool? success;
+
+            public bool? Run(string exePath, int plantID, string archive)
+            {
+                this.plantID = plantID;
+                this.archive = archive;
+                Start(exePath);
+                return success;
+            }
+
+            protected override void Shown(object main)
+            {
+                ManualResetEvent done = new ManualResetEvent(false);
+                DBPVSystem plant = new NHibernateDaoFactory().GetPVSystemDao().GetById(plantID, false);
+                ExportSystem exp = new ExportSystem(new DateTime(), new DateTime(), new List<DBPVSystem> { plant }, archive);
+                exp.ExportProgressEvent += delegate { };
+                exp.ExportOneSystemFinishedEvent += delegate { };
+                exp.ExportEndedEvent += delegate(object s, ExportSolarAccessEndedEventArgs ended)
+                {
+                    success = ended.success;
+                    done.Set();
+                };
+                exp.startSolarAccessExport();
+                done.WaitOne(120000);
+            }
         }
 
         // the day sum CreatePlant writes for the plant's device on Day1 or Day2

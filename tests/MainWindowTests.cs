@@ -44,44 +44,28 @@ namespace Tests
         }
 
         /// <summary>
-        /// Lives in the program's domain: starts the program and, once its main window is shown,
-        /// reads the plant drop-down (toolStripDropDownBtnSystem) and closes the window. The forms
-        /// are reached by reflection (this project does not reference Windows Forms).
+        /// Lives in the program's domain: reads the plant drop-down (toolStripDropDownBtnSystem)
+        /// of the main window. The forms are reached by reflection (this project does not
+        /// reference Windows Forms).
         /// </summary>
-        public class MainWindowProbe : MarshalByRefObject
+        public class MainWindowProbe : ProgramProbe
         {
-            private const BindingFlags Members = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Static;
-
-            private EventInfo idleEvent;
-            private EventHandler idleHandler;
             private string[] shown;
 
             public string[] Run(string exePath)
             {
-                Type application = Type.GetType("System.Windows.Forms.Application, System.Windows.Forms, Version=4.0.0.0, Culture=neutral, PublicKeyToken=b77a5c561934e089", true);
-                idleEvent = application.GetEvent("Idle");
-                idleHandler = Application_Idle;
-                idleEvent.AddEventHandler(null, idleHandler);
-                AppDomain.CurrentDomain.ExecuteAssembly(exePath);
-                idleEvent.RemoveEventHandler(null, idleHandler);
+                Start(exePath);
                 return shown;
             }
 
-            private void Application_Idle(object sender, EventArgs e)
+            protected override void Shown(object main)
             {
-                Type mainType = Assembly.Load("Torvavel.Solar.DatCom.SolarAccess").GetType("Torvavel.Solar.DatCom.SolarAccess.Forms.frmMain", true);
-                object main = mainType.GetField("myInstance", Members).GetValue(null);
-                if (main == null || !(bool)mainType.GetProperty("Visible").GetValue(main, null))
-                    return;
-
-                idleEvent.RemoveEventHandler(null, idleHandler);
-                object plants = mainType.GetField("toolStripDropDownBtnSystem", Members).GetValue(main);
+                object plants = main.GetType().GetField("toolStripDropDownBtnSystem", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(main);
                 IEnumerable items = (IEnumerable)plants.GetType().GetProperty("DropDownItems").GetValue(plants, null);
                 List<string> texts = new List<string>();
                 foreach (object item in items)
                     texts.Add((string)item.GetType().GetProperty("Text").GetValue(item, null));
                 shown = texts.ToArray();
-                mainType.GetMethod("Close", Type.EmptyTypes).Invoke(main, null);
             }
         }
     }

@@ -1,6 +1,8 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Reflection;
+using System.Threading;
 using NUnit.Framework;
 
 namespace Tests
@@ -71,6 +73,44 @@ namespace Tests
                 p.Kill();
             p.WaitForExit(10000);
             p.Dispose();
+        }
+    }
+
+    /// <summary>
+    /// A probe (TestProgram.Run) that starts the program in its domain and, once the main window
+    /// shows, hands it to Shown on the window's thread and closes it.
+    /// </summary>
+    public abstract class ProgramProbe : MarshalByRefObject
+    {
+        private EventInfo idleEvent;
+        private EventHandler idleHandler;
+
+        protected void Start(string exePath)
+        {
+            idleEvent = Type.GetType("System.Windows.Forms.Application, System.Windows.Forms, Version=4.0.0.0, Culture=neutral, PublicKeyToken=b77a5c561934e089", true).GetEvent("Idle");
+            idleHandler = Application_Idle;
+            idleEvent.AddEventHandler(null, idleHandler);
+            // On a thread of its own: Main's named mutex is held until the thread that took it
+            // ends (Mono), so the next start in this test process passes the single-instance check.
+            Thread thread = new Thread(() => AppDomain.CurrentDomain.ExecuteAssembly(exePath));
+            thread.SetApartmentState(ApartmentState.STA);
+            thread.Start();
+            thread.Join();
+            idleEvent.RemoveEventHandler(null, idleHandler);
+        }
+
+        protected abstract void Shown(object main);
+
+        private void Application_Idle(object sender, EventArgs e)
+        {
+            Type mainType = Assembly.Load("Torvavel.Solar.DatCom.SolarAccess").GetType("Torvavel.Solar.DatCom.SolarAccess.Forms.frmMain", true);
+            object main = mainType.GetField("myInstance", BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Static).GetValue(null);
+            if (main == null || !(bool)mainType.GetProperty("Visible").GetValue(main, null))
+                return;
+
+            idleEvent.RemoveEventHandler(null, idleHandler);
+            Shown(main);
+            mainType.GetMethod("Close", Type.EmptyTypes).Invoke(main, null);
         }
     }
 }

@@ -8,7 +8,7 @@ namespace Torvavel.Solar.DatCom.BLDataImport.Properties
     /// "Torvavel.Solar.DatCom.BLDataImport.Properties.Settings.AdoDBConnection"; the
     /// TableAdapters of DSLogDetailValues and DSErrorValues connect with it.
     /// </summary>
-    internal sealed class Settings
+    public sealed class Settings
     {
         private const string AdoDBConnectionName = "Torvavel.Solar.DatCom.BLDataImport.Properties.Settings.AdoDBConnection";
 

@@ -1,5 +1,3 @@
-using System.Configuration;
-
 namespace Torvavel.Solar.DatCom.ImportExport.Properties
 {
     /// <summary>
@@ -7,12 +5,10 @@ namespace Torvavel.Solar.DatCom.ImportExport.Properties
     /// TableAdapters (DataSets): the one entry the program's start (frmMain) writes into the exe
     /// config's connectionStrings, under the name
     /// "Torvavel.Solar.DatCom.BLDataImport.Properties.Settings.AdoDBConnection", which the import
-    /// library's TableAdapters use too.
+    /// library's TableAdapters use too; it is read as the import library reads it.
     /// </summary>
     internal sealed class Settings
     {
-        private const string AdoDBConnectionName = "Torvavel.Solar.DatCom.BLDataImport.Properties.Settings.AdoDBConnection";
-
         private static readonly Settings defaultInstance = new Settings();
 
         public static Settings Default
@@ -22,15 +18,7 @@ namespace Torvavel.Solar.DatCom.ImportExport.Properties
 
         public string AdoDBConnection
         {
-            get
-            {
-                ConnectionStringSettings setting = ConfigurationManager.ConnectionStrings[AdoDBConnectionName];
-                if (setting == null)
-                {
-                    throw new ConfigurationErrorsException("Connection string " + AdoDBConnectionName + " is not configured");
-                }
-                return setting.ConnectionString;
-            }
+            get { return BLDataImport.Properties.Settings.Default.AdoDBConnection; }
         }
     }
 }
