@@ -147,11 +147,6 @@ namespace Torvavel.Solar.DatCom.SolarAccess.Forms {
 				}
 
 				rowindex++;
-
-
-				// All rows are locked once an import begins, so checkboxes cannot change while it
-				// runs.
-				row.ReadOnly = true;
 			}
 
 
@@ -195,6 +190,12 @@ MessageBoxIcon.Asterisk);
 					listOfSystemsNotForImport.Clear();
 
 					return;
+				}
+
+				// All rows are locked once an import begins, so checkboxes cannot change while it
+				// runs.
+				foreach(DataGridViewRow row in dataGridViewAllSystems.Rows) {
+					row.ReadOnly = true;
 				}
 
 
