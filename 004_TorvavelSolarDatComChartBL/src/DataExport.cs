@@ -591,7 +591,7 @@ namespace Torvavel.Solar.DatCom.ChartBL
                     IList<DBChannelDescription> ListeChannels = facObj.GetChannelDescriptionDao().QueryChannelDesc(item.ID);
                     foreach (DBChannelDescription chan in ListeChannels)
                     {
-                        if (chan.ChannelLevel.Equals("detail") && !ContainsListThisChannel(ListeMaxChannels, chan))
+                        if (chan.ChannelLevel.Equals("detail") && !ListeMaxChannels.Exists(c => c.ChannelID == chan.ChannelID))
                         {
                             ListeMaxChannels.Add(chan);
                         }
