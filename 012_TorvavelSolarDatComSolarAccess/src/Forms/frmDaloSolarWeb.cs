@@ -309,7 +309,7 @@ namespace Torvavel.Solar.DatCom.SolarAccess.Forms
                 try
                 {
                     // A failure to start the browser is swallowed, so it cannot end the dialog.
-                    System.Diagnostics.Process.Start("http://www.inverter-portal.example/register.html?lang=de");
+                    frmMain.StartWithShell("http://www.inverter-portal.example/register.html?lang=de");
                 }
                 catch (Exception)
                 {
@@ -319,7 +319,7 @@ namespace Torvavel.Solar.DatCom.SolarAccess.Forms
             {
                 try
                 {
-                    System.Diagnostics.Process.Start("http://www.inverter-portal.example/register.html?lang=en");
+                    frmMain.StartWithShell("http://www.inverter-portal.example/register.html?lang=en");
                 }
                 catch (Exception)
                 {

@@ -550,7 +550,7 @@ namespace Torvavel.Solar.DatCom.SolarAccess.Forms
             try
             {
                
-                    System.Diagnostics.Process.Start(this.filePath);
+                    frmMain.StartWithShell(this.filePath);
                 
             }
             catch
