@@ -175,7 +175,7 @@ namespace Torvavel.LocalNetV3.Shared
             {
                 foreach (LnNet net in nets)
                 {
-                    if (net.NetUrl == netUrl)
+                    if (net.NetUrl == netUrl && !net.Disposing)
                     {
                         rv = net;
                         break;
