@@ -4,15 +4,12 @@ using System.Collections.Generic;
 using System.Data;
 using System.Diagnostics;
 using System.Globalization;
-using System.IO;
-using System.Net;
-using System.Net.Sockets;
 using System.Reflection;
-using System.Threading;
 using NUnit.Framework;
 using Torvavel.LocalNetV3.Plugins.ConfigModule;
 using Torvavel.Solar.DatCom.Database;
 using Torvavel.Solar.DatCom.Resource;
+using static Tests.TestProgram;
 
 namespace Tests
 {
@@ -38,14 +35,7 @@ namespace Tests
         [OneTimeSetUp]
         public void ConnectTheProgram()
         {
-            string outDir = TestProgram.OutFolder();
-            TcpListener free = new TcpListener(IPAddress.Loopback, 0);
-            free.Start();
-            int port = ((IPEndPoint)free.LocalEndpoint).Port;
-            free.Stop();
-            standIn = TestProgram.Start(Path.Combine(outDir, "DeviceStandIn.exe"), port + " --dalo-id " + DaloId, outDir);
-            string serverDir = Path.Combine(outDir, "Torvavel", "LocalNetV3");
-            lnServer = TestProgram.Start(Path.Combine(serverDir, "LocalNetServer.exe"), "", serverDir);
+            int port = TestProgram.StartDevices("--dalo-id " + DaloId, out standIn, out lnServer);
 
             plant = TestPlant.Create(DaloId, "S12 Settings tree " + DateTime.Now.Ticks);
             plant.Multiplicator = 1;
@@ -121,8 +111,6 @@ namespace Tests
         /// </summary>
         public class SettingsProbe : MarshalByRefObject
         {
-            private const BindingFlags Members = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Static;
-            private const string Forms = "System.Windows.Forms.{0}, System.Windows.Forms, Version=4.0.0.0, Culture=neutral, PublicKeyToken=b77a5c561934e089";
 
             [Serializable]
             public class Outcome
@@ -146,35 +134,13 @@ namespace Tests
             public Outcome Run(string exePath, string plantName)
             {
                 this.plantName = plantName;
-                // Mono keeps a named mutex after the domain that made it is gone: an earlier start
-                // of Main in this process (MainWindowTests) leaves Main's single-instance mutex,
-                // owned by this thread, and its check would end this start at once.
-                try
-                {
-                    Mutex earlier = Mutex.OpenExisting("Torvavel.Solar.DatCom.SolarAccess");
-                    earlier.ReleaseMutex();
-                    earlier.Close();
-                }
-                catch (Exception)
-                {
-                }
-                driver = NewTimer(Drive);
-                closer = NewTimer(AnswerMessageBoxes);
+                driver = NewTimer(Drive, 300);
+                closer = NewTimer(AnswerMessageBoxes, 300);
                 AppDomain.CurrentDomain.ExecuteAssembly(exePath);
                 return step > 0 ? outcome : null;
             }
 
             private string plantName;
-
-            private object NewTimer(EventHandler tick)
-            {
-                Type timerType = Type.GetType(string.Format(Forms, "Timer"), true);
-                object timer = Activator.CreateInstance(timerType);
-                Set(timer, "Interval", 300);
-                timerType.GetEvent("Tick").AddEventHandler(timer, tick);
-                Set(timer, "Enabled", true);
-                return timer;
-            }
 
             private void Drive(object sender, EventArgs e)
             {
@@ -319,41 +285,6 @@ namespace Tests
                     if (row["ITreeInfoObject"] != DBNull.Value)
                         texts[Convert.ToInt32(row["ID"])] = (string)Call(row["ITreeInfoObject"], "GetTreeViewItemNodeText") ?? "";
                 return texts;
-            }
-
-            private static MemberInfo Member(Type type, string name)
-            {
-                for (; type != null; type = type.BaseType)
-                {
-                    MemberInfo[] found = type.GetMember(name, MemberTypes.Field | MemberTypes.Property, Members | BindingFlags.DeclaredOnly);
-                    if (found.Length > 0)
-                        return found[0];
-                }
-                throw new MissingMemberException(name);
-            }
-
-            private static object Get(object o, string name)
-            {
-                MemberInfo m = Member(o.GetType(), name);
-                return m is FieldInfo ? ((FieldInfo)m).GetValue(o) : ((PropertyInfo)m).GetValue(o, null);
-            }
-
-            private static void Set(object o, string name, object value)
-            {
-                MemberInfo m = Member(o.GetType(), name);
-                if (m is FieldInfo)
-                    ((FieldInfo)m).SetValue(o, value);
-                else
-                    ((PropertyInfo)m).SetValue(o, value, null);
-            }
-
-            private static object Call(object o, string name, params object[] args)
-            {
-                for (Type type = o.GetType(); type != null; type = type.BaseType)
-                    foreach (MethodInfo method in type.GetMethods(Members | BindingFlags.DeclaredOnly))
-                        if (method.Name == name && method.GetParameters().Length == args.Length)
-                            return method.Invoke(o, args);
-                throw new MissingMethodException(o.GetType().Name, name);
             }
         }
     }

@@ -1,6 +1,10 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Reflection;
+using System.Threading;
 using NUnit.Framework;
 
 namespace Tests
@@ -15,6 +19,8 @@ namespace Tests
     public static class TestProgram
     {
         public const string ExeName = "Torvavel.Solar.DatCom.SolarAccess.exe";
+        public const BindingFlags Members = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Static;
+        public const string Forms = "System.Windows.Forms.{0}, System.Windows.Forms, Version=4.0.0.0, Culture=neutral, PublicKeyToken=b77a5c561934e089";
 
         public static string OutFolder()
         {
@@ -37,6 +43,18 @@ namespace Tests
             setup.ConfigurationFile = Path.Combine(outDir, ExeName + ".config");
             AppDomain domain = AppDomain.CreateDomain("SolarAccess", null, setup);
             string workingFolder = Environment.CurrentDirectory;
+            // Mono keeps a named mutex after the domain that made it is gone: an earlier start of
+            // Main in this process leaves Main's single-instance mutex, owned by this thread, and
+            // its check would end this start at once.
+            try
+            {
+                Mutex earlier = Mutex.OpenExisting("Torvavel.Solar.DatCom.SolarAccess");
+                earlier.ReleaseMutex();
+                earlier.Close();
+            }
+            catch (Exception)
+            {
+            }
             try
             {
                 Environment.CurrentDirectory = outDir;
@@ -48,6 +66,70 @@ namespace Tests
                 Environment.CurrentDirectory = workingFolder;
                 AppDomain.Unload(domain);
             }
+        }
+
+        // The probes reach the forms in the program's domain by reflection, as the program joins
+        // them: a Windows Forms timer on the UI thread, and members by name.
+        public static object NewTimer(EventHandler tick, int interval)
+        {
+            Type timerType = Type.GetType(string.Format(Forms, "Timer"), true);
+            object timer = Activator.CreateInstance(timerType);
+            Set(timer, "Interval", interval);
+            timerType.GetEvent("Tick").AddEventHandler(timer, tick);
+            Set(timer, "Enabled", true);
+            return timer;
+        }
+
+        private static MemberInfo Member(Type type, string name)
+        {
+            for (; type != null; type = type.BaseType)
+            {
+                MemberInfo[] found = type.GetMember(name, MemberTypes.Field | MemberTypes.Property, Members | BindingFlags.DeclaredOnly);
+                if (found.Length > 0)
+                    return found[0];
+            }
+            throw new MissingMemberException(name);
+        }
+
+        public static object Get(object o, string name)
+        {
+            MemberInfo m = Member(o.GetType(), name);
+            return m is FieldInfo ? ((FieldInfo)m).GetValue(o) : ((PropertyInfo)m).GetValue(o, null);
+        }
+
+        public static void Set(object o, string name, object value)
+        {
+            MemberInfo m = Member(o.GetType(), name);
+            if (m is FieldInfo)
+                ((FieldInfo)m).SetValue(o, value);
+            else
+                ((PropertyInfo)m).SetValue(o, value, null);
+        }
+
+        public static object Call(object o, string name, params object[] args)
+        {
+            for (Type type = o.GetType(); type != null; type = type.BaseType)
+                foreach (MethodInfo method in type.GetMethods(Members | BindingFlags.DeclaredOnly))
+                    if (method.Name == name && method.GetParameters().Length == args.Length)
+                        return method.Invoke(o, args);
+            throw new MissingMethodException(o.GetType().Name, name);
+        }
+
+        /// <summary>
+        /// Starts the device stand-in with args on a free loopback port, and the LocalNet server;
+        /// returns the port.
+        /// </summary>
+        public static int StartDevices(string args, out Process standIn, out Process lnServer)
+        {
+            string outDir = OutFolder();
+            TcpListener free = new TcpListener(IPAddress.Loopback, 0);
+            free.Start();
+            int port = ((IPEndPoint)free.LocalEndpoint).Port;
+            free.Stop();
+            standIn = Start(Path.Combine(outDir, "DeviceStandIn.exe"), port + " " + args, outDir);
+            string serverDir = Path.Combine(outDir, "Torvavel", "LocalNetV3");
+            lnServer = Start(Path.Combine(serverDir, "LocalNetServer.exe"), "", serverDir);
+            return port;
         }
 
         public static Process Start(string exe, string args, string dir)

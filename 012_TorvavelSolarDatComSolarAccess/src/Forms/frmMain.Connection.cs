@@ -203,6 +203,14 @@ namespace Torvavel.Solar.DatCom.SolarAccess.Forms
 				net = keptNet;
 			}
 
+			// A disconnect before the automatic download ran (its login failed, the connection was
+			// lost or timed out) ends that try: DoAutodownload counted it as a failed trial, and
+			// the next scan of timerAutoDownload may start the next due download.
+			if (AutoDownloadNecessary && !AutoDownloadIsRunning)
+			{
+				AutoDownloadNecessary = false;
+				downloadCount = 0;
+			}
 			ComesFromConfigModule = false;
 			SettingsNodeClicked = false;
 			TreeViewHasChanged = false;
@@ -238,6 +246,7 @@ namespace Torvavel.Solar.DatCom.SolarAccess.Forms
 			if (node != null)
 				return;
 
+			bool autoDownload = AutoDownloadNecessary;
 			try
 			{
 				DisconnectLnServer();
@@ -247,13 +256,8 @@ namespace Torvavel.Solar.DatCom.SolarAccess.Forms
 				log.Info("DisconnecLnServer throws an exception");
 			}
 
-			if (AutoDownloadNecessary)
-			{
-				AutoDownloadNecessary = false;
-				AutoDownloadIsRunning = false;
-				downloadCount = 0;
+			if (autoDownload)
 				CreateArchiveTree(true);
-			}
 		}
 
 		/// <summary>

@@ -754,13 +754,12 @@ namespace Torvavel.Solar.DatCom.SolarAccess.Forms
 
 				try
 				{
-					// This throws if Masterpassword is null, and the catch turns that into false
-					// without disconnecting.
+					// A null master password throws here: the login has failed as well.
 					result = node.DaLoPassword(pvSystem.Masterpassword.TrimEnd(' '));
 				}
 				catch (Exception)
 				{
-					return false;
+					result = -1;
 				}
 				if (result != 6) // 6 = KeyOkPasswordOkay
 				{
@@ -912,9 +911,16 @@ namespace Torvavel.Solar.DatCom.SolarAccess.Forms
 
 			if (AutoDownloadNecessary)
 			{
-				// Unlike PasswordCheckNewDalo, this call is not wrapped, so a DaLoPassword
-				// exception leaves the handler. A null master password also throws here.
-				int result = node.DaLoPassword(pvSystem.Masterpassword.TrimEnd(' '));
+				int result;
+				try
+				{
+					// A null master password throws here: the login has failed as well.
+					result = node.DaLoPassword(pvSystem.Masterpassword.TrimEnd(' '));
+				}
+				catch (Exception)
+				{
+					result = -1;
+				}
 				if (result != 6) // 6 = KeyOkPasswordOkay
 					try
 					{

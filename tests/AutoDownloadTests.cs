@@ -1,0 +1,123 @@
+using System;
+using System.Diagnostics;
+using System.Reflection;
+using NUnit.Framework;
+using Torvavel.Solar.DatCom.Database;
+using static Tests.TestProgram;
+
+namespace Tests
+{
+    /// <summary>
+    /// System monitoring's automatic download (012, frmMain's timerAutoDownload), the program run as
+    /// TestProgram runs it: two plants on one datalogger of the device stand-in (a new one, whose id
+    /// does not start with 252: on lntcp the connect logs in with the plant's master password) are
+    /// due. The first holds no master password: its tries end disconnected and count as failed
+    /// trials, and the second plant, which holds the password, is downloaded. The scan timer ticks
+    /// every second instead of every minute.
+    /// </summary>
+    [TestFixture]
+    public class AutoDownloadTests
+    {
+        private const string Password = "solar";
+        private readonly IDaoFactory factory = new NHibernateDaoFactory();
+        private Process standIn, lnServer;
+        private DBPVSystem locked, open;
+
+        [TearDown]
+        public void StopAll()
+        {
+            foreach (DBPVSystem plant in new[] { locked, open })
+                if (plant != null)
+                    TestPlant.Delete(factory.GetPVSystemDao().GetById(plant.ID, false));
+            TestProgram.Stop(lnServer);
+            TestProgram.Stop(standIn);
+        }
+
+        [Test]
+        public void AFailedLoginEndsItsTryAndTheNextDueDownloadRuns()
+        {
+            int port = StartDevices("--dalo-id 5.66051 --days 1 --password " + Password, out standIn, out lnServer);
+            // the plant drop-down, which the timer scans, is sorted by name
+            string name = "Auto download " + DateTime.Now.Ticks;
+            locked = DuePlant(name + " A", null, port);
+            open = DuePlant(name + " B", Password, port);
+
+            int trials = Run((AutoDownloadProbe probe, string exe) => probe.Run(exe, locked.ID, open.ID));
+
+            Assert.That(trials, Is.EqualTo(2), "the failed trials of the first plant when the second one's download ended (-1: it did not)");
+            Assert.That(factory.GetPVSystemDao().GetLastDownload(open.ID), Is.Not.Null);
+        }
+
+        /// <summary>
+        /// A plant whose automatic download is due every hour, since the start of this one.
+        /// </summary>
+        private static DBPVSystem DuePlant(string name, string masterPassword, int port)
+        {
+            DBPVSystem plant = TestPlant.Create("5.66051", name);
+            plant.Multiplicator = 1;
+            plant.Masterpassword = masterPassword;
+            plant.AutoDownload = true;
+            TestPlant.AddConnection(plant, "TCP", "lntcp://127.0.0.1:" + port);
+            DBAutoDownload schedule = new DBAutoDownload();
+            schedule.PVSystem = plant;
+            schedule.DownloadInterval = 2;
+            schedule.Hourly = 0xFFFFFF;
+            schedule.DownloadTime = DateTime.Today;
+            plant.AutoDownloadDetails.Add(schedule);
+            TestPlant.Save(plant);
+            return plant;
+        }
+
+        /// <summary>
+        /// Lives in the program's domain: makes the scan timer tick every second and waits until the
+        /// second plant's automatic download has run, then reads the first one's failed trials and
+        /// closes the program.
+        /// </summary>
+        public class AutoDownloadProbe : MarshalByRefObject
+        {
+            private object main, watch;
+            private int first, second, trials = -1;
+            private bool secondRuns;
+            private readonly Stopwatch clock = Stopwatch.StartNew();
+
+            public int Run(string exePath, int first, int second)
+            {
+                this.first = first;
+                this.second = second;
+                watch = NewTimer(Watch, 200);
+                AppDomain.CurrentDomain.ExecuteAssembly(exePath);
+                return trials;
+            }
+
+            private void Watch(object sender, EventArgs e)
+            {
+                if (main == null)
+                {
+                    Type mainType = Assembly.Load("Torvavel.Solar.DatCom.SolarAccess").GetType("Torvavel.Solar.DatCom.SolarAccess.Forms.frmMain", true);
+                    main = mainType.GetField("myInstance", Members).GetValue(null);
+                    if (main == null || !(bool)Get(main, "Visible"))
+                    {
+                        main = null;
+                        return;
+                    }
+                    Set(Get(main, "timerAutoDownload"), "Interval", 1000);
+                }
+                bool running = (bool)Get(main, "AutoDownloadIsRunning");
+                if (running && (int)Get(Get(main, "PvSystem"), "ID") == second)
+                {
+                    secondRuns = true;
+                    return;
+                }
+                if (secondRuns && !running)
+                {
+                    object record = Call(main, "FindExtendedAutodownload", first);
+                    trials = record == null ? 0 : (int)Get(record, "Trials");
+                }
+                else if (clock.Elapsed.TotalSeconds < 90)
+                    return;
+                Set(watch, "Enabled", false);
+                Call(main, "Close");
+            }
+        }
+    }
+}
