@@ -147,7 +147,7 @@ namespace Torvavel.Solar.DatCom.SolarAccess.Forms {
                                         } else if (module.Version == 5) {
                                             if (module.SubVersion < 1) {
                                                 MessageBox.Show(ResourceText.GetString("VersionIsNotCompatible"), ResourceText.GetString("Torvavel.SolarAccess"), MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
-                                            } else {
+                                            } else if (module.SubVersion == 1) {
                                                 if (module.AssemblyVersion < 21) {
                                                     MessageBox.Show(ResourceText.GetString("VersionIsNotCompatible"), ResourceText.GetString("Torvavel.SolarAccess"), MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                                                 }
