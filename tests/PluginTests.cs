@@ -1,23 +1,29 @@
 using System;
 using System.Collections;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
+using System.Reflection;
 using System.Threading;
 using NUnit.Framework;
+using Tests;
 using Torvavel.LocalNetV3.Shared;
 using Torvavel.LocalNetV3.Shared.Remoting;
 using Torvavel.Solar.DatCom.Plugin;
 using Torvavel.Solar.DatCom.Plugin.Classes;
+using Torvavel.Solar.DatCom.Database;
+using Torvavel.Solar.DatCom.SolarAccess;
+using Torvavel.Solar.DatCom.SolarAccess.Forms;
 
 namespace Torvavel.Solar.DatCom.Tests
 {
     /// <summary>
     /// The device plugin (011) on an lntcp net to the device stand-in (stubs/devices), created the
     /// way the LocalNet server creates plugin nodes (LnNet.CreateNode over the NetNode types it
-    /// found in plugins/): one job per device kind, the data download and a device that does not
-    /// answer.
+    /// found in plugins/): one job per device kind, the data download, a device that does not
+    /// answer and the inverter compare of an old datalogger (the lntcp port's by default).
     /// </summary>
     [TestFixture]
     public class PluginTests
@@ -41,7 +47,7 @@ namespace Torvavel.Solar.DatCom.Tests
             // LnServer.ParseAssembly adds every NetNode type found in plugins/.
             if (!server.nodeTypes.Contains(typeof(SolarAccessPlugin)))
                 server.nodeTypes.Add(typeof(SolarAccessPlugin));
-            plugin = OpenPlugin("--password " + Password, out net);
+            plugin = OpenPlugin("--password " + Password + " --dalo-id 5.66051", out net);
         }
 
         [OneTimeTearDown]
@@ -181,6 +187,41 @@ namespace Torvavel.Solar.DatCom.Tests
             Assert.Greater(progress, 0);
             Assert.Greater(finished.DataSize, 0UL);
             Assert.AreEqual(finished.DataSize, (ulong)finished.Data.Length);
+        }
+
+        /// <summary>
+        /// frmInverterCompare of an old datalogger (its id 252.x): each inverter's present power is
+        /// asked over the bus and compared with its Devices.xml entry.
+        /// </summary>
+        [Test]
+        public void InverterCompareOfTheOldDataloggerReadsTheBus()
+        {
+            ILnNet oldNet;
+            ISolarAccessPlugin old = OpenPlugin("", out oldNet);
+            DBPVSystem plant = TestPlant.Create(old.DaLoGetId(), "S20 Inverter compare " + DateTime.Now.Ticks);
+            TestPlant.Save(plant);
+            try
+            {
+                frmInverterCompare form = new frmInverterCompare();
+                form.PvSystem = plant;
+                form.Node = old;
+                form.AllInverters = new ArrayList();
+                foreach (LnNodeInfo info in oldNet.Nodes)
+                    if (info.NodeType >= Inverter && info.NodeType <= 0xC3)
+                        form.AllInverters.Add(info);
+                MethodInfo compare = typeof(frmInverterCompare).GetMethod("GetValuesToCompare", BindingFlags.NonPublic | BindingFlags.Instance);
+                List<InverterCompareStruct> values = (List<InverterCompareStruct>)compare.Invoke(form, null);
+
+                Assert.AreEqual(2, values.Count);
+                Assert.AreEqual(96, values[0].NodeType);
+                Assert.AreEqual(97, values[1].NodeType);
+                Assert.AreEqual("W", values[1].Unit.Name);
+                Assert.AreEqual(values[1].XMLDevice.PowerOutput, values[1].KWPeak);
+            }
+            finally
+            {
+                TestPlant.Delete(plant);
+            }
         }
 
         /// <summary>

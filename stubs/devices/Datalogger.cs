@@ -75,10 +75,14 @@ namespace Torvavel.DeviceStandIn
 				new Module(3, NodeType, 3, Unit, (byte)(Serial >> 16), (ushort)((Serial & 0xFF) << 8 | (Serial >> 8) & 0xFF), "LocalNet id"));
 		}
 
-		/// <summary>Id starting with 252: an old datalogger, whose download uses the old big data protocol.</summary>
-		public bool OldProtocol
+		/// <summary>
+		/// The id's unit on this link: --dalo-id's on the lntcp port, a new datalogger's (5) on the
+		/// datalogger's own port. An id starting with 252 is an old datalogger, whose download uses
+		/// the old big data protocol.
+		/// </summary>
+		public byte UnitOn(Link link)
 		{
-			get { return Unit == 252; }
+			return link.ByIp ? (byte)5 : Unit;
 		}
 
 		public bool IsLoggedIn(byte nodeType)
@@ -105,7 +109,7 @@ namespace Torvavel.DeviceStandIn
 			switch (f.Id)
 			{
 				case LnGetId:
-					link.Send(f.With(Unit, (byte)Serial, (byte)(Serial >> 8), (byte)(Serial >> 16)));
+					link.Send(f.With(UnitOn(link), (byte)Serial, (byte)(Serial >> 8), (byte)(Serial >> 16)));
 					break;
 				case LnPassword:
 					Password(f, link, UserPassword, true);
@@ -217,8 +221,8 @@ namespace Torvavel.DeviceStandIn
 				if (first < oldest)
 					first = oldest;
 			}
-			byte[] flash = FlashLog.Build(plant, first, now);
-			link.SendBigData(f.Sender, LnSendFlash, flash, OldProtocol);
+			byte[] flash = FlashLog.Build(plant, first, now, UnitOn(link));
+			link.SendBigData(f.Sender, LnSendFlash, flash, UnitOn(link) == 252);
 		}
 	}
 }

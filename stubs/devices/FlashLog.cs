@@ -17,7 +17,7 @@ namespace Torvavel.DeviceStandIn
 	{
 		public const int SectorSize = 256;
 
-		public static byte[] Build(Plant plant, DateTime first, DateTime now)
+		public static byte[] Build(Plant plant, DateTime first, DateTime now, byte unit)
 		{
 			List<byte> flash = new List<byte>();
 			Datalogger dalo = plant.Datalogger;
@@ -25,7 +25,7 @@ namespace Torvavel.DeviceStandIn
 			header[0] = 0x01;
 			header[2] = SectorSize >> 8;
 			header[3] = SectorSize & 0xFF;
-			header[13] = dalo.Unit;
+			header[13] = unit;
 			header[14] = (byte)(dalo.Serial >> 16);
 			header[15] = (byte)(dalo.Serial >> 8);
 			header[16] = (byte)dalo.Serial;

@@ -32,10 +32,11 @@ namespace Torvavel.DeviceStandIn
 		private volatile bool closed;
 
 		/// <summary>
-		/// False on the datalogger's own port (a plant reached by its IP address): there its web
-		/// server asks for the user password (reauth.html), the bus does not.
+		/// True on the datalogger's own port (a plant reached by its IP address): there its web
+		/// server asks for the user password (reauth.html), the bus does not, and the datalogger
+		/// answers as a new one (Datalogger.UnitOn).
 		/// </summary>
-		public bool AsksForPasswords = true;
+		public bool ByIp;
 
 		public Link(Plant plant, Socket socket, bool verbose)
 		{
@@ -158,7 +159,7 @@ namespace Torvavel.DeviceStandIn
 			{
 				foreach (Frame f in plant.BusInitFrames())
 					Send(f);
-				if (AsksForPasswords)
+				if (!ByIp)
 					AskForPasswords();
 				Thread.Sleep(BusInitInterval);
 			}

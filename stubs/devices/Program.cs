@@ -12,14 +12,17 @@
 //   --ip-port         the datalogger's own port, for a plant whose connection is its IP address
 //                     (LocalNetv3TCP's SecuredTcpClient), default 50011: the client sends "LNV3" and
 //                     a challenge of 8 bytes, the datalogger sends them back, then the frames follow;
-//                     there the web server asks for the user password (reauth.html), the bus does not
+//                     there the web server asks for the user password (reauth.html), the bus does not,
+//                     and the datalogger answers as a new one (DaLoGetId "5.<serial>") with the same
+//                     devices and log
 //   --http-port       the datalogger's web pages (WebPages.cs) on 127.0.0.1, default 80
 //   --password        the datalogger's user password (empty: none; then the datalogger asks no
 //                     PC node for one and takes any password)
 //   --admin-password  the datalogger's admin (master) password (empty: master password not active)
-//   --dalo-id         the datalogger's id as DaLoGetId reports it, default 5.66051; an id whose
-//                     unit is 252 ("252.x") is an old datalogger, whose download uses the old big
-//                     data protocol (BigDataReceiver) instead of the new one (ReallyBigDataReceiver)
+//   --dalo-id         the datalogger's id as DaLoGetId reports it on the lntcp port, default
+//                     252.66051; an id whose unit is 252 ("252.x") is an old datalogger, whose
+//                     download uses the old big data protocol (BigDataReceiver) instead of the new
+//                     one (ReallyBigDataReceiver)
 //   --days            days the datalogger's flash holds, default 14
 //   --verbose         print every frame received and sent
 //
@@ -47,7 +50,7 @@ namespace Torvavel.DeviceStandIn
 		public int Port = 50010;
 		public string Password = "";
 		public string AdminPassword = "";
-		public string DaloId = "5.66051";
+		public string DaloId = "252.66051";
 		public int Days = 14;
 		public int IpPort = 50011;
 		public int HttpPort = 80;
@@ -161,7 +164,7 @@ namespace Torvavel.DeviceStandIn
 					continue;
 				}
 				Link link = new Link(plant, socket, verbose);
-				link.AsksForPasswords = false;
+				link.ByIp = true;
 				link.Start();
 			}
 		}
