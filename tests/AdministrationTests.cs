@@ -160,9 +160,8 @@ namespace Tests
             private void Application_Idle(object sender, EventArgs e)
             {
                 program = program ?? Assembly.Load("Torvavel.Solar.DatCom.SolarAccess");
-                Type mainType = program.GetType("Torvavel.Solar.DatCom.SolarAccess.Forms.frmMain", true);
-                object main = mainType.GetField("myInstance", Members).GetValue(null);
-                if (main == null || !(bool)Get(main, "Visible"))
+                object main = TestProgram.ShownMainWindow();
+                if (main == null)
                     return;
                 if (started)
                 {
@@ -198,7 +197,7 @@ namespace Tests
                     Call(settings, "Save");
                 }
                 idleEvent.RemoveEventHandler(null, idleHandler);
-                mainType.GetMethod("Close", Type.EmptyTypes).Invoke(main, null);
+                TestProgram.Call(main, "Close");
             }
 
             /// <summary>

@@ -1,6 +1,5 @@
 using System;
 using System.Diagnostics;
-using System.Reflection;
 using NUnit.Framework;
 using Torvavel.Solar.DatCom.Database;
 using static Tests.TestProgram;
@@ -93,13 +92,9 @@ namespace Tests
             {
                 if (main == null)
                 {
-                    Type mainType = Assembly.Load("Torvavel.Solar.DatCom.SolarAccess").GetType("Torvavel.Solar.DatCom.SolarAccess.Forms.frmMain", true);
-                    main = mainType.GetField("myInstance", Members).GetValue(null);
-                    if (main == null || !(bool)Get(main, "Visible"))
-                    {
-                        main = null;
+                    main = ShownMainWindow();
+                    if (main == null)
                         return;
-                    }
                     Set(Get(main, "timerAutoDownload"), "Interval", 1000);
                 }
                 bool running = (bool)Get(main, "AutoDownloadIsRunning");

@@ -170,7 +170,6 @@ namespace Tests
 
             private readonly Outcome outcome = new Outcome();
             private Assembly program;
-            private Type mainType;
             private object main;
             private object driver, closer;
             private int step;
@@ -218,9 +217,8 @@ namespace Tests
                 {
                     case 0:
                         program = Assembly.Load("Torvavel.Solar.DatCom.SolarAccess");
-                        mainType = program.GetType("Torvavel.Solar.DatCom.SolarAccess.Forms.frmMain", true);
-                        main = mainType.GetField("myInstance", Members).GetValue(null);
-                        if (main == null || !(bool)Get(main, "Visible"))
+                        main = ShownMainWindow();
+                        if (main == null)
                             return false;
                         ConnectThePlant();
                         step = 1;

@@ -80,6 +80,14 @@ namespace Tests
             return timer;
         }
 
+        /// <summary>The program's main window (frmMain.myInstance) once it shows, else null.</summary>
+        public static object ShownMainWindow()
+        {
+            Type mainType = Assembly.Load("Torvavel.Solar.DatCom.SolarAccess").GetType("Torvavel.Solar.DatCom.SolarAccess.Forms.frmMain", true);
+            object main = mainType.GetField("myInstance", Members).GetValue(null);
+            return main != null && (bool)Get(main, "Visible") ? main : null;
+        }
+
         private static MemberInfo Member(Type type, string name)
         {
             for (; type != null; type = type.BaseType)
@@ -167,7 +175,7 @@ namespace Tests
 
         protected void Start(string exePath)
         {
-            idleEvent = Type.GetType("System.Windows.Forms.Application, System.Windows.Forms, Version=4.0.0.0, Culture=neutral, PublicKeyToken=b77a5c561934e089", true).GetEvent("Idle");
+            idleEvent = Type.GetType(string.Format(TestProgram.Forms, "Application"), true).GetEvent("Idle");
             idleHandler = Application_Idle;
             idleEvent.AddEventHandler(null, idleHandler);
             // On a thread of its own: Main's named mutex is held until the thread that took it
@@ -183,14 +191,13 @@ namespace Tests
 
         private void Application_Idle(object sender, EventArgs e)
         {
-            Type mainType = Assembly.Load("Torvavel.Solar.DatCom.SolarAccess").GetType("Torvavel.Solar.DatCom.SolarAccess.Forms.frmMain", true);
-            object main = mainType.GetField("myInstance", BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Static).GetValue(null);
-            if (main == null || !(bool)mainType.GetProperty("Visible").GetValue(main, null))
+            object main = TestProgram.ShownMainWindow();
+            if (main == null)
                 return;
 
             idleEvent.RemoveEventHandler(null, idleHandler);
             Shown(main);
-            mainType.GetMethod("Close", Type.EmptyTypes).Invoke(main, null);
+            TestProgram.Call(main, "Close");
         }
     }
 }
