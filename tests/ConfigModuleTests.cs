@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
-using System.Net;
-using System.Net.Sockets;
 using System.Runtime.Serialization;
 using System.Text;
 using System.Threading;
@@ -95,12 +93,8 @@ namespace Torvavel.Solar.DatCom.Tests
             string serverDir = Path.Combine(root, "out", "Torvavel", "LocalNetV3");
             FileAssert.Exists(Path.Combine(serverDir, "plugins", "Torvavel.LocalNetV3.Plugins.ConfigModule.dll"));
 
-            TcpListener free = new TcpListener(IPAddress.Loopback, 0);
-            free.Start();
-            int port = ((IPEndPoint)free.LocalEndpoint).Port;
-            free.Stop();
-            Process standIn = TestProgram.Start(Path.Combine(root, "out", "DeviceStandIn.exe"), port.ToString(), root);
-            Process lnServer = TestProgram.Start(Path.Combine(serverDir, "LocalNetServer.exe"), "", serverDir);
+            Process standIn, lnServer;
+            int port = TestProgram.StartDevices("", out standIn, out lnServer);
             LnClientServices clientServices = null;
             ILnNet net = null;
             IConfigurationDialog dlg = null;

@@ -3,8 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
-using System.Net;
-using System.Net.Sockets;
 using System.Reflection;
 using System.Threading;
 using NUnit.Framework;
@@ -301,7 +299,7 @@ namespace Torvavel.Solar.DatCom.Tests
         /// </summary>
         private ISolarAccessPlugin OpenPlugin(string standInArgs, out ILnNet net)
         {
-            int port = FreePort();
+            int port = TestProgram.FreePort();
             standIns.Add(StartStandIn(port + " " + standInArgs));
             net = server.GetNet("lntcp://127.0.0.1:" + port);
             nets.Add(net);
@@ -329,15 +327,6 @@ namespace Torvavel.Solar.DatCom.Tests
                     return true;
             }
             return false;
-        }
-
-        private static int FreePort()
-        {
-            TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
-            listener.Start();
-            int port = ((IPEndPoint)listener.LocalEndpoint).Port;
-            listener.Stop();
-            return port;
         }
 
         /// <summary>

@@ -54,8 +54,8 @@ namespace Tests
         [Test]
         public void ConnectByIpOpensTheNetWithTheStandInsNodes()
         {
-            int lnPort = FreePort(), ipPort = FreePort();
-            StartStandIn(lnPort + " --ip-port " + ipPort + " --http-port " + FreePort());
+            int lnPort = TestProgram.FreePort(), ipPort = TestProgram.FreePort();
+            StartStandIn(lnPort + " --ip-port " + ipPort + " --http-port " + TestProgram.FreePort());
             string serverDir = Path.Combine(root, "out", "Torvavel", "LocalNetV3");
             Start(Path.Combine(serverDir, "LocalNetServer.exe"), "", serverDir);
 
@@ -114,7 +114,7 @@ namespace Tests
         public void InverterCompareReadsTheStandInsCompareData()
         {
             const string password = "sun";
-            StartStandIn(FreePort() + " --ip-port " + FreePort() + " --password " + password);
+            StartStandIn(TestProgram.FreePort() + " --ip-port " + TestProgram.FreePort() + " --password " + password);
             DBPVSystem plant = TestPlant.Create("5.66051", "S13 Inverter compare " + DateTime.Now.Ticks);
             TestPlant.Save(plant);
             try
@@ -201,15 +201,6 @@ namespace Tests
             psi.UseShellExecute = false;
             psi.WorkingDirectory = workingDirectory;
             processes.Add(Process.Start(psi));
-        }
-
-        private static int FreePort()
-        {
-            TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
-            listener.Start();
-            int port = ((IPEndPoint)listener.LocalEndpoint).Port;
-            listener.Stop();
-            return port;
         }
     }
 }

@@ -130,13 +130,20 @@ namespace Tests
         public static int StartDevices(string args, out Process standIn, out Process lnServer)
         {
             string outDir = OutFolder();
+            int port = FreePort();
+            standIn = Start(Path.Combine(outDir, "DeviceStandIn.exe"), port + " " + args, outDir);
+            string serverDir = Path.Combine(outDir, "Torvavel", "LocalNetV3");
+            lnServer = Start(Path.Combine(serverDir, "LocalNetServer.exe"), "", serverDir);
+            return port;
+        }
+
+        /// <summary>A loopback port that is free now.</summary>
+        public static int FreePort()
+        {
             TcpListener free = new TcpListener(IPAddress.Loopback, 0);
             free.Start();
             int port = ((IPEndPoint)free.LocalEndpoint).Port;
             free.Stop();
-            standIn = Start(Path.Combine(outDir, "DeviceStandIn.exe"), port + " " + args, outDir);
-            string serverDir = Path.Combine(outDir, "Torvavel", "LocalNetV3");
-            lnServer = Start(Path.Combine(serverDir, "LocalNetServer.exe"), "", serverDir);
             return port;
         }
 
