@@ -221,8 +221,9 @@ namespace Torvavel.DeviceStandIn
 				if (first < oldest)
 					first = oldest;
 			}
-			byte[] flash = FlashLog.Build(plant, first, now, UnitOn(link));
-			link.SendBigData(f.Sender, LnSendFlash, flash, UnitOn(link) == 252);
+			byte unit = UnitOn(link);
+			byte[] flash = FlashLog.Build(plant, first, now, unit);
+			link.SendBigData(f.Sender, LnSendFlash, flash, unit == 252);
 		}
 	}
 }
