@@ -71,6 +71,8 @@ namespace Torvavel.Solar.DatCom.SolarAccess.Forms {
 			ResourceText.InitializeResources();
 			if( e.Active ){
                 Cursor.Current = Cursors.WaitCursor;
+				// The connection is up: the connect timeout (timerTimeoutConnect_Tick) ends here.
+				timerTimeoutConnect.Stop();
 				UnloadFormConnecting();
 				String dataloggerVersion = "";
 				int counter = 0;

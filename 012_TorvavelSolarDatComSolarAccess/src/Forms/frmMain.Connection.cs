@@ -243,7 +243,7 @@ namespace Torvavel.Solar.DatCom.SolarAccess.Forms
 			timerTimeoutConnect.Stop();
 			timerTimeoutConnect.Enabled = false;
 
-			if (node != null)
+			if (node != null && node.IsActive)
 				return;
 
 			bool autoDownload = AutoDownloadNecessary;

@@ -717,14 +717,10 @@ namespace Torvavel.Solar.DatCom.SolarAccess.Forms
 
 			StatusChangedArgs statusArgs = (StatusChangedArgs)args;
 			// The null check on node means the plugin node is taken from the net only once per
-			// connection, even though StatusChanged can fire repeatedly. The connect timeout is
-			// stopped first so it cannot fire after the node is found.
+			// connection, even though StatusChanged can fire repeatedly. The connect timeout runs
+			// on until the node reports active (node_StatusChanged).
 			if (statusArgs.Active && null == node)
 			{
-				timerTimeoutConnect.Stop();
-
-				timerTimeoutConnect.Enabled = false;
-
 				node = (ISolarAccessPlugin)net.GetNode(typeof(ISolarAccessPlugin));
 				node.IsPasswordRequired += node_IsPasswordRequired;
 				// The password handler is attached before StartPwCheckService so that a password
@@ -933,6 +929,9 @@ namespace Torvavel.Solar.DatCom.SolarAccess.Forms
 
 				return;
 			}
+			// The datalogger asks for the password: the connect timeout does not end a connect
+			// that waits for the user's answer.
+			timerTimeoutConnect.Stop();
 			frmCheckPassword fCheck = new frmCheckPassword();
 			fCheck.Password = PvSystem.Masterpassword;
 
