@@ -1,5 +1,6 @@
 using System;
 using System.Diagnostics;
+using System.IO;
 using NUnit.Framework;
 using Torvavel.Solar.DatCom.Database;
 using static Tests.TestProgram;
@@ -19,7 +20,7 @@ namespace Tests
     {
         private const string Password = "solar";
         private readonly IDaoFactory factory = new NHibernateDaoFactory();
-        private Process standIn, lnServer;
+        private Process standIn, lnServer, mailSink;
         private DBPVSystem locked, open;
 
         [TearDown]
@@ -28,8 +29,11 @@ namespace Tests
             foreach (DBPVSystem plant in new[] { locked, open })
                 if (plant != null)
                     TestPlant.Delete(factory.GetPVSystemDao().GetById(plant.ID, false));
+            locked = open = null;
             TestProgram.Stop(lnServer);
             TestProgram.Stop(standIn);
+            TestProgram.Stop(mailSink);
+            mailSink = null;
         }
 
         [Test]
@@ -48,11 +52,41 @@ namespace Tests
         }
 
         /// <summary>
-        /// A plant whose automatic download is due every hour, since the start of this one.
+        /// A new plant with a daily energy report: its first automatic download imports the devices,
+        /// their channels and yesterday's values, and sends the report with them.
         /// </summary>
-        private static DBPVSystem DuePlant(string name, string masterPassword, int port)
+        [Test]
+        public void TheFirstAutomaticDownloadOfANewPlantSendsItsEnergyReport()
+        {
+            int port = StartDevices("--dalo-id 5.66051 --days 2 --password " + Password, out standIn, out lnServer);
+            string mails = Path.Combine(Path.GetTempPath(), "autodownload." + Process.GetCurrentProcess().Id);
+            int mailPort = FreePort();
+            mailSink = StartMailSink(mailPort, mails);
+            string name = "Auto download " + DateTime.Now.Ticks;
+            open = DuePlant(name, Password, port, "report@plant.example");
+
+            Run((AutoDownloadProbe probe, string exe) => probe.Run(exe, open.ID, open.ID, mailPort));
+
+            StringAssert.Contains("Subject: Energy report of plant " + name, File.ReadAllText(Path.Combine(mails, "1.txt")));
+            Assert.That(factory.GetEnergyReportDao().QueryLastSendDate(open.ID), Is.Not.Null);
+            Directory.Delete(mails, true);
+        }
+
+        /// <summary>
+        /// A plant whose automatic download is due every hour, since the start of this one; with a
+        /// report address, it has a daily energy report sent there.
+        /// </summary>
+        private static DBPVSystem DuePlant(string name, string masterPassword, int port, string reportAddress = null)
         {
             DBPVSystem plant = TestPlant.Create("5.66051", name);
+            if (reportAddress != null)
+            {
+                plant.EnergyReportStatus = "Day";
+                DBServiceMails address = new DBServiceMails();
+                address.Name = reportAddress;
+                address.PVSystem = plant;
+                plant.ServiceMails = new System.Collections.Generic.List<DBServiceMails> { address };
+            }
             plant.Multiplicator = 1;
             plant.Masterpassword = masterPassword;
             plant.AutoDownload = true;
@@ -75,14 +109,20 @@ namespace Tests
         public class AutoDownloadProbe : MarshalByRefObject
         {
             private object main, watch;
-            private int first, second, trials = -1;
+            private int first, second, mailPort, trials = -1;
+            private object mail;
             private bool secondRuns;
             private readonly Stopwatch clock = Stopwatch.StartNew();
 
-            public int Run(string exePath, int first, int second)
+            /// <summary>
+            /// With a mailPort, the program's mail configuration points at 127.0.0.1:mailPort
+            /// meanwhile.
+            /// </summary>
+            public int Run(string exePath, int first, int second, int mailPort = 0)
             {
                 this.first = first;
                 this.second = second;
+                this.mailPort = mailPort;
                 watch = NewTimer(Watch, 200);
                 AppDomain.CurrentDomain.ExecuteAssembly(exePath);
                 return trials;
@@ -96,6 +136,14 @@ namespace Tests
                     if (main == null)
                         return;
                     Set(Get(main, "timerAutoDownload"), "Interval", 1000);
+                    if (mailPort != 0)
+                    {
+                        object config = Activator.CreateInstance(main.GetType().Assembly.GetType("Torvavel.Solar.DatCom.SolarAccess.Classes.MailConfig", true));
+                        Set(config, "MailServer", "127.0.0.1");
+                        Set(config, "SenderAddress", "solaraccess@plant.example");
+                        Set(config, "SMTPPort", mailPort);
+                        mail = SaveMail(config);
+                    }
                 }
                 bool running = (bool)Get(main, "AutoDownloadIsRunning");
                 if (running && (int)Get(Get(main, "PvSystem"), "ID") == second)
@@ -111,7 +159,19 @@ namespace Tests
                 else if (clock.Elapsed.TotalSeconds < 90)
                     return;
                 Set(watch, "Enabled", false);
+                if (mailPort != 0)
+                    SaveMail(mail);
                 Call(main, "Close");
+            }
+
+            /// <summary>Saves the user's mail configuration; returns the one before.</summary>
+            private object SaveMail(object config)
+            {
+                object settings = Activator.CreateInstance(main.GetType().Assembly.GetType("Torvavel.Solar.DatCom.SolarAccess.Properties.Settings", true), true);
+                object before = Get(settings, "Mail");
+                Set(settings, "Mail", config);
+                Call(settings, "Save");
+                return before;
             }
         }
     }

@@ -35,13 +35,7 @@ namespace Tests
         public void StartMailServer()
         {
             mailDir = Path.Combine(Path.GetTempPath(), "messagetests." + Process.GetCurrentProcess().Id);
-            Directory.CreateDirectory(mailDir);
-            string script = Path.Combine(TestContext.CurrentContext.TestDirectory, "..", "..", "data", "message", "mailsink.py");
-            ProcessStartInfo start = new ProcessStartInfo("/usr/bin/python3", "\"" + script + "\" 2525 \"" + mailDir + "\"");
-            start.UseShellExecute = false;
-            start.RedirectStandardOutput = true;
-            mailServer = Process.Start(start);
-            Assert.AreEqual("ready", mailServer.StandardOutput.ReadLine());
+            mailServer = TestProgram.StartMailSink(2525, mailDir);
             english = factory.GetLanguageDao().GetById(2, false);
         }
 

@@ -147,6 +147,21 @@ namespace Tests
             return port;
         }
 
+        /// <summary>
+        /// The SMTP server of data/message/mailsink.py on 127.0.0.1:port, saving every mail in folder.
+        /// </summary>
+        public static Process StartMailSink(int port, string folder)
+        {
+            Directory.CreateDirectory(folder);
+            string script = Path.Combine(TestContext.CurrentContext.TestDirectory, "..", "..", "data", "message", "mailsink.py");
+            ProcessStartInfo start = new ProcessStartInfo("/usr/bin/python3", "\"" + script + "\" " + port + " \"" + folder + "\"");
+            start.UseShellExecute = false;
+            start.RedirectStandardOutput = true;
+            Process sink = Process.Start(start);
+            Assert.AreEqual("ready", sink.StandardOutput.ReadLine());
+            return sink;
+        }
+
         public static Process Start(string exe, string args, string dir)
         {
             FileAssert.Exists(exe);

@@ -676,9 +676,6 @@ namespace Torvavel.Solar.DatCom.SolarAccess.Forms {
 			PvSys = null;
 			NHibernateDaoFactory dao = new NHibernateDaoFactory();
 			PvSys = dao.GetPVSystemDao().GetById(id, false);
-			// The session still holds the plant as it was before the import added its devices and
-			// channels; refreshing rereads them.
-			NHibernateSessionManager.Instance.Refresh(PvSys);
 			frmMain.myInstance.PvSystem = PvSys;
 			frmMain.myInstance.ModifyDBPVSystem(PvSys);
 			frmMain.myInstance.PvSystem = PvSys;

@@ -332,10 +332,8 @@ namespace Torvavel.Solar.DatCom.SolarAccess.Forms
 
             Int32 n = 0;
             // PvSystem must be set before the window is shown; only its ID is used, and the entity
-            // is refetched from the database: the refresh reloads it past the UI thread's session
-            // cache, which still holds the devices from before a download's import.
+            // is refetched from the database.
             PvSystem = NHibDaoFact.GetPVSystemDao().GetById(PvSystem.ID, false);
-            NHibernateSessionManager.Instance.Refresh(PvSystem);
             try
             {
                 Byte nodetype;

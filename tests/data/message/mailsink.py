@@ -1,4 +1,4 @@
-# Test helper of MessageTests: an SMTP server (Python 3.11's smtpd) on 127.0.0.1:<port> that saves
+# Test helper (TestProgram.StartMailSink): an SMTP server (Python 3.11's smtpd) on 127.0.0.1:<port> that saves
 # every mail it receives in <folder>: <n>.txt holds the envelope recipients, the decoded From, To
 # and Subject, a blank line and the text body; each attachment goes to <n>.<file name>.
 # Usage: python3 mailsink.py <port> <folder>

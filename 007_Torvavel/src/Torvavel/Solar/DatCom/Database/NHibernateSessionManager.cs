@@ -1,5 +1,6 @@
 using System;
 using System.Reflection;
+using System.Threading;
 using NHibernate;
 using NHibernate.Cfg;
 using log4net;
@@ -9,7 +10,9 @@ namespace Torvavel.Solar.DatCom.Database
     /// <summary>
     /// Handles creation and management of sessions and transactions. It is a singleton because
     /// building the session factory is expensive. Each thread has its own session and transaction;
-    /// the import threads take their own with GetNewSession.
+    /// the import threads take their own with GetNewSession. A thread's session is renewed when
+    /// another thread has committed since it opened, so that what it reads after an import comes
+    /// from the database.
     /// </summary>
     public sealed class NHibernateSessionManager
     {
@@ -22,6 +25,15 @@ namespace Torvavel.Solar.DatCom.Database
 
         [ThreadStatic]
         private static ITransaction threadTransaction;
+
+        /// <summary>
+        /// The transactions committed here, of all threads, and those of them that the thread's
+        /// session has seen (committed before it opened, or its own).
+        /// </summary>
+        private static int commits;
+
+        [ThreadStatic]
+        private static int threadCommits;
 
         #region Thread-safe, lazy Singleton
 
@@ -58,13 +70,21 @@ namespace Torvavel.Solar.DatCom.Database
         #endregion
 
         /// <summary>
-        /// Returns the session of the current thread, opening one if there is none.
+        /// Returns the session of the current thread, opening one if there is none. Outside a
+        /// transaction, a session that has not seen another thread's commit is closed first: it
+        /// may hold objects as they were before (a plant without the devices and channels an
+        /// import created).
         /// </summary>
         public ISession GetSession()
         {
+            if (threadTransaction == null && threadCommits != commits)
+            {
+                CloseSession();
+            }
             if (threadSession == null || !threadSession.IsOpen)
             {
                 threadSession = sessionFactory.OpenSession();
+                threadCommits = commits;
             }
             return threadSession;
         }
@@ -92,6 +112,8 @@ namespace Torvavel.Solar.DatCom.Database
                 if (threadTransaction != null && threadTransaction.IsActive)
                 {
                     threadTransaction.Commit();
+                    threadCommits++;
+                    Interlocked.Increment(ref commits);
                 }
                 threadTransaction = null;
             }
