@@ -48,9 +48,10 @@ namespace Tests
         }
 
         /// <summary>
-        /// A plant whose automatic download is due every hour, since the start of this one.
+        /// A plant whose automatic download is due every hour, since the start of this one; more
+        /// sets what else a test needs before it is saved.
         /// </summary>
-        private static DBPVSystem DuePlant(string name, string masterPassword, int port)
+        internal static DBPVSystem DuePlant(string name, string masterPassword, int port, Action<DBPVSystem> more = null)
         {
             DBPVSystem plant = TestPlant.Create("5.66051", name);
             plant.Multiplicator = 1;
@@ -63,14 +64,16 @@ namespace Tests
             schedule.Hourly = 0xFFFFFF;
             schedule.DownloadTime = DateTime.Today;
             plant.AutoDownloadDetails.Add(schedule);
+            more?.Invoke(plant);
             TestPlant.Save(plant);
             return plant;
         }
 
         /// <summary>
-        /// Lives in the program's domain: makes the scan timer tick every second and waits until the
-        /// second plant's automatic download has run, then reads the first one's failed trials and
-        /// closes the program.
+        /// Lives in the program's domain: sets the user's mail configuration (MessageTests' mail sink
+        /// on 127.0.0.1:2525), makes the scan timer tick every second and waits until the second
+        /// plant's automatic download has run, then reads the first one's failed trials and closes
+        /// the program.
         /// </summary>
         public class AutoDownloadProbe : MarshalByRefObject
         {
@@ -95,6 +98,13 @@ namespace Tests
                     main = ShownMainWindow();
                     if (main == null)
                         return;
+                    object settings = Activator.CreateInstance(main.GetType().Assembly.GetType("Torvavel.Solar.DatCom.SolarAccess.Properties.Settings", true), true);
+                    object mail = Activator.CreateInstance(main.GetType().Assembly.GetType("Torvavel.Solar.DatCom.SolarAccess.Classes.MailConfig", true));
+                    Set(mail, "MailServer", "127.0.0.1");
+                    Set(mail, "SMTPPort", 2525);
+                    Set(mail, "SenderAddress", "solaraccess@mail.example");
+                    Set(settings, "Mail", mail);
+                    Call(settings, "Save");
                     Set(Get(main, "timerAutoDownload"), "Interval", 1000);
                 }
                 bool running = (bool)Get(main, "AutoDownloadIsRunning");

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using NPOI.HSSF.UserModel;
 using NPOI.SS.UserModel;
 using NUnit.Framework;
@@ -75,14 +76,18 @@ namespace Tests
                 while ((report = factory.GetEnergyReportDao().QueryLastSendDate(plant.ID)) != null) factory.GetEnergyReportDao().Delete(report);
             });
             imports.Clear();
-            TestPlant.Delete(plant);
-            // the Excel files the messages attached, where the code saved them
-            string folder = Environment.GetFolderPath(Environment.SpecialFolder.ProgramFiles) + "\\Torvavel Austria\\Solar.access\\" + plant.Name;
+            TestPlant.Delete(factory.GetPVSystemDao().GetById(plant.ID, false));
+            // the Excel files the messages attached, where the code saved them (the program, run in
+            // out/, there)
             string day = DateTime.Now.ToString("yyMMdd");
-            foreach (string file in new string[] { folder + "\\Service mails\\" + day + "_" + plant.Name + ".xls", folder + "\\Energy Report\\" + day + "_EnergyReport_" + plant.Name + ".xls" })
-                if (File.Exists(file)) File.Delete(file);
-            foreach (string dir in new string[] { folder + "\\Service mails", folder + "\\Energy Report", folder })
-                if (Directory.Exists(dir)) Directory.Delete(dir, true);
+            foreach (string root in new string[] { "", TestProgram.OutFolder() })
+            {
+                string folder = Path.Combine(root, Environment.GetFolderPath(Environment.SpecialFolder.ProgramFiles) + "\\Torvavel Austria\\Solar.access\\" + plant.Name);
+                foreach (string file in new string[] { folder + "\\Service mails\\" + day + "_" + plant.Name + ".xls", folder + "\\Energy Report\\" + day + "_EnergyReport_" + plant.Name + ".xls" })
+                    if (File.Exists(file)) File.Delete(file);
+                foreach (string dir in new string[] { folder + "\\Service mails", folder + "\\Energy Report", folder })
+                    if (Directory.Exists(dir)) Directory.Delete(dir, true);
+            }
         }
 
         [Test]
@@ -126,6 +131,42 @@ namespace Tests
 
             // the error is marked as sent and the comparison of that day is stored with the import
             Assert.IsFalse(Create(MessageFactory.SERVICE, Day, Day.AddDays(1), import).HasMessage);
+        }
+
+        /// <summary>
+        /// System monitoring's automatic download (AutoDownloadTests' program run) of the device
+        /// stand-in's log since yesterday, the plant's last download (which found its inverters and
+        /// their power channel): the datalogger's daily service message (inverter 97, state 101) is
+        /// stored and the service mail goes out with it.
+        /// </summary>
+        [Test]
+        public void AutomaticDownloadStoresTheDataloggersServiceMessageAndMailsIt()
+        {
+            Process standIn = null, lnServer = null;
+            try
+            {
+                int port = TestProgram.StartDevices("--dalo-id 5.66051 --days 2 --password solar", out standIn, out lnServer);
+                plant = AutoDownloadTests.DuePlant("Download" + DateTime.Now.Ticks, "solar", port, p =>
+                {
+                    p.IsServiceMailActive = true;
+                    p.ServiceMails = new List<DBServiceMails> { new DBServiceMails { Name = ServiceAddress, PVSystem = p } };
+                    TestPlant.AddChannel(TestPlant.AddInverter(p, "60", "FC", 1, 3000), 1, "detail", "3");
+                    TestPlant.AddChannel(TestPlant.AddInverter(p, "61", "FD", 2, 4000), 1, "detail", "3");
+                });
+                AddImport(DateTime.Today.AddDays(-1));
+                TestProgram.Run((AutoDownloadTests.AutoDownloadProbe probe, string exe) => probe.Run(exe, plant.ID, plant.ID));
+            }
+            finally
+            {
+                TestProgram.Stop(lnServer);
+                TestProgram.Stop(standIn);
+            }
+
+            NHibernateSessionManager.Instance.CloseSession();
+            DBDevice inverter = factory.GetPVSystemDao().GetById(plant.ID, false).FindDeviceByNodeType("61");
+            Assert.That(factory.GetLogErrorDao().QueryDeviceErrors(inverter.ID).Select(e => e.ID.ErrorID), Has.Member(101));
+            Assert.AreEqual("Service message of plant " + plant.Name, Received(1)["Subject"]);
+            CollectionAssert.Contains(Attachment(1, DateTime.Now.ToString("yyMMdd") + "_" + plant.Name + ".xls"), "Grid voltage out of range (101)");
         }
 
         [Test]
@@ -255,11 +296,16 @@ namespace Tests
             TestPlant.InTransaction(() => factory.GetLogErrorDao().Save(error));
         }
 
-        private DBImport AddImport()
+        /// <summary>
+        /// An import of the plant; lastLogged, where given, is its start and the end of the range
+        /// it logged.
+        /// </summary>
+        private DBImport AddImport(DateTime? lastLogged = null)
         {
             DBImport import = new DBImport();
             import.PVSystem = plant;
             import.ImportEndTime = Day.AddDays(1);
+            import.ImportStartTime = import.LogRangeEndTime = lastLogged ?? default(DateTime);
             TestPlant.InTransaction(() => factory.GetImport().Save(import));
             imports.Add(import);
             return import;

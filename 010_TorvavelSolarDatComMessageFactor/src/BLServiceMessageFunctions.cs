@@ -354,6 +354,8 @@ namespace Torvavel.Solar.DatCom.MessageFactory
 				eRow.DeviceID = currentDevice.ID;
 				eRow.ErrorID = errorLog.ID.ErrorID;
 				eRow.LogTime = errorLog.ID.LogDate;
+				eRow.NodeType = currentDevice.NodeType;
+				eRow.DeviceType = currentDevice.DeviceType;
 
 				m_DSServiceMessage.DayErrorValues.AddDayErrorValuesRow(eRow);
 				#endregion Fill new struct for Sorting the items to the best and correct position

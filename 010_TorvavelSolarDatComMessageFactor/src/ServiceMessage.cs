@@ -1188,7 +1188,7 @@ namespace Torvavel.Solar.DatCom.MessageFactory
 		/// <summary>
 		/// Looks up MSG_&lt;id&gt; in the general error strings, then in a group-specific set for
 		/// known inverter groups. Returns "text (id)", or the bare id when no translation exists.
-		/// The resource set last initialised stays active afterwards.
+		/// The general text table is active again afterwards.
 		/// </summary>
 		private string GetErrorMessage(string MsgID, DBDevice Device)
 		{
@@ -1235,6 +1235,7 @@ namespace Torvavel.Solar.DatCom.MessageFactory
 				log.Error("Fehlernummer nicht in Übersetzungsdatei: " + MsgID);
 				result = MsgID;
 			}
+			ResourceText.InitializeResources();
 			return result;
 		}
 		#endregion

@@ -9,7 +9,8 @@ namespace Torvavel.DeviceStandIn
 	/// The datalogger (node 1, device type FE). Requests (as 011's DaLo transfers send them):
 	///   35 id                   -> {unit, serial (3, little endian)}; "unit.serial" is the id
 	///   2D password, 38 master password: frames {index, up to 9 characters}, then {number of frames};
-	///                           the last one is answered {06} (right, the node is logged in) or {15}
+	///                           the last one is answered {06} (right, the node is logged in on
+	///                           that link until it closes or a reset) or {15}
 	///   39 master password active -> {1 or 0}
 	///   30 logging channel {first node type} -> {first node type, interval byte}
 	///   31 set logging channel {first, last, interval byte} -> the request and 06
@@ -43,7 +44,7 @@ namespace Torvavel.DeviceStandIn
 		public readonly int FlashDays;
 		/// <summary>Logging interval byte (bit 7 set, minutes in the low bits) by first node type.</summary>
 		public readonly Dictionary<byte, byte> LoggingChannels = new Dictionary<byte, byte>();
-		private readonly HashSet<byte> loggedIn = new HashSet<byte>();
+		private readonly HashSet<Tuple<Link, byte>> loggedIn = new HashSet<Tuple<Link, byte>>();
 		private readonly Dictionary<int, List<byte>> passwordFrames = new Dictionary<int, List<byte>>();
 		public int Resets;
 
@@ -85,9 +86,9 @@ namespace Torvavel.DeviceStandIn
 			return link.ByIp ? (byte)5 : Unit;
 		}
 
-		public bool IsLoggedIn(byte nodeType)
+		public bool IsLoggedIn(Link link, byte nodeType)
 		{
-			return loggedIn.Contains(nodeType);
+			return loggedIn.Contains(Tuple.Create(link, nodeType));
 		}
 
 		/// <summary>Logging interval in minutes of the device with this node type.</summary>
@@ -191,7 +192,7 @@ namespace Torvavel.DeviceStandIn
 				string given = Encoding.ASCII.GetString(chars.ToArray());
 				bool right = expected.Length == 0 || given == expected;
 				if (right && user)
-					loggedIn.Add(f.Sender);
+					loggedIn.Add(Tuple.Create(link, f.Sender));
 				link.Send(f.With(right ? Ack : Nak));
 				return;
 			}

@@ -10,7 +10,8 @@ namespace Torvavel.DeviceStandIn
 	/// size, datalogger unit and serial), from sector 1 on the records: a clock record
 	/// {08, 00, yy, mm, dd, hh, mm, ss} before the records it dates, then one record per device whose
 	/// logging interval ends at that minute (inverters, the sensor card) while the sun is up, and one error
-	/// record of inverter 97 at noon each day. Erased flash (FF) ends the log. The values come from the
+	/// record of inverter 97 at noon each day, a service message (flags kind, type and send) of state 101
+	/// (sub device 1, class 1, number 1). Erased flash (FF) ends the log. The values come from the
 	/// same model as the devices' live values, so each record holds what its interval produced.
 	/// </summary>
 	public static class FlashLog
@@ -46,7 +47,7 @@ namespace Torvavel.DeviceStandIn
 								records.Add(r);
 						}
 						if (inv.NodeType == 97 && t.TimeOfDay == TimeSpan.FromHours(12))
-							records.Add(new byte[] { 8, inv.NodeType, inv.DeviceType, 0, 0x40, 0x01, 0x10, 0x66 });
+							records.Add(new byte[] { 8, inv.NodeType, inv.DeviceType, 0, 0x40, 0x07, 0x11, 0x01 });
 					}
 					SensorCard sc = plant.SensorCard;
 					int scInterval = dalo.IntervalOf(sc.NodeType);

@@ -267,7 +267,7 @@ namespace Torvavel.DeviceStandIn
 					if (dalo.UserPassword.Length == 0 || DateTime.Now - lastPasswordAsk < PasswordAskInterval)
 						return;
 					foreach (KeyValuePair<byte, byte> node in pcNodes)
-						if (node.Value == PluginDeviceType && !dalo.IsLoggedIn(node.Key) && !passwordAsked.Contains(node.Key))
+						if (node.Value == PluginDeviceType && !dalo.IsLoggedIn(this, node.Key) && !passwordAsked.Contains(node.Key))
 							ask.Add(node.Key);
 				}
 			}
