@@ -63,7 +63,11 @@ namespace Tests
             int mailPort = FreePort();
             mailSink = StartMailSink(mailPort, mails);
             string name = "Auto download " + DateTime.Now.Ticks;
-            open = DuePlant(name, Password, port, "report@plant.example");
+            open = DuePlant(name, Password, port, plant =>
+            {
+                plant.EnergyReportStatus = "Day";
+                plant.ServiceMails = new System.Collections.Generic.List<DBServiceMails> { new DBServiceMails { Name = "report@plant.example", PVSystem = plant } };
+            });
 
             Run((AutoDownloadProbe probe, string exe) => probe.Run(exe, open.ID, open.ID, mailPort));
 
@@ -73,20 +77,12 @@ namespace Tests
         }
 
         /// <summary>
-        /// A plant whose automatic download is due every hour, since the start of this one; with a
-        /// report address, it has a daily energy report sent there.
+        /// A plant whose automatic download is due every hour, since the start of this one; more
+        /// sets what else a test needs before it is saved.
         /// </summary>
-        private static DBPVSystem DuePlant(string name, string masterPassword, int port, string reportAddress = null)
+        internal static DBPVSystem DuePlant(string name, string masterPassword, int port, Action<DBPVSystem> more = null)
         {
             DBPVSystem plant = TestPlant.Create("5.66051", name);
-            if (reportAddress != null)
-            {
-                plant.EnergyReportStatus = "Day";
-                DBServiceMails address = new DBServiceMails();
-                address.Name = reportAddress;
-                address.PVSystem = plant;
-                plant.ServiceMails = new System.Collections.Generic.List<DBServiceMails> { address };
-            }
             plant.Multiplicator = 1;
             plant.Masterpassword = masterPassword;
             plant.AutoDownload = true;
@@ -97,6 +93,7 @@ namespace Tests
             schedule.Hourly = 0xFFFFFF;
             schedule.DownloadTime = DateTime.Today;
             plant.AutoDownloadDetails.Add(schedule);
+            more?.Invoke(plant);
             TestPlant.Save(plant);
             return plant;
         }
