@@ -129,9 +129,8 @@ namespace Tests
 
         /// <summary>
         /// System monitoring's automatic download (AutoDownloadTests' program run) of the device
-        /// stand-in's log since yesterday, the plant's last download (which found its inverters and
-        /// their power channel): the datalogger's daily service message (inverter 97, state 101) is
-        /// stored and the service mail goes out with it.
+        /// stand-in's log into a new plant: the datalogger's daily service message (inverter 97,
+        /// state 101) is stored and the service mail goes out with it.
         /// </summary>
         [Test]
         public void AutomaticDownloadStoresTheDataloggersServiceMessageAndMailsIt()
@@ -144,10 +143,7 @@ namespace Tests
                 {
                     p.IsServiceMailActive = true;
                     p.ServiceMails = new List<DBServiceMails> { new DBServiceMails { Name = ServiceAddress, PVSystem = p } };
-                    TestPlant.AddChannel(TestPlant.AddInverter(p, "60", "FC", 1, 3000), 1, "detail", "3");
-                    TestPlant.AddChannel(TestPlant.AddInverter(p, "61", "FD", 2, 4000), 1, "detail", "3");
                 });
-                AddImport(DateTime.Today.AddDays(-1));
                 TestProgram.Run((AutoDownloadTests.AutoDownloadProbe probe, string exe) => probe.Run(exe, plant.ID, plant.ID, 2525));
             }
             finally
@@ -290,16 +286,11 @@ namespace Tests
             TestPlant.InTransaction(() => factory.GetLogErrorDao().Save(error));
         }
 
-        /// <summary>
-        /// An import of the plant; lastLogged, where given, is its start and the end of the range
-        /// it logged.
-        /// </summary>
-        private DBImport AddImport(DateTime? lastLogged = null)
+        private DBImport AddImport()
         {
             DBImport import = new DBImport();
             import.PVSystem = plant;
             import.ImportEndTime = Day.AddDays(1);
-            import.ImportStartTime = import.LogRangeEndTime = lastLogged ?? default(DateTime);
             TestPlant.InTransaction(() => factory.GetImport().Save(import));
             imports.Add(import);
             return import;
