@@ -337,7 +337,7 @@ namespace Torvavel.Solar.DatCom.SolarAccess.Forms
             {
                 // The chosen file is opened with its associated program. An exception here is not
                 // caught, and the timer would then stay stopped.
-                StartWithShell(openFileDialogEnergyReport.FileName);
+                StartWithShell(System.IO.Path.GetFullPath(openFileDialogEnergyReport.FileName));
             }
 
             EnableAndStartTimerAutoDownload();
@@ -402,7 +402,7 @@ namespace Torvavel.Solar.DatCom.SolarAccess.Forms
 
             if (openFileDialogEnergyReport.ShowDialog() == DialogResult.OK)
             {
-                StartWithShell(openFileDialogEnergyReport.FileName);
+                StartWithShell(System.IO.Path.GetFullPath(openFileDialogEnergyReport.FileName));
             }
 
             EnableAndStartTimerAutoDownload();
