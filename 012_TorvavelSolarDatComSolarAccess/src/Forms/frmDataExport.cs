@@ -550,7 +550,7 @@ namespace Torvavel.Solar.DatCom.SolarAccess.Forms
             try
             {
                
-                    frmMain.StartWithShell(System.IO.Path.GetFullPath(this.filePath));
+                    frmMain.StartWithShell(this.filePath);
                 
             }
             catch

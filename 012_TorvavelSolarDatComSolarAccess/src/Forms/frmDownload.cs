@@ -372,7 +372,7 @@ namespace Torvavel.Solar.DatCom.SolarAccess.Forms {
 							string fileName = string.Format("{0}\\Torvavel Austria\\{1}\\{2}\\Service mails\\{3}{4}{5}_{6}h{7}m{8}s.xls", Environment.GetFolderPath(Environment.SpecialFolder.ProgramFiles), "Solar.access", pvSys.Name, DateTime.Now.Year, DateTime.Now.Month, DateTime.Now.Day, DateTime.Now.Hour, DateTime.Now.Minute, DateTime.Now.Second);
 							xlsFile.SaveXls(fileName);
 							if (MessageBox.Show(ResourceText.GetString("OpenErrorList"), ResourceText.GetString("Torvavel.SolarAccess"), MessageBoxButtons.YesNo, MessageBoxIcon.Information) == DialogResult.Yes) {
-								frmMain.StartWithShell(System.IO.Path.GetFullPath(fileName));
+								frmMain.StartWithShell(fileName);
 							}
 						}
 					}

@@ -241,14 +241,20 @@ namespace Torvavel.Solar.DatCom.SolarAccess.Forms
 
         /// <summary>
         /// Hands a document or URL to the shell, as Process.Start does on Windows. Mono 6.8 on Linux
-        /// throws Win32Exception there instead of handing it to xdg-open, so xdg-open is started.
+        /// throws Win32Exception there instead of handing it to xdg-open, so xdg-open is started. A
+        /// file goes by its full path: MONO_IOMAP maps the backslashes of the program's paths only
+        /// for Mono's own file calls.
         /// </summary>
         internal static void StartWithShell(string fileOrUrl)
         {
             if (Environment.OSVersion.Platform != PlatformID.Unix)
                 Process.Start(fileOrUrl);
             else
+            {
+                if (System.IO.File.Exists(fileOrUrl))
+                    fileOrUrl = System.IO.Path.GetFullPath(fileOrUrl);
                 Process.Start(new ProcessStartInfo("xdg-open", "\"" + fileOrUrl + "\"") { UseShellExecute = false });
+            }
         }
 
         /// <summary>
@@ -337,7 +343,7 @@ namespace Torvavel.Solar.DatCom.SolarAccess.Forms
             {
                 // The chosen file is opened with its associated program. An exception here is not
                 // caught, and the timer would then stay stopped.
-                StartWithShell(System.IO.Path.GetFullPath(openFileDialogEnergyReport.FileName));
+                StartWithShell(openFileDialogEnergyReport.FileName);
             }
 
             EnableAndStartTimerAutoDownload();
@@ -402,7 +408,7 @@ namespace Torvavel.Solar.DatCom.SolarAccess.Forms
 
             if (openFileDialogEnergyReport.ShowDialog() == DialogResult.OK)
             {
-                StartWithShell(System.IO.Path.GetFullPath(openFileDialogEnergyReport.FileName));
+                StartWithShell(openFileDialogEnergyReport.FileName);
             }
 
             EnableAndStartTimerAutoDownload();
