@@ -28,7 +28,12 @@ namespace Tests
         {
             foreach (DBPVSystem plant in new[] { locked, open })
                 if (plant != null)
+                {
                     TestPlant.Delete(factory.GetPVSystemDao().GetById(plant.ID, false));
+                    // the plant's folder, where the program saved the log and the energy report
+                    string folder = Environment.GetFolderPath(Environment.SpecialFolder.ProgramFiles) + "\\Torvavel Austria\\Solar.access\\" + plant.Name;
+                    if (Directory.Exists(folder)) Directory.Delete(folder, true);
+                }
             locked = open = null;
             TestProgram.Stop(lnServer);
             TestProgram.Stop(standIn);
