@@ -38,6 +38,10 @@ public class BigDataReceiverAsync: LnTransferAsync
 		this.sender=sender;
 		this.receiver=receiver;
 		this.msgId=msgId;
+
+		startTimeout=node.Net.GetOption<int>("BigDataStartTimeout", 1000);
+		msgTimeout=node.Net.GetOption<int>("BigDataMsgTimeout", 500);
+		blockTimeout=node.Net.GetOption<int>("BigDataBlockTimeout", 11000);
 	}
 
 	public BigDataReceiverAsync(LnNode node, string debugName, byte sender, byte receiver, byte msgId)
