@@ -52,8 +52,10 @@ namespace Torvavel.LocalNetV3.Plugins.ConfigModule
 				{
 					byte[] data = reply.Data.ToArray();
 					// The reply is read as two little-endian ushorts, class id at bytes 0-1 and
-					// property version at bytes 2-3, so a reply shorter than four bytes throws
+					// property version at bytes 2-3, so a reply shorter than four bytes is skipped
 					// here.
+					if (data.Length < 4)
+						continue;
 					ushort classId = BitConverter.ToUInt16(data, 0);
 					ushort propertyVersion = BitConverter.ToUInt16(data, 2);
 					// Only class 0 with property version 1 counts as configurable; any other class
