@@ -185,7 +185,7 @@ namespace Torvavel.LocalNetV3.Plugins.ConfigModule
                 return;
             // The first byte is a running index starting at 0. A payload of the index alone ends
             // the stream, and any other index ends it with Ok false.
-            if (msg.Data[0] == msgIndex)
+            if (msg.Data[0] == (byte)msgIndex)
             {
                 if (msg.Data.Count > 1)
                 {
@@ -195,14 +195,24 @@ namespace Torvavel.LocalNetV3.Plugins.ConfigModule
                 }
                 else
                 {
+                    lock (lockObject)
+                    {
+                        this.timerId = 0;
+                    }
+                    stop(ReturnCode.Ok);
                     FireFinished(new FinishedArgs(this.ms.ToArray(), true));
                 }
-                // The index grows as an int here. The comparison with the data byte therefore only
-                // holds for indices up to 255.
+                // The index grows as an int here. It is compared as a byte, so it follows the
+                // data byte when that wraps after 255.
                 this.msgIndex++;
             }
             else
             {
+                lock (lockObject)
+                {
+                    this.timerId = 0;
+                }
+                stop(ReturnCode.SyntaxError);
                 FireFinished(new FinishedArgs(this.ms.ToArray(), false));
             }
         }
