@@ -110,7 +110,8 @@ namespace Torvavel.LocalNetV3.Shared
             {
                 // msgReceiver returns true only when the reply matched the awaited step; clearing
                 // timerId then cancels that step's timeout.
-                if (msgReceiver(msg))
+                ulong awaitedTimerId = timerId;
+                if (msgReceiver(msg) && timerId == awaitedTimerId)
                 {
                     timerId = 0;
                 }
@@ -225,10 +226,13 @@ namespace Torvavel.LocalNetV3.Shared
                 msg.Data.Add(data, GetOffset(blockNr, msgNr), GetCount(blockNr, msgNr));
 
                 send(msg);
+                tmp++;
             }
 
             if (toSend.Count == 0)
                 BlockEnd(blockNr);
+            else
+                StartTimer(interval, delegate { SendBlockData(blockNr, toSend); });
         }
 
         static Boolean IgnoreMessages(LnMessage msg)
