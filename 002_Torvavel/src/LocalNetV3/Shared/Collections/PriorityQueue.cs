@@ -134,7 +134,7 @@ namespace Torvavel.LocalNetV3.Shared.Collections {
 		/// Gets the number of items in the queue
 		/// </summary>
 		public int Count {
-			// Count and Clear do not take the lock, unlike the other members.
+			// Count does not take the lock, unlike the other members.
 			get { return list.Count; }
 		}
 
@@ -142,7 +142,9 @@ namespace Torvavel.LocalNetV3.Shared.Collections {
 		/// Clears the Queue
 		/// </summary>
 		public void Clear() {
-			list.Clear();
+			lock(list.SyncRoot) {
+				list.Clear();
+			}
 		}
 
 		/// <summary>
