@@ -130,8 +130,19 @@ namespace Torvavel.LocalNetV3.Shared.Collections
 		{
 			// Sorting the inner list bypasses the CollectionBase hooks, so no per-item events fire
 			// and ListChanged has to be raised here.
-			InnerList.Sort();
+			InnerList.Sort(new TypeNameComparer());
 			fireListChanged();
+		}
+
+		private class TypeNameComparer : IComparer
+		{
+			public int Compare(object a, object b)
+			{
+				Type x = a as Type;
+				Type y = b as Type;
+				return string.CompareOrdinal(x == null ? null : x.FullName,
+				                             y == null ? null : y.FullName);
+			}
 		}
 
 		public void Sort(IComparer comparer)
