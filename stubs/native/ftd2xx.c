@@ -132,7 +132,7 @@ uint32_t FT_ClrRTS(int32_t handle)
 }
 
 /* The import passes modemStatus by value (uint), so there is nothing to write to. */
-uint32_t FT_GetModemStatus(int32_t handle, uint32_t modem_status)
+uint32_t FT_GetModemStatus(int32_t handle, uint32_t *modem_status)
 {
 	(void)handle;
 	(void)modem_status;

@@ -75,7 +75,7 @@ namespace Torvavel.LocalNetV3.Shared.IO.FTDI {
 		public static extern Consts.Status ClrRTS(int handle);
 
 		[DllImport("Ftd2xx.dll", EntryPoint="FT_GetModemStatus")]
-		public static extern Consts.Status GetModemStatus(int handle, uint modemStatus);
+		public static extern Consts.Status GetModemStatus(int handle, out uint modemStatus);
 
 		[DllImport("Ftd2xx.dll", EntryPoint="FT_SetChars")]
 		public static extern Consts.Status SetChars(int handle, byte eventCh, byte eventChEn, byte errorCh, byte errorChEn);
