@@ -37,7 +37,7 @@ namespace Torvavel.LocalNetV3.Shared.IO.Serialization
 			
 			Formatter formatter;
 			FormatterAttribute attrib;
-			GetElementFormatter(arrType, out formatter, out attrib);
+			GetElementFormatter(arrType, options, out formatter, out attrib);
 			
 			Type elementType = GetElementType(arrType, options);
 			
@@ -215,14 +215,18 @@ namespace Torvavel.LocalNetV3.Shared.IO.Serialization
 		}
 		
 		private void GetElementFormatter(Type arrType, out Formatter formatter, out FormatterAttribute options) {
+			GetElementFormatter(arrType, null, out formatter, out options);
+		}
+		
+		private void GetElementFormatter(Type arrType, FormatterAttribute arrOptions, out Formatter formatter, out FormatterAttribute options) {
 			formatter = null;
 			options = null;
 			
 			Type elementType = null;
-			// The out parameter was just set to null, so this branch never runs and the element
-			// type always comes from arrType.
-			if (options != null && options is ArrayAttribute) {
-				ArrayAttribute attrib = (ArrayAttribute)options;
+			// An ArrayAttribute on the array may override the element type; otherwise it comes
+			// from arrType.
+			if (arrOptions != null && arrOptions is ArrayAttribute) {
+				ArrayAttribute attrib = (ArrayAttribute)arrOptions;
 				elementType = attrib.ElementType;
 			}
 			
