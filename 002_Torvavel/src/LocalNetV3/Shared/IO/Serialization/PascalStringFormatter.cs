@@ -27,21 +27,23 @@ namespace Torvavel.LocalNetV3.Shared.IO.Serialization
 				countSize = pascalOptions.CountSize;
 			}
 
+			byte[] bytes = writer.Encoding.GetBytes(str);
 			switch (countSize)
 			{
 				case CountSize.Byte:
-					// Lengths above the count type are truncated, for example 300 characters give
-					// a byte count of 44, while all the encoded bytes are still written.
-					writer.Write((byte)str.Length);
+					// Encoded lengths above the count type cannot be represented and are rejected.
+					if (bytes.Length > byte.MaxValue)
+						throw new ArgumentException("String is too long for a byte count.", "obj");
+					writer.Write((byte)bytes.Length);
 					break;
 				case CountSize.Word:
-					writer.Write((ushort)str.Length);
+					writer.Write((ushort)bytes.Length);
 					break;
 				case CountSize.DoubleWord:
-					writer.Write((uint)str.Length);
+					writer.Write((uint)bytes.Length);
 					break;
 			}
-			writer.Write(writer.Encoding.GetBytes(str));
+			writer.Write(bytes);
 		}
 
 		public object Deserialize(EndianBinaryReader reader, System.Type type, FormatterAttribute options)
