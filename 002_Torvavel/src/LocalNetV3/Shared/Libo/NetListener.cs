@@ -139,6 +139,8 @@ namespace Torvavel.LocalNetV3.Shared.Libo
 
         public void Listen(String netUrl)
         {
+            lock (lockObject)
+            {
             // The client services are created with the first URL and disposed of with the last one
             // in Close or CloseAll.
             if (nets.Count == 0)
@@ -151,6 +153,8 @@ namespace Torvavel.LocalNetV3.Shared.Libo
             {
                 net = new NetData();
                 net.Net = server != null ? server.GetNet(netUrl) : null;
+                if (net.Net != null)
+                    net.Net.StatusChanged += Net_OnStatusChanged;
                 nets[netUrl] = net;
                 if (net.Net != null && net.Net.IsActive)
                 {
@@ -165,10 +169,13 @@ namespace Torvavel.LocalNetV3.Shared.Libo
             // Each Listen call for a URL must be matched by one Close call; the network is
             // disposed of when the count reaches zero.
             ++net.RefCount;
+            }
         }
 
         public void Close(String netUrl)
         {
+            lock (lockObject)
+            {
             // Throws KeyNotFoundException for a URL not being listened to.
             NetData net = nets[netUrl];
             --net.RefCount;
@@ -184,6 +191,7 @@ namespace Torvavel.LocalNetV3.Shared.Libo
             {
                 DisposeLnClient();
             }
+            }
         }
 
         private void DisposeLnClient()
@@ -198,18 +206,21 @@ namespace Torvavel.LocalNetV3.Shared.Libo
 
         public void CloseAll()
         {
+            lock (lockObject)
+            {
             foreach (KeyValuePair<String, NetData> net in nets)
             {
                 // Decreases each count only once, but every entry is removed regardless of
                 // remaining references.
                 --net.Value.RefCount;                
-                if (net.Value.RefCount == 0 && net.Value.Net != null)
+                if (net.Value.Net != null)
                 { 
                     net.Value.Net.Dispose();
                 }
             }
             nets.Clear();
             DisposeLnClient();
+            }
         }
     }
 }
