@@ -440,6 +440,8 @@ namespace Torvavel.LocalNetV3.Shared
 				try
 				{
 					int placeHolder;
+					NetNode senderNode = null;
+					LnMessage msg = null;
 					lock ( netLock )
 					{
 						// dataAvailable is cleared and set only under netLock, and
@@ -469,13 +471,16 @@ namespace Torvavel.LocalNetV3.Shared
 						{
 							dataAvailable = false;
 						}
+						else
+						{
+							// msg has to be removed from the queue so that FindRoute can work properly
+							senderNode = nodes[placeHolder];
+							msg = senderNode.OutQueue.Dequeue();
+						}
 					}
 
 					if ( placeHolder >= 0 )
 					{
-						// msg has to be removed from the queue so that FindRoute can work properly
-						NetNode senderNode = nodes[placeHolder];
-						LnMessage msg = senderNode.OutQueue.Dequeue();
 
 						
 						//check if a debug console is connected to the router and fill the buffer
