@@ -21,5 +21,11 @@ namespace Torvavel.LocalNetV3.Shared
             // fails.
             ReturnCode = (ReturnCode)info.GetValue("ReturnCode", typeof(ReturnCode));
         }
+
+        public override void GetObjectData(SerializationInfo info, StreamingContext context)
+        {
+            base.GetObjectData(info, context);
+            info.AddValue("ReturnCode", ReturnCode, typeof(ReturnCode));
+        }
     }
 }
