@@ -393,7 +393,7 @@ namespace Torvavel.LocalNetV3.Shared {
         /// the transfer had finsihed
         /// </summary>
 		private void fireFinished(bool successful) {
-			if (ReallyBigDataFinished != null && this.data != null) {
+			if (ReallyBigDataFinished != null && (this.data != null || !successful)) {
                 ReallyBigDataFinishedArgs e = new ReallyBigDataFinishedArgs();
 				e.Success = successful;
                 if (successful)
