@@ -38,9 +38,10 @@ namespace Torvavel.LocalNetV3.Shared.Remoting
 			lock (lockObject) {
 				// Handlers are keys of the table, so registering the same delegate twice keeps one
 				// entry; a null value means call it directly on the finishing thread.
-				finishedHandlers[value] = null;
 				if (IsFinished) {
 					value(this);
+				} else {
+					finishedHandlers[value] = null;
 				}
 			}
 		}
@@ -49,11 +50,12 @@ namespace Torvavel.LocalNetV3.Shared.Remoting
 		public void RegisterFinishedHandler(AsyncCallFinishedHandler value, ISynchronizeInvoke sync)
 		{
 			lock (lockObject) {
-				finishedHandlers[value] = sync;
 				if (IsFinished) {
 					// With a sync object the late handler is marshalled through it instead of
 					// being called inline.
 					SynchronizeInvokeServices.SyncCallDelegate(value, new object[] {this});
+				} else {
+					finishedHandlers[value] = sync;
 				}
 			}
 		}
@@ -120,9 +122,13 @@ namespace Torvavel.LocalNetV3.Shared.Remoting
 		/// <summary/>
 		protected void fireFinished()
 		{
-			// The table is enumerated without the lock, so registering or unregistering from
-			// another thread during this loop can fail the enumeration.
-			foreach (DictionaryEntry entry in finishedHandlers) {
+			// A copy of the table is taken under the lock and enumerated without it, so
+			// registering or unregistering from another thread does not disturb this loop.
+			Hashtable handlers;
+			lock (lockObject) {
+				handlers = (Hashtable)finishedHandlers.Clone();
+			}
+			foreach (DictionaryEntry entry in handlers) {
 				AsyncCallFinishedHandler handler = (AsyncCallFinishedHandler)entry.Key;
 				if (entry.Value != null) {
 					SynchronizeInvokeServices.SyncCallMulticastDelegate(handler, new object[] {this});
