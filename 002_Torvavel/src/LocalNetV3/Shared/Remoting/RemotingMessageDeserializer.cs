@@ -49,7 +49,7 @@ namespace Torvavel.LocalNetV3.Shared.Remoting
 			else if (dst == dataBytes)
 			{
 				byte type = headerBytes[MsgTypeOffset];
-				UInt64 tid = BitConverter.ToUInt32(headerBytes, TransIdOffset);
+				UInt64 tid = BitConverter.ToUInt64(headerBytes, TransIdOffset);
 
 				RemotingMessage msg = new RemotingMessage(type, tid,  dataBytes);
 
