@@ -12,7 +12,7 @@ namespace Torvavel.LocalNetV3.Shared
 	{
 		private LnMessage sentMessage;
 		private LnMessage receivedMessage;
-		private TimeSpan timeout;
+		private TimeSpan timeout = TimeSpan.FromMilliseconds(500);
 		
 		private object runningLock = new object();
 		private bool running = false;
@@ -38,7 +38,7 @@ namespace Torvavel.LocalNetV3.Shared
 		/// <param name="msgToSend"></param>
 		/// <exception cref="System.InvalidOperationException">Thrown if node has no handler set.</exception>
 		public LnMessage Start(LnMessage msgToSend) {
-			return Start(msgToSend, TimeSpan.FromMilliseconds(500));
+			return Start(msgToSend, timeout);
 		}
 		
 		/// <summary>
@@ -71,6 +71,8 @@ namespace Torvavel.LocalNetV3.Shared
 				running = true;
 			}
 
+			bool goodMsg = false;
+			try {
 			base.start();
 
 			// Cleared so a previous response is never returned for this request.
@@ -78,7 +80,6 @@ namespace Torvavel.LocalNetV3.Shared
 			
 			int numRetries = 0;
 			ReturnCode ret = ReturnCode.Unknown;
-			bool goodMsg = false;
 			do {
 				// While the node is inactive nothing is sent, but the timeout is still waited out
 				// for each attempt.
@@ -103,12 +104,13 @@ namespace Torvavel.LocalNetV3.Shared
 			
 			// stop the transfer
 			stop(ret);
-			
+			} finally {
 			// notify other transfers that this transfer stopped
 			lock (runningLock) {
 				running = false;
 				// Pulse wakes one waiting Start caller, which is enough because only one may run.
 				Monitor.Pulse(runningLock);
+			}
 			}
 			
 			// if we didn't get a good message, we will return null
