@@ -41,8 +41,11 @@ namespace Torvavel.LocalNetV3.Shared
          var t = new SimpleTransferAsync(node, debugName, isReply);
          t.start();
 
+         lock (t.lockObject)
+         {
+            t.timerId = Timer.Start(timeout, t.ElapsedHandler);
+         }
          t.send(request);
-         t.timerId = Timer.Start(timeout, t.ElapsedHandler);
 
          return t;
       }
