@@ -166,7 +166,7 @@ namespace Torvavel.Tapi {
 			if(!this.disposed) {
 				// If disposing equals true, dispose all managed 
 				// and unmanaged resources.
-				if(disposing) {
+				if(disposing && line != null) {
 					// Only the disposing path touches line and its events, because in the
 					// finalizer those objects may already be finalized.
 					if (state != States.Disposed) {
@@ -198,6 +198,9 @@ namespace Torvavel.Tapi {
 		}
 
 		private void Tapi_OnLineCallStateEvent(IntPtr hCall, TapiWrapper.LineCallState state, int stateParam, LineCallPrivilege? callPrivilege, int userData) {
+			if (hCall != this.hCall) {
+				return;
+			}
 			if (callPrivilege != null) {
 				Trace.WriteLine("CallPrivilege: " + callPrivilege);
 			}
@@ -280,7 +283,7 @@ namespace Torvavel.Tapi {
 			if (retVal == (int)LineErrReturn.LINEERR_OK) {
 				retVal = (int)MakeCall(mediaMode, dialablePhoneNumber, displayablePhoneNumber, destCountry);
 			}
-			return retVal > 0;
+			return retVal == (int)LineErrReturn.LINEERR_OK;
 		}
 
 		/// <summary>
