@@ -1248,7 +1248,7 @@ namespace Torvavel.Tapi
 			// release.
 			Marshal.StructureToPtr(structure, ptrStruct, false);
 			// The data area begins right after the marshalled structure, with nothing in between.
-			IntPtr ptrDataAdress = new IntPtr((int)ptrStruct + (int)cb);
+			IntPtr ptrDataAdress = new IntPtr(ptrStruct.ToInt64() + cb);
 			Marshal.Copy(varData, 0, ptrDataAdress, varData.Length);
 			return ptrStruct;
 		}
