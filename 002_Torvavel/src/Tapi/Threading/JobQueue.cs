@@ -48,6 +48,8 @@ namespace Torvavel.Tapi.Threading
         Job currentJob;
         Thread thread;
         volatile bool stop;
+        Job pendingWaits;
+        static readonly Job stopMarker = delegate { };
 
         /// <summary>
         /// Spawns a new thread and creates a new job queue running in that thread.
@@ -104,7 +106,8 @@ namespace Torvavel.Tapi.Threading
 
         private void cancelPendingJobs()
         {
-            while (queue.Count > 0)
+            queue.Enqueue(stopMarker);
+            while (queue.Count > 1)
             {
                 queue.Dequeue();
             }
@@ -140,8 +143,19 @@ namespace Torvavel.Tapi.Threading
 
             Exception ex = null;
             LightManualResetEvent ev = new LightManualResetEvent(false);
+            Job release = delegate { ev.Set(); };
+            lock (lockObject)
+            {
+                if (stop)
+                    return;
+                pendingWaits += release;
+            }
             Enqueue(delegate
             {
+                lock (lockObject)
+                {
+                    pendingWaits -= release;
+                }
                 try
                 {
                     job();
@@ -196,6 +210,9 @@ namespace Torvavel.Tapi.Threading
                     {
                         stop = true;
                         cancelPendingJobs();
+                        if (pendingWaits != null)
+                            pendingWaits();
+                        pendingWaits = null;
                         queue.Dispose();
                     }
 
