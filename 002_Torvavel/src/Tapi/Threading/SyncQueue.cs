@@ -34,8 +34,8 @@ namespace Torvavel.Tapi.Threading
 						dataAvailable.Set();
 					}
 					
-					// Pulse wakes one waiter, enough since one item satisfies one Dequeue.
-					Monitor.Pulse(lockObject);
+					// PulseAll wakes every waiter, since Peek waiters do not consume the item.
+					Monitor.PulseAll(lockObject);
 				}
 			}
 		}
