@@ -36,14 +36,17 @@ namespace Torvavel.Tapi.Threading {
 		}
 
 		/// <summary>
-		/// Blocks until set; this overload never clears the flag, even for auto-reset.
+		/// Blocks until set; an auto-reset flag is cleared before returning.
 		/// </summary>
 		public bool Wait() {
 			lock (lockObject) {
 				while (!set) {
 					Monitor.Wait(lockObject);
 				}
-				return set;
+				if (autoReset) {
+					set = false;
+				}
+				return true;
 			}
 		}
 
@@ -60,8 +63,8 @@ namespace Torvavel.Tapi.Threading {
 					}
 				} while (!set && remainingMilliseconds > 0);
 				bool result = set;
-				// Only clears an auto-reset flag when the wait finished inside the timeout.
-				if (remainingMilliseconds > 0 && set && autoReset) {
+				// Clears an auto-reset flag whenever the wait succeeds.
+				if (set && autoReset) {
 					set = false;
 				}
 				return result;
