@@ -272,12 +272,14 @@ namespace Torvavel.Solar.DatCom.BLDataImport
         public void InsertDetailChannelsCollection(int deviceID, int channelID, DateTime date, LogEntry logEntry, kanal xmlChannel, double value, string unitID,  int Duration,string GFDStatus)
         {
 
+            DataValues.DetailValuesRow detailRow = null;
+
             try
             {
                 // The add throws when a row with the same device, channel and date already exists;
                 // the catch below turns that into a skipped duplicate, so a second reading for the
                 // same time is dropped and the first one kept.
-                DataValues.DetailValuesRow detailRow = m_Datavalues.DetailValues.AddDetailValuesRow(deviceID, channelID, date);
+                detailRow = m_Datavalues.DetailValues.AddDetailValuesRow(deviceID, channelID, date);
 
                 detailRow.LogDuration = ChannelUtility.GetLogDauer(Duration);
                 // Byte 4 of the log entry supplies the expected polling interval; the same byte is
@@ -319,9 +321,14 @@ namespace Torvavel.Solar.DatCom.BLDataImport
                 }
 
             }
-            catch (Exception)
+            catch (Exception ex)
             {
-                if (log.IsDebugEnabled)
+                if (detailRow != null)
+                {
+                    m_Datavalues.DetailValues.Rows.Remove(detailRow);
+                    log.Warn(String.Format("Ungültiger Wert bei Detail Collection: DeviceID:{0} KanalID:{1}, <{2}> Row: {3}", deviceID, channelID, date, logEntry.ToString()), ex);
+                }
+                else if (log.IsDebugEnabled)
                 {
                     log.Warn(String.Format("Doppelter Wert bei Detail Collection: DeviceID:{0} KanalID:{1}, <{2}> Row: {3}", deviceID, channelID, date, logEntry.ToString()));
                 }
