@@ -388,7 +388,7 @@ namespace Torvavel.Solar.DatCom.BLDataImport
                 double max;
                 double min;
                 // Compute returns DBNull when no row has GFD_Valid status, the cast throws and 0
-                // is used instead. That 0 then still takes part in the min/max comparison below.
+                // is used instead. That 0 is not used, as the min/max update is skipped then.
                 try
                 {
                     max = (double)m_DataValues.DetailValues.Compute("max(Value)", selectGFD);
@@ -413,7 +413,11 @@ namespace Torvavel.Solar.DatCom.BLDataImport
 
                 // At most one min/max row per channel is expected: none creates it, one is
                 // widened, more aborts the channel and rolls back.
-                if (tmpDBLogMinMaxValuesValuesList.Count == 0)
+                if (m_DataValues.DetailValues.Select(selectGFD).Length == 0)
+                {
+                    // keine GFD_Valid Werte: gespeicherte Extremwerte bleiben unverändert
+                }
+                else if (tmpDBLogMinMaxValuesValuesList.Count == 0)
                 {
                     DBLogMinMaxValues tmpDBLogMinMaxValues = new DBLogMinMaxValues();
                     tmpDBLogMinMaxValues.ChannelID = currentChannelDescription.ID;
@@ -855,6 +859,9 @@ namespace Torvavel.Solar.DatCom.BLDataImport
             catch (Exception ex)
             {
                 log.Error(string.Format("Fehler Monatswerte: {0}",ex.Message));
+                NHibernateSessionManager.Instance.RollbackTransaction();
+                NHibernateSessionManager.Instance.CloseSession();
+                throw;
             }
             YearValuesReport storedYearResult;
             DBLogYearValuesID YearID;
