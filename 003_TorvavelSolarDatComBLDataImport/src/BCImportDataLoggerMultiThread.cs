@@ -268,7 +268,14 @@ namespace Torvavel.Solar.DatCom.BLDataImport
 
             Console.Write(" END\r\n");
             Console.WriteLine("Update Dreitageswerte ");
-            UpdateThreeDaysTable();
+            try
+            {
+                UpdateThreeDaysTable();
+            }
+            catch (Exception)
+            {
+                return;
+            }
             Console.Write(" END\r\n");
 
             DateTime t2 = System.DateTime.Now;
@@ -371,6 +378,9 @@ namespace Torvavel.Solar.DatCom.BLDataImport
             catch (Exception e)
             {
                 log.Error(string.Format("Fehler Monatswerte: {0}", e.Message));
+                NHibernateSessionManager.Instance.RollbackTransaction();
+                NHibernateSessionManager.Instance.CloseSession();
+                throw;
             }
 
             // die jahreswertewerte
@@ -426,7 +436,7 @@ namespace Torvavel.Solar.DatCom.BLDataImport
                         }
                     }
 
-                    // The single commit covers both month and year writes; only year failures
+                    // The single commit covers both month and year writes; month and year failures
                     // trigger rollback and are rethrown.
                     NHibernateSessionManager.Instance.CommitTransaction();
                 }
@@ -499,13 +509,14 @@ namespace Torvavel.Solar.DatCom.BLDataImport
 
                 NHibernateSessionManager.Instance.RollbackTransaction();
 
-                // Failure here reports completion as failed, but build continues afterwards and
-                // also reports success.
+                // Failure here reports completion as failed and is rethrown, so build stops
+                // without reporting success.
                 importFinishedArgs = new ImportDataloggerFinishedEventArgs(DateTime.Now, DateTime.Now, false);
                 importFinishedArgs.endDateTime = DateTime.Now;
                 importFinishedArgs.errorMessage = e.Message;
                 importFinishedHandler(this, importFinishedArgs);
                 Dispose();
+                throw;
             }
             finally
             {
