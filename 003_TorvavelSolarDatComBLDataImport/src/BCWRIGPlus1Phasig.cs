@@ -175,7 +175,7 @@ namespace Torvavel.Solar.DatCom.BLDataImport
             {
             	// Raised on success and on failure alike, so listeners always learn that this
             	// conversion has ended.
-            	threadEnde(this, eventArguments);
+            	if (threadEnde != null) threadEnde(this, eventArguments);
             }
         }
 
