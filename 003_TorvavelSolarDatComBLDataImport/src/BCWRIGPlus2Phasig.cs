@@ -332,11 +332,10 @@ namespace Torvavel.Solar.DatCom.BLDataImport
                 if (Rohdaten.LogDuration == 0) { return; }
                  
 
-                // Energy and LogDuration are both long, so this is integer division and truncates
-                // before the conversion to double. Example: Energy 1000, LogDuration 300 gives 3,
-                // not 3.33. Leaving out the zero-duration guard above would throw a
-                // DivideByZeroException here, because integer division by zero is not defined.
-                double temp = Rohdaten.Energy / Rohdaten.LogDuration;
+                // Energy and LogDuration are both long, so Energy is cast to double before the
+                // division. Example: Energy 1000, LogDuration 300 gives 3.33. The zero-duration
+                // guard above keeps the result from becoming infinite.
+                double temp = (double)Rohdaten.Energy / Rohdaten.LogDuration;
                 double Wert = (double)temp * dataUnit.ConversionFactor;
 
                 InsertDetailChannelsCollection(m_Device.ID, xmlChannel.kanalID,
