@@ -144,7 +144,8 @@ namespace Torvavel.Solar.DatCom.BLDataImport
             finally
             {
                 //at the end of the thread
-                this.eventThreadEnde(this, this.eventArguments);
+                ThreadHandler handler = this.eventThreadEnde;
+                if (handler != null) handler(this, this.eventArguments);
             }
         }
 
@@ -285,8 +286,8 @@ namespace Torvavel.Solar.DatCom.BLDataImport
                 kanal myChannel = this.GetXMLChannel(device, kanalnr);
                 DataUnit myUnit = XmlDataUnitFactory.getDataUnit(myChannel.einheitID, myChannel.einheitfaktor);
 
-                // A zero duration would make the division below throw DivideByZeroException on
-                // Int64 operands. Returning here means no power value is stored for that entry,
+                // A zero duration would make the division below yield no finite value.
+                // Returning here means no power value is stored for that entry,
                 // and the run goes on.
                 if (Rohdaten.LogDuration == 0)
                 {
@@ -295,10 +296,10 @@ namespace Torvavel.Solar.DatCom.BLDataImport
                 }
                 // Average power for the interval is energy divided by the logged duration, then
                 // scaled by the channel unit factor. For example, an Energy of 3000 over a
-                // LogDuration of 600 gives 5 before the factor is applied. Both operands are
-                // Int64, so the division is an integer division and drops any fraction: 1000 / 600
-                // yields 1, not 1.67.
-                double wert = (Rohdaten.Energy / Rohdaten.LogDuration);
+                // LogDuration of 600 gives 5 before the factor is applied. The energy is cast
+                // to double, so the division keeps any fraction: 1000 / 600
+                // yields 1.67, not 1.
+                double wert = ((double)Rohdaten.Energy / Rohdaten.LogDuration);
                 double conv = wert * myUnit.ConversionFactor;
 
                 InsertDetailChannelsCollection(((DomainObject<int>)this.m_Device).ID, myChannel.kanalID, logEntry.LogDate, logEntry, myChannel, conv, myUnit.unitID, (int)Rohdaten.LogDuration);
