@@ -14,8 +14,19 @@ namespace Torvavel.Solar.DatCom.BLDataImport
         /// <summary>
         /// Tageswerte
         /// </summary>
-        private SortedList m_Days = new SortedList();        
+        private SortedList m_Days = new SortedList(new ShortDateComparer());        
         #endregion
+
+        /// <summary>
+        /// Vergleicht Tages-Keys (kurzes Datum) chronologisch
+        /// </summary>
+        private class ShortDateComparer : IComparer
+        {
+            public int Compare(object x, object y)
+            {
+                return DateTime.Parse((string)x).CompareTo(DateTime.Parse((string)y));
+            }
+        }
 
 
         /// <summary>
