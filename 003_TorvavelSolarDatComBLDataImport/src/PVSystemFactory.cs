@@ -229,9 +229,10 @@ namespace Torvavel.Solar.DatCom.BLDataImport
             }
             else
             {
-                // A matching type returns straight away without closing the session.
+                // A matching type closes the session and returns straight away.
                 if (selectDevice.DeviceType.Equals(deviceType))
                 {
+                    session.Close();
                     return selectDevice;
                 }
                 else
