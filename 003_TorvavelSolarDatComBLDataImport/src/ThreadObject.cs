@@ -34,6 +34,7 @@ namespace Torvavel.Solar.DatCom.BLDataImport
         DateTime m_StartDate;
         DBPVSystem m_PVSystem;
         private static readonly ILog log = LogManager.GetLogger(System.Reflection.MethodBase.GetCurrentMethod().DeclaringType);
+        private static readonly Object minMaxLock = new Object();
         public delegate void OneDayIsDone(Object sender, EventArgs e);
         public event OneDayIsDone OneDayIsDoneEvent;
         CultureInfo threadCulture;
@@ -258,7 +259,7 @@ namespace Torvavel.Solar.DatCom.BLDataImport
 
             DSLogDetailValuesTableAdapters.LOG_DETAIL_VALUESTableAdapter adapter = new DSLogDetailValuesTableAdapters.LOG_DETAIL_VALUESTableAdapter();
 
-            Object lockThis = new Object();
+            Object lockThis = minMaxLock;
             if (log.IsInfoEnabled) log.Info(string.Format("++++++ START Detailwerte einlesen DeviceID {0} ChannelID {1} ({2})++++++", currentChannelDescription.Device.ID, currentChannelDescription.ID, currentChannelDescription.ChannelID));
             DateTime t1 = DateTime.Now;
 
@@ -726,6 +727,7 @@ namespace Torvavel.Solar.DatCom.BLDataImport
             catch (Exception ex)
             {
                 log.Error(String.Format("XML Kanal nicht vorhanden! CREATE {0} (ID:{1}) Kanal {2} UnitID: {3}", currentDevice.DeviceGroup, currentDevice.ID, channelid, unitid));
+                session.Close();
 
                 return currentDBChannel;
             }
@@ -767,6 +769,10 @@ namespace Torvavel.Solar.DatCom.BLDataImport
                     session.Close();
                 }
 
+            }
+            else
+            {
+                session.Close();
             }
             if (log.IsInfoEnabled) log.Info(String.Format("Check {0} ID {1} - Kanal {2} OK! ChannelID:{3} ({4})", currentDevice.DeviceGroup, currentDevice.ID, channelid, currentDBChannel.ID, currentDBChannel.ChannelID));
             return currentDBChannel;
