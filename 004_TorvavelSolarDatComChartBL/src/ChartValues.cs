@@ -377,9 +377,8 @@ namespace Torvavel.Solar.DatCom.ChartBL
             dao = daoFactory.GetLogYearValuesDao();
             DateTime ret;
             int i = 0;
-            // Slots stay at default(DateTime) for null channels and sort first, so with any null
-            // entry values[0] is that default. An empty array throws IndexOutOfRangeException at
-            // values[0].
+            // Slots stay at default(DateTime) for null channels and are left out of the sort
+            // below. An empty array throws IndexOutOfRangeException at values[0].
             DateTime[] values = new DateTime[ channels.Length ];
             try
             {
@@ -396,8 +395,8 @@ namespace Torvavel.Solar.DatCom.ChartBL
             {
                 throw e;
             }
-            // Ascending sort, so values[0] is the earliest first date.
-            Array.Sort( values );
+            // Ascending sort of the filled slots, so values[0] is the earliest first date.
+            Array.Sort( values, 0, i );
             ret = values[0];
             return ret;
         }
@@ -1140,12 +1139,12 @@ namespace Torvavel.Solar.DatCom.ChartBL
             {
                 throw e;
             }
-            // Sorted descending, so the method returns the largest of the per-channel minimum
-            // values, rounded up.
+            // Sorted descending, so the last entry is the smallest of the per-channel minimum
+            // values, which is returned rounded down.
             Array.Sort( values );
             Array.Reverse( values );
-            res = values[0];
-            res = Math.Ceiling( res );
+            res = values[ values.Length - 1 ];
+            res = Math.Floor( res );
             return res;
         }
 
@@ -1635,9 +1634,9 @@ namespace Torvavel.Solar.DatCom.ChartBL
                 }
                 i++;
             }
-            // Slots left unfilled because a query threw keep default(DateTime). Ascending sort
-            // puts them first.
-            Array.Sort( values );
+            // Slots left unfilled because a query threw keep default(DateTime). Only the filled
+            // slots are sorted ascending.
+            Array.Sort( values, 0, i );
             ret = values[0];
             return ret;
         }
