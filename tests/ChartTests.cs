@@ -133,6 +133,32 @@ namespace Tests
         }
 
         [Test]
+        public void DayExportListsTheDaysOfTwoYearsInDateOrder()
+        {
+            DateTime newYearsEve = new DateTime(2008, 12, 31);
+            TestPlant.InTransaction(() =>
+            {
+                DBLogDayValues day = new DBLogDayValues();
+                day.ID = new DBLogDayValuesID();
+                day.ID.ChannelID = sumChannel.ID;
+                day.ID.LogDate = newYearsEve;
+                day.SumValue = 500;
+                factory.GetLogDayValuesDao().Save(day);
+            });
+            DataExport export = new DataExport();
+            DataExportFinishedEventArgs finished = null;
+            ManualResetEvent done = new ManualResetEvent(false);
+            export.ExportProgressHandler += (sender, e) => { };
+            export.ExportFinishedHandler += (sender, e) => { finished = e; done.Set(); };
+
+            export.doDataExportForDayVals(plant.ID, newYearsEve, Day);
+
+            Assert.IsTrue(done.WaitOne(60000), "ExportFinishedHandler not raised");
+            // the first day row is the earliest day, not the first date text
+            Assert.AreEqual(newYearsEve.ToShortDateString(), ReadBack(finished.ExcelFiles[0]).GetRow(2).GetCell(0).StringCellValue);
+        }
+
+        [Test]
         public void DetailExportWithOneFilePerChannelRaisesTheFileEvent()
         {
             DataExport export = new DataExport();

@@ -2,6 +2,7 @@ using System;
 using System.Data;
 using System.Collections.Generic;
 using System.Reflection;
+using System.Runtime.Remoting.Messaging;
 using GemBox.Spreadsheet;
 using log4net;
 using Torvavel.Solar.DatCom.Resource;
@@ -73,12 +74,40 @@ namespace Torvavel.Solar.DatCom.ChartBL
             dayDelegate.BeginInvoke(pvSystem, begin, final, new AsyncCallback(this.DayCallback), null);
         }
 
+        private void EndExport(IAsyncResult ar)
+        {
+            object d = ((AsyncResult)ar).AsyncDelegate;
+            try
+            {
+                if (d is doDayDataExport) ((doDayDataExport)d).EndInvoke(ar);
+                else if (d is doDetailDataExport) ((doDetailDataExport)d).EndInvoke(ar);
+                else ((doServiceMessageExport)d).EndInvoke(ar);
+            }
+            catch (Exception e)
+            {
+                log.Error("Data export failed: " + e.Message, e);
+                DataExportFinishedHandler handler = ExportFinishedHandler;
+                if (handler != null)
+                {
+                    try
+                    {
+                        handler(this, new DataExportFinishedEventArgs(new List<GemBox.Spreadsheet.ExcelFile>()));
+                    }
+                    catch (Exception ex)
+                    {
+                        log.Error(ex.Message, ex);
+                    }
+                }
+            }
+        }
+
         /// <summary>
         /// This callback serves both the service-message export and the detail export, but it only
         /// resets detailDelegate.
         /// </summary>
         private void Callback(IAsyncResult ar)
         {
+            EndExport(ar);
             if (detailDelegate != null)
 			{
 				detailDelegate = null;
@@ -88,6 +117,7 @@ namespace Torvavel.Solar.DatCom.ChartBL
 
         private void DayCallback(IAsyncResult ar)
         {
+            EndExport(ar);
             if (dayDelegate != null)
             {
                 dayDelegate = null;
@@ -290,6 +320,7 @@ namespace Torvavel.Solar.DatCom.ChartBL
             // reach this column. That holds only while no second column differs from it by case
             // alone.
             DataColumn dc = new DataColumn("date", Type.GetType("System.String"));
+            table.Columns.Add(new DataColumn("sortDate", Type.GetType("System.DateTime")));
             table.Columns.Add(dc);
 
             DBPVSystem pvSystem;
@@ -405,6 +436,7 @@ namespace Torvavel.Solar.DatCom.ChartBL
                     {
                         DataRow datarow = table.NewRow();
                         datarow["Date"] = rowValueDataTable.logDate.ToShortDateString();
+                        datarow["sortDate"] = rowValueDataTable.logDate.Date;
                         // The value is scaled by the plant Multiplicator and rounded to 2 places.
                         // For example, sumVal 12.345 with Multiplicator 2 gives 24.69. Math.Round
                         // rounds exact midpoints to the even digit.
@@ -491,6 +523,7 @@ namespace Torvavel.Solar.DatCom.ChartBL
                             {
                                 DataRow datarow = table.NewRow();
                                 datarow["Date"] = rowValueDataTable.logDate.ToShortDateString();
+                                datarow["sortDate"] = rowValueDataTable.logDate.Date;
                                 // Sensor sums are rounded but not scaled by Multiplicator.
                                 datarow["value" + col] = Math.Round(rowValueDataTable.sumVal, 2);
                                 table.Rows.Add(datarow);
@@ -509,8 +542,9 @@ namespace Torvavel.Solar.DatCom.ChartBL
                 this.ExportProgressHandler(this, progressValue);
             }
             DataView dv = table.DefaultView;
-            dv.Sort = "Date";
+            dv.Sort = "sortDate";
             DataTable tableSorted = dv.ToTable();
+            tableSorted.Columns.Remove("sortDate");
 
             // Data start at row 2 and are written without column captions. Row 0 holds the system
             // name, and row 1 holds the Date, inverter and sensor captions written above.
@@ -721,7 +755,7 @@ namespace Torvavel.Solar.DatCom.ChartBL
                                 }
                                 catch(Exception)
                                 {
-                                    foundDateRows = new DataRow[1];
+                                    foundDateRows = new DataRow[0];
                                 }
                                 
                                 if (foundDateRows.Length == 0)
