@@ -131,19 +131,22 @@ namespace Torvavel.Solar.DatCom.Database
             if (that == null)
                 return false;
 
-            // Compares name, level, unit, channel ID and the owning device's ID. UnitID uses ==,
-            // so two null units count as equal, while Name and ChannelLevel call Equals on the
-            // other instance.
-            return that.Name.Equals(this.Name) &&
-                that.ChannelLevel.Equals(this.ChannelLevel) &&
+            // Compares name, level, unit, channel ID and the owning device's ID. Name, ChannelLevel
+            // and UnitID use ==, so two null values count as equal.
+            return that.Name == this.Name &&
+                that.ChannelLevel == this.ChannelLevel &&
                 that.UnitID == this.UnitID &&
                 that.ChannelID == this.ChannelID &&
                 that.Device.ID == this.Device.ID;
         }
         public override int GetHashCode()
         {
-            // Hash uses only the database ID, so every unsaved description hashes as 0.
-            return this.ID.GetHashCode();
+            // Hash uses content compared by Equals, not the database ID.
+            int hash = this.ChannelID;
+            hash = hash * 31 + (this.Name == null ? 0 : this.Name.GetHashCode());
+            hash = hash * 31 + (this.ChannelLevel == null ? 0 : this.ChannelLevel.GetHashCode());
+            hash = hash * 31 + (this.UnitID == null ? 0 : this.UnitID.GetHashCode());
+            return hash;
         }
 
     }
