@@ -155,7 +155,7 @@ namespace Torvavel.Solar.DatCom.Database
             }
             foreach (DBChannelDescription o in ChannelDescriptions)
             {
-                if (o.ChannelID == ChannelID && o.UnitID.Equals(UnitID) && o.ChannelLevel.Equals(ChannelLevel))
+                if (o.ChannelID == ChannelID && String.Equals(o.UnitID, UnitID) && o.ChannelLevel.Equals(ChannelLevel))
                 {
                     return o;
                 }              
@@ -259,7 +259,7 @@ namespace Torvavel.Solar.DatCom.Database
             System.Collections.Generic.IList<DBChannelDescription> result = new System.Collections.Generic.List<DBChannelDescription>();
             foreach (DBChannelDescription dbcd in ChannelDescriptions)
             {
-                if(dbcd.UnitID.Equals(unit))
+                if(String.Equals(dbcd.UnitID, unit))
                     result.Add(dbcd);
             }
             return result;
