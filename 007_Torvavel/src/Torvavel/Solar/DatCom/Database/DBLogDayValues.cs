@@ -9,7 +9,7 @@ namespace Torvavel.Solar.DatCom.Database
     public class DBLogDayValuesID
     {
         ///<summary>
-        /// Object identity used for the hash code
+        /// Object identity of this instance
         ///</summary>
         private System.Guid m_ObjectId = System.Guid.NewGuid();
 
@@ -80,7 +80,7 @@ namespace Torvavel.Solar.DatCom.Database
         /// </summary>
         public override int GetHashCode()
         {
-            return this.m_ObjectId.GetHashCode();
+            return this.m_ChannelID.GetHashCode() ^ this.m_LogDate.GetHashCode();
         }
     }
 
