@@ -9,8 +9,7 @@ namespace Torvavel.Solar.DatCom.Database
 	public class DBLogDetailValuesID
 	{
 		/// <summary>
-		/// The Guid is new for each instance, so two IDs that are equal by Equals get different
-		/// hash codes. Hashed lookups by an equal key therefore miss.
+		/// The Guid is new for each instance.
 		/// </summary>
 		private Guid m_ObjectId = Guid.NewGuid();
 		private Int32 m_ChannelID;
@@ -51,7 +50,7 @@ namespace Torvavel.Solar.DatCom.Database
 		/// </summary>
 		/// <returns></returns>
 		public override int GetHashCode() {
-			return m_ObjectId.GetHashCode();
+			return m_ChannelID.GetHashCode() ^ m_LogDate.GetHashCode();
 		}
 	}
 
