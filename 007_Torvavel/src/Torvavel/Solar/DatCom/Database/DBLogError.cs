@@ -280,18 +280,19 @@ namespace Torvavel.Solar.DatCom.Database
             DBLogError dblog = obj as DBLogError;
             if (dblog == null) return false;
 
-            // Two entries count as equal when ErrorVariety and ErrorDeviceType match, regardless
-            // of their key or the other fields. Take this into account before using entries in
+            // Two entries count as equal when their key, ErrorVariety and ErrorDeviceType match,
+            // regardless of the other fields. Take this into account before using entries in
             // sets, dictionaries or collection lookups.
             return (
-                dblog.m_ErrorVariety == m_ErrorVariety 
+                object.Equals(ID, dblog.ID)
+                && dblog.m_ErrorVariety == m_ErrorVariety 
                 && dblog.ErrorDeviceType == ErrorDeviceType
                 );
         }
         public override int GetHashCode()
         {
-            // The hash comes from the base class and does not use the fields compared in Equals.
-            return base.GetHashCode();
+            // The hash comes from the key, which Equals also compares.
+            return ID == null ? 0 : ID.GetHashCode();
         }
 
 	}
