@@ -52,7 +52,7 @@ namespace Torvavel.Solar.DatCom.Database
 
 		public override int GetHashCode()
 		{
-			return m_ObjectId.GetHashCode();
+			return m_ChannelID.GetHashCode() ^ m_LogDate.GetHashCode();
 		}
 	}
 }
