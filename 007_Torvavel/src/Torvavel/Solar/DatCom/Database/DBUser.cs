@@ -528,6 +528,7 @@ namespace Torvavel.Solar.DatCom.Database
     /// Links one user to one PV system with a role. ParentUser is the user passed to AddRoleNode as
     /// parent.
     /// </summary>
+    [Serializable]
     public class UserRoleNode
     {
         private DBUser m_ParentUser;
