@@ -324,14 +324,14 @@ namespace Torvavel.Solar.DatCom.Database
 				sqlQuery.SetParameter("logDatumStart", LogDateStart);
 				sqlQuery.SetParameter("logDatumEnde", LogDateEnd); 
 				System.Collections.IList List = sqlQuery.List();
-				// A fresh report resets all figures to zero, so Min only drops below 0 and Max
-				// only rises above 0; with all positive days Min stays 0.
+				// A fresh report resets all figures to zero; Min is taken from the first day and
+				// then lowered, while Max only rises above 0.
 				MonthReport = new MonthValuesReport();
 				foreach (DBLogDayValues DayValue in List)
 				{
 					MonthReport.Sum += DayValue.SumValue;
 					MonthReport.Avg += DayValue.AvgValue;
-					if (MonthReport.Min > DayValue.MinValue)
+					if (ReferenceEquals(DayValue, List[0]) || MonthReport.Min > DayValue.MinValue)
 					{
 						MonthReport.Min = DayValue.MinValue;
 					}
