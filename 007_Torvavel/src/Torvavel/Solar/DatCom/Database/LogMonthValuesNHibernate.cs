@@ -58,6 +58,10 @@ namespace Torvavel.Solar.DatCom.Database
                 // Starts from a fresh report so nothing set in the try block before the failure is
                 // carried over.
                 myReturn = new YearValuesReport();
+                if (myList.Count > 0)
+                {
+                    myReturn.Min = myList[0].MinValue;
+                }
 
                 foreach (DBLogMonthValues myEntry in myList)
                 {
