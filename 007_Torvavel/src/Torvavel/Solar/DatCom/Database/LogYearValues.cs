@@ -50,8 +50,8 @@ namespace Torvavel.Solar.DatCom.Database
         }
 
         /// <summary>
-        /// The hash comes from a Guid made per instance, not from ChannelID and LogDate. Two keys
-        /// that are equal by Equals therefore usually have different hash codes.
+        /// A Guid made per instance. The hash comes from ChannelID and LogDate, not from this Guid,
+        /// so two keys that are equal by Equals have the same hash code.
         /// </summary>
         private Guid m_ObjectId = Guid.NewGuid();
 
@@ -61,7 +61,7 @@ namespace Torvavel.Solar.DatCom.Database
         /// <returns></returns>
         public override int GetHashCode()
         {
-            return m_ObjectId.GetHashCode();
+            return m_ChannelID.GetHashCode() ^ m_LogDate.GetHashCode();
         }
        
         #endregion
