@@ -98,13 +98,14 @@ namespace Torvavel.Solar.DatCom.Database.Utils
             mySqlConnection.Open();
             mySqlTransaction = mySqlConnection.BeginTransaction();
 
-            // Order: logs of every channel, then all channel rows of the device, then the device
-            // row.
+            // Order: logs of every channel, then all channel rows of the device, then its error
+            // rows, then the device row.
             foreach (DBChannelDescription channel in device.ChannelDescriptions)
             {
                 ClearChannel(channel);
             }
             ClearChannels(device);
+            ClearError(device);
             {
                 {
                     string cmdText;
@@ -176,9 +177,8 @@ namespace Torvavel.Solar.DatCom.Database.Utils
                 }
                 catch (Exception)
                 {
-                    // A failure returns -1 with no output, unlike the log helpers, which write the
-                    // exception to the console.
-                    return -1;
+                    // A failure is passed on to the caller, so the transaction is not committed.
+                    throw;
                 }
         }
 
@@ -244,8 +244,8 @@ namespace Torvavel.Solar.DatCom.Database.Utils
                 }
                 catch (Exception)
                 {
-                    // Same as ClearChannels: a failure returns -1 with no output.
-                    return -1;
+                    // Same as ClearChannels: a failure is passed on to the caller.
+                    throw;
                 }
         }
 
