@@ -44,6 +44,7 @@ namespace UnitTest.Database.Dao
 		}
 		
 		[Test]
+		[Ignore("Commits to the shared database; run only against a disposable copy.")]
 		public void Insert()
 		{
 			// Renames every channel description of the first device of system 232. It commits
