@@ -87,6 +87,7 @@ namespace UnitTest.Database.Dao
 		[Test]
 		public void TestNotFoundException()
 		{
+			DBLogDayValuesID ID = new DBLogDayValuesID();
 			ID.LogDate = new DateTime(2006, 11, 16);
 			ID.ChannelID = 99;
 			Assert.Throws<NotFoundException>(() => DBObject = Dao.GetById(ID, false));
@@ -95,6 +96,7 @@ namespace UnitTest.Database.Dao
 		[Test]
 		public void TestEqualAndUpdate()
 		{
+			DBLogDayValuesID ID = new DBLogDayValuesID();
 			ID.LogDate = new DateTime(2006, 11, 16);
 			ID.ChannelID = 0;
 			DBLogDayValues DBObject = Dao.GetById(ID, false);
