@@ -144,6 +144,17 @@ namespace Torvavel.Solar.DatCom.ImpIgAccess
         {
             if (startImportDelegate != null)
             {
+                try
+                {
+                    startImportDelegate.EndInvoke(ar);
+                }
+                catch (Exception)
+                {
+                    if (ImportEndedEvent != null)
+                    {
+                        ImportEndedEvent(this, new ImportEndedEventArgs(false));
+                    }
+                }
                 startImportDelegate = null;
             }
         }
@@ -1619,11 +1630,12 @@ namespace Torvavel.Solar.DatCom.ImpIgAccess
                         {
                             // Each row is written on its own, so one rejected row (for example one
                             // that already exists) skips only that row. After a failed write the
-                            // row stays in the table and is sent again with the next Update.
+                            // row is taken out of the table, so it is not sent again with the next Update.
                             myCommand.Update(fixture);
                         }
                         catch (Exception)
-                        {   
+                        {
+                            fixture.Rows.Remove(newRow);
                             continue;
                         }
                         
@@ -1634,6 +1646,8 @@ namespace Torvavel.Solar.DatCom.ImpIgAccess
                     fixture.Clear();
                     fixture.Dispose();
                     myCommand.Dispose();
+                    myConnectionDetailValues.Close();
+                    myConnectionDetailValues.Dispose();
 
                 }
                 else if (table.TableName.Equals("months"))
@@ -1697,6 +1711,7 @@ namespace Torvavel.Solar.DatCom.ImpIgAccess
                         catch (Exception)
                         {
 
+                            fixture.Rows.Remove(newRow);
                             continue;
                         }
                         fixture.Rows.Remove(newRow);
@@ -1707,6 +1722,8 @@ namespace Torvavel.Solar.DatCom.ImpIgAccess
                     fixture.Clear();
                     fixture.Dispose();
                     myCommand.Dispose();
+                    myConnectionDetailValues.Close();
+                    myConnectionDetailValues.Dispose();
                 }
                 else
                 {
@@ -1760,6 +1777,7 @@ namespace Torvavel.Solar.DatCom.ImpIgAccess
                         catch (Exception)
                         {
 
+                            fixture.Rows.Remove(newRow);
                             continue;
                         }
                         fixture.Rows.Remove(newRow);
@@ -1767,6 +1785,8 @@ namespace Torvavel.Solar.DatCom.ImpIgAccess
                     fixture.Clear();
                     fixture.Dispose();
                     myCommand.Dispose();
+                    myConnectionDetailValues.Close();
+                    myConnectionDetailValues.Dispose();
                 }   
             }
             impArgs.progress++;
@@ -1883,6 +1903,7 @@ namespace Torvavel.Solar.DatCom.ImpIgAccess
                 OleDbDataAdapter myCommandDetailValues = new OleDbDataAdapter(cmdText, myAccessConnectionDetailValues);
                 DataTable tableCha = new DataTable();
                 myCommandDetailValues.Fill(tableCha);
+                myAccessConnectionDetailValues.Close();
                 ImportProgressEvent(this, impArgs);
                 //Import log  for each channel
                 int count = 0;
