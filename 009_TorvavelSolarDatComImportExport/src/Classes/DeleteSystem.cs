@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Reflection;
+using System.Runtime.Remoting.Messaging;
 
 using Torvavel.Solar.DatCom.Database;
 using System.Collections;
@@ -88,6 +89,17 @@ namespace Torvavel.Solar.DatCom.ImportExport.Classes
         /// </summary>
         private void Callback(IAsyncResult ar)
         {
+            try
+            {
+                ((startDelete)((AsyncResult)ar).AsyncDelegate).EndInvoke(ar);
+            }
+            catch (Exception e)
+            {
+                log.Error(e.Message);
+                DeleteSystemFinishedHandler handler = DeleteFinishedEvent;
+                if (handler != null)
+                    handler(this, new DeleteSystemFinishedEventArgs(false));
+            }
             if (startDeleteDelegate != null)
                 startDeleteDelegate = null;
         }
@@ -131,8 +143,7 @@ namespace Torvavel.Solar.DatCom.ImportExport.Classes
             }
 
             // The system row is deleted only after all its per-channel data has been processed.
-            // DeleteFinishedEvent is raised only on this path, so a partial delete signals no
-            // completion through it.
+            // DeleteFinishedEvent is raised for both the whole-system and the partial delete.
             if (DeleteWholeSystem)
             {
                 NHibernateSessionManager.Instance.BeginTransaction();
@@ -140,6 +151,10 @@ namespace Torvavel.Solar.DatCom.ImportExport.Classes
                 nhibernateDao.GetPVSystemDao().CommitChanges();
                 NHibernateSessionManager.Instance.CommitTransaction();
                 // Invoke throws if no handler is subscribed.
+                DeleteFinishedEvent.Invoke(this, new DeleteSystemFinishedEventArgs(true));
+            }
+            else if (DeleteFinishedEvent != null)
+            {
                 DeleteFinishedEvent.Invoke(this, new DeleteSystemFinishedEventArgs(true));
             }
         }

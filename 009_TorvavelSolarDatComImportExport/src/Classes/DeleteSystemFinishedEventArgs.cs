@@ -3,7 +3,7 @@ using System;
 namespace Torvavel.Solar.DatCom.ImportExport.Classes
 {
     /// <summary>
-    /// Raised by DeleteSystem once a whole plant has been deleted.
+    /// Raised by DeleteSystem once a plant, or the chosen part of it, has been deleted, or the delete failed.
     /// </summary>
     public class DeleteSystemFinishedEventArgs : EventArgs
     {
