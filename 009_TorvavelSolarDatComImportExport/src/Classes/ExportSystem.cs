@@ -454,9 +454,9 @@ namespace Torvavel.Solar.DatCom.ImportExport.Classes
 
             BinaryWriter autoDownW = new BinaryWriter(File.Create(binFile + "/AutoDownload.soa"));
             
-            // The query runs once for every entry in AutoDownloadDetails, and each pass writes all
-            // returned rows again. With zero entries the file is created empty.
-            for (int c = 0; sys.AutoDownloadDetails.Count > c; c++)
+            // The query runs once when AutoDownloadDetails has entries and writes all returned
+            // rows. With zero entries the file is created empty.
+            if (sys.AutoDownloadDetails.Count > 0)
             {
                 AutoDownloadDs.ANLAGE_AUTODOWNLOADDataTable autoDownDataTable = new AutoDownloadDs.ANLAGE_AUTODOWNLOADDataTable();
                 autoDownDataTable.Clear();
@@ -485,9 +485,9 @@ namespace Torvavel.Solar.DatCom.ImportExport.Classes
             ANLAGE_VERBINDUNGTableAdapter connTable = new ANLAGE_VERBINDUNGTableAdapter();
 
             BinaryWriter connW = new BinaryWriter(File.Create(binFile +"/Connection.soa"));
-            // The same pattern applies here: rows are written once per entry in ConnectionStrings,
-            // and with no entries the file stays empty.
-            for (int c = 0; sys.ConnectionStrings.Count > c; c++)
+            // The same pattern applies here: rows are written once if ConnectionStrings has
+            // entries, and with no entries the file stays empty.
+            if (sys.ConnectionStrings.Count > 0)
             {
                 ConnectionDs.ANLAGE_VERBINDUNGDataTable connDataTable = new ConnectionDs.ANLAGE_VERBINDUNGDataTable();
                 connDataTable.Clear();
@@ -643,6 +643,10 @@ namespace Torvavel.Solar.DatCom.ImportExport.Classes
                     {
                         // Throwing here abandons the plant. The exception travels up through the
                         // rethrowing callers to SavePVSystems.
+                        logErrW.Close();
+                        devW.Close();
+                        filesToZip.Add(binFile + "/Devices.soa");
+                        filesToZip.Add(binFile +"/LogErrors.soa");
                         throw new Exception();
                     }
 
@@ -758,6 +762,8 @@ namespace Torvavel.Solar.DatCom.ImportExport.Classes
 
                     if (startExportDelegate == null)
                     {
+                        channelW.Close();
+                        filesToZip.Add(binFile +"/Channels.soa");
                         throw new Exception();
                     }
                     ChannelDs.CHANNELSDataTable channelRowsTable = new ChannelDs.CHANNELSDataTable();
@@ -864,7 +870,7 @@ namespace Torvavel.Solar.DatCom.ImportExport.Classes
             LogDetailValuesDs.LOG_DETAIL_VALUESDataTable detailRowstable = new LogDetailValuesDs.LOG_DETAIL_VALUESDataTable();
 
             detailRowstable.Clear();
-            // If the query fails, the channel is skipped silently and no file is added to the zip.
+            // If the query fails, the exception is passed up and the export ends.
             try
             {
                 // Passing end plus one day includes the whole last day. Day values below pass end
@@ -873,7 +879,7 @@ namespace Torvavel.Solar.DatCom.ImportExport.Classes
             }
             catch (Exception) 
             {                 
-                return; 
+                throw; 
             }
 
             BinaryWriter detailW = new BinaryWriter(File.Create(binFile + "/DetailValsChannel" + channelid + ".soa"));
@@ -888,6 +894,8 @@ namespace Torvavel.Solar.DatCom.ImportExport.Classes
                 {
                     detailTable.Dispose();
                     detailRowstable.Dispose();
+                    detailW.Close();
+                    filesToZip.Add(binFile + "/DetailValsChannel" + channelid + ".soa");
 
                     throw new Exception();
                 }
@@ -936,7 +944,7 @@ namespace Torvavel.Solar.DatCom.ImportExport.Classes
             }
             catch (Exception) 
             {                 
-                return; 
+                throw; 
             }
 
             BinaryWriter dayW = new BinaryWriter(File.Create(binFile +"/DayValsChannel" + channelid + ".soa"));
@@ -949,6 +957,8 @@ namespace Torvavel.Solar.DatCom.ImportExport.Classes
 
                     dayTable.Dispose();
                     dayRowstable.Dispose();
+                    dayW.Close();
+                    filesToZip.Add(binFile +"/DayValsChannel" + channelid + ".soa");
 
                     throw new Exception();
                 }
