@@ -155,6 +155,15 @@ namespace Torvavel.Solar.DatCom.ImportExport.Classes
 
         private void CallbackUnzip(IAsyncResult ar)
         {
+            try
+            {
+                ((startUnzipFiles)((System.Runtime.Remoting.Messaging.AsyncResult)ar).AsyncDelegate).EndInvoke(ar);
+            }
+            catch (Exception e)
+            {
+                log.Error("Unzip aborted:" + e.Message);
+                UnzipFinishedEvent(this, new UnzipFilesFinishedEventArgs(false));
+            }
             // UnzipIsRunning reports false only after this callback has run.
             if (startUnzipDelegate != null)
             {
