@@ -70,13 +70,17 @@ namespace Torvavel.Solar.DatCom.MessageFactory
         }
 
         /// <summary>
-        /// Returns the day's summed value for channel 0, or -1 as passed on from the query. Unlike
-        /// GetCurrentkWp there is no null check on the channel description.
+        /// Returns the day's summed value for channel 0, or -1 as passed on from the query. Like
+        /// GetCurrentkWp it returns -1 when channel 0 is missing.
         /// </summary>
         public double GetCurrentkWh(DateTime currentDate, Database.DBDevice currentDevice)
         {
             ILogDayValuesDao logDayValuesDao = DaoFactory.GetLogDayValuesDao();
             DBChannelDescription channelDescription = currentDevice.GetChannelDescriptionByChannelID(0);
+            if (channelDescription == null)
+            {
+                return -1;
+            }
             double currentkWh = logDayValuesDao.QuerySumValue(channelDescription.ID, currentDate.Date);
 
             if (currentkWh == -1)
