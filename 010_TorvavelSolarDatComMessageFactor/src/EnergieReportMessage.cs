@@ -287,10 +287,10 @@ namespace Torvavel.Solar.DatCom.MessageFactory
                     break;
                 case "Month":
                     // Month covers the whole previous calendar month. Example: run in March gives
-                    // 1 Feb to the last day of February. The skip test shifts ReportEnd forward
-                    // one month before comparing it with the start.
+                    // 1 Feb to the last day of February. The skip test compares ReportEnd with
+                    // the start.
                     StartDate = MonthStartOffset();
-                    if (DBER != null && DBER.ReportEnd.AddMonths(1) >= StartDate)
+                    if (DBER != null && DBER.ReportEnd >= StartDate)
                         return;
                     EndDate = StartDate.AddMonths(1).AddDays(-1);
                     break;
@@ -434,7 +434,7 @@ namespace Torvavel.Solar.DatCom.MessageFactory
                 ws.Cells[rowIndex, 0].Value = dr.Date.ToShortDateString();
                 ws.Cells[rowIndex, 1].Value = errorDay ? mailText.getMessage("Abweichung", LanguageID) : mailText.getMessage("OK", LanguageID);
                 ws.Cells[rowIndex, 2].Value = sumAnlage;
-                if (HasIridation())
+                if (HasIridation() && dr.GetDayIridationValuesRows().Length > 0)
                 {
                     // Only the first irradiation row of a day is shown, even when several sensors
                     // exist.
@@ -505,7 +505,7 @@ namespace Torvavel.Solar.DatCom.MessageFactory
 
 
                 ws.Cells[rowIndex, 1].Value = errorDay ? mailText.getMessage("Abweichung", LanguageID) : mailText.getMessage("OK", LanguageID);
-                if (HasIridation())
+                if (HasIridation() && dr.GetDayIridationValuesRows().Length > 0)
                 {
                     DSServiceMessage.DayIridationValuesRow drIridation = dr.GetDayIridationValuesRows()[0];
                     ws.Cells[rowIndex, 2].Value = drIridation.Value;
@@ -587,7 +587,7 @@ namespace Torvavel.Solar.DatCom.MessageFactory
 
                 ListSum[1] = ListSum[1] + sumAnlage;
                 ws.Cells[rowIndex, 1].Value = sumAnlage;
-                if (HasIridation())
+                if (HasIridation() && dr.GetDayIridationValuesRows().Length > 0)
                 {
                     DSServiceMessage.DayIridationValuesRow drIridation = dr.GetDayIridationValuesRows()[0];
                     ws.Cells[rowIndex, 2].Value = drIridation.Value;
