@@ -19,7 +19,7 @@ namespace Torvavel.Solar.DatCom.MessageFactory
 
 		private DSServiceMessage m_DSServiceMessage = new DSServiceMessage();
 		private BLServiceMessageFunctions ServiceMessageFunctions;
-		private bool DEBUG = true;
+		private bool DEBUG = false;
 
 		#region Konstruktoren
 
@@ -342,10 +342,8 @@ namespace Torvavel.Solar.DatCom.MessageFactory
 				email.AddToAddress(EMail);
 				log.Info(String.Format("ServiceMessage E-Mail(Test) E-Mail eintragen: {0} OK ", EMail));
 				email.Subject = String.Format(mailText.getMessage("ServiceMessage", LanguageID), PVSystem.Name);
-				// The attachment is read from the ServiceMessageDir setting plus the file name,
-				// while the file was saved under Program Files. Both paths must point to the same
-				// folder for this to find it.
-				email.Attachments.Add(new Attachment(ConfigurationManager.AppSettings["ServiceMessageDir"] + fileName));
+				// The attachment is read from the same Program Files folder the file was saved to.
+				email.Attachments.Add(new Attachment(Environment.GetFolderPath(Environment.SpecialFolder.ProgramFiles) + "\\Torvavel Austria\\Solar.access\\" + PVSystem.Name + "\\Service mails\\" + fileName));
 
 				email.Send();
 				bSend = true;
@@ -503,7 +501,7 @@ namespace Torvavel.Solar.DatCom.MessageFactory
 				//Falscheinspeisung checken
 				foreach (DBDevice currentDevice in PVSystem.InverterDevices)
 				{
-					// With DEBUG true, which is the default, unmonitored inverters are compared as
+					// With DEBUG true, unmonitored inverters are compared as
 					// well.
 					if (currentDevice.IsMonitored || DEBUG)
 					{
