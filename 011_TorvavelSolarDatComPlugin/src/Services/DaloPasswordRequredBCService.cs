@@ -90,9 +90,10 @@ namespace Torvavel.Solar.DatCom.Plugin.Services
         /// <param name="pwRequired">password required flag.</param>
         private void firePasswordRequired(bool pwRequired)
         {
-            // Raises the event directly, so at least one handler has to be attached before such a
+            // Raises the event only if at least one handler is attached when such a
             // message arrives.
-            passwordRequired(this, pwRequired);
+            PasswordRequiredHandler handler = passwordRequired;
+            if (handler != null) handler(this, pwRequired);
         }
         #endregion
     }
