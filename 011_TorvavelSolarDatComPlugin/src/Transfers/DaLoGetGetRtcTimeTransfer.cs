@@ -55,14 +55,21 @@ namespace Torvavel.Solar.DatCom.Plugin.Transfers
             {
                 ret = msgQueue.Dequeue(10000);
             }
-            // Unlike the config reads, there is no status byte check; any answer is taken as
-            // valid.
-            if (ret != null)
+            // Unlike the config reads, there is no status byte check; any answer holding a
+            // valid date is taken.
+            if ((ret != null) && (ret.Data.Count >= 6))
             {
-                stop(ReturnCode.OK);
-                // Bytes run from seconds at Data[0] to a two-digit year at Data[5], so a year byte
-                // of 24 gives 2024; out-of-range bytes make the DateTime constructor throw.
-                return new ReturnValue<DateTime>(ReturnCode.OK, new DateTime(ret.Data[5] + year2000, ret.Data[4], ret.Data[3], ret.Data[2], ret.Data[1], ret.Data[0]));
+                try
+                {
+                    // Bytes run from seconds at Data[0] to a two-digit year at Data[5], so a year byte
+                    // of 24 gives 2024; out-of-range bytes make the DateTime constructor throw.
+                    DateTime time = new DateTime(ret.Data[5] + year2000, ret.Data[4], ret.Data[3], ret.Data[2], ret.Data[1], ret.Data[0]);
+                    stop(ReturnCode.OK);
+                    return new ReturnValue<DateTime>(ReturnCode.OK, time);
+                }
+                catch (ArgumentOutOfRangeException)
+                {
+                }
             }
             stop(ReturnCode.Exception);
             return new ReturnValue<DateTime>(ReturnCode.Exception, new DateTime());
