@@ -56,10 +56,16 @@ namespace Torvavel.Solar.DatCom.Plugin.Transfers
 				LnMessage[] lnMsgBuffer = new LnMessage[msg.Data[0]/0x10];
 				for(int j = 0; j<lnMsgBuffer.Length;j++)
 				{
-					// A follow-up that never arrives leaves a null entry, and reading its Data
-					// then throws NullReferenceException.
+					// A follow-up that never arrives leaves a null entry, and the transfer then
+					// ends with a timeout, returning the data collected so far.
 					for(int i = 0; lnMsgBuffer[j] == null && i < 5; i++)
 						lnMsgBuffer[j] = (LnMessage)msgQueue.Dequeue(10000);
+
+					if (lnMsgBuffer[j] == null)
+					{
+						stop(ReturnCode.TIMEOUT);
+						return retList;
+					}
 					
 					// The first byte of each follow-up is skipped; the remaining bytes are
 					// appended in arrival order.
