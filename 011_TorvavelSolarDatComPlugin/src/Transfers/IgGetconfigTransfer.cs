@@ -475,13 +475,13 @@ namespace Torvavel.Solar.DatCom.Plugin.Transfers
         }
 
         /// <summary>
-        /// Here the result array starts as zeros. Only the out-of-range branch sets the slots to -1
-        /// explicitly.
+        /// Here the result array starts as -1 markers. The out-of-range branch also sets the slots to
+        /// -1 explicitly.
         /// </summary>
         public int[] StartIgSkCfgPanelTemp(byte rec)
         {
             receiver = rec;
-            int[] res = new int[2];
+            int[] res = new int[] { -1, -1 };
 
             this.start();
             
@@ -523,7 +523,7 @@ namespace Torvavel.Solar.DatCom.Plugin.Transfers
         public int[] StartIgSkCfgEnvTemp(byte rec)
         {
             receiver = rec;
-            int[] res = new int[2];
+            int[] res = new int[] { -1, -1 };
 
             this.start();
             
@@ -565,7 +565,7 @@ namespace Torvavel.Solar.DatCom.Plugin.Transfers
         public int[] StartIgSkCfgEnergyMeas(byte rec)
         {
             receiver = rec;
-            int[] res = new int[2];
+            int[] res = new int[] { -1, -1 };
             this.start();
 
             LnMessage request = new LnMessage(((NetNode)node).NodeType, receiver, LN_WR_GETCONFIG, new byte[] { cLN_SCC_GET_SK_CFG_ENERGY_MEAS });
