@@ -89,6 +89,8 @@ namespace Torvavel.Solar.DatCom.Plugin.Transfers
         private void CreateReceivers(ArrayList receivers)
         {
             int tmpModulo, tmpCalc;
+            B1D4 = B1D3 = B1D2 = B1D1 = 0;
+            B2D9 = B2D8 = B2D7 = B2D6 = B2D5 = B2D4 = B2D3 = B2D2 = B2D1 = 0;
 
             foreach (LnNodeInfo node_info in receivers)
             {
@@ -99,8 +101,8 @@ namespace Torvavel.Solar.DatCom.Plugin.Transfers
                 tmpModulo = tmpCalc % 8;
                 if (tmpCalc < 8)
                 {
-                    // Bits are added, not ORed. This class holds the fields between calls, so each
-                    // bit is only correct while it has not already been set.
+                    // Bits are added, not ORed. The fields are cleared at the start of each call, so
+                    // each bit is only correct while it has not already been set.
                     B1D4 = B1D4 + Convert.ToInt16(Math.Pow(2, tmpModulo));
                 }
                 else if ((tmpCalc >= 8) && (tmpCalc < 16))
