@@ -74,6 +74,8 @@ namespace Torvavel.Solar.DatCom.Plugin.Transfers
                         sensorigeGeraete.AddRange(GeneralMethods.GetSubNTs(1, respons));
                         len = respons.Data.Count;
                     }
+                    else
+                        break;
                 }
                 stop(ReturnCode.Complete);
             }
