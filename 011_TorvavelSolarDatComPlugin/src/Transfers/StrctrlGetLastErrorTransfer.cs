@@ -54,7 +54,7 @@ namespace Torvavel.Solar.DatCom.Plugin.Transfers
                     rxTime = msgQueue.Dequeue(10 * 1000);
                 }
 
-                if (rx1 != null)
+                if (rx1 != null && rx2 != null && rxTime != null)
                 {
                     stop(ReturnCode.RC_OK);
 
