@@ -63,16 +63,16 @@ namespace Torvavel.Solar.DatCom.SolarAccess.Classes
 		public static DateTime WhenShouldLastDownloadBeenHourly(bool[] hours)
 		{
 			// This finds the scheduled hour before the last one. It uses the same search as
-			// WhenShouldLastDownloadBeHourly but starts one hour further back.
+			// WhenShouldLastDownloadBeHourly but starts one hour before the last scheduled hour.
 			DateTime initiate;
 
 			int hourOfDay = DateTime.Now.Hour;  // set the hour to "Now"
 
-			// The count starts at 1, but the search still begins at the current hour. The result
-			// is therefore always exactly one hour earlier than WhenShouldLastDownloadBeHourly
-			// gives at the same moment. Example: at 14:37 with hour 14 selected, that method
-			// returns 14:00 and this one returns 13:00.
-			int totalHours = 1;
+			// The count starts one hour before the last scheduled hour, and the search begins
+			// there. Example: at 14:37 with hours 9 and 14 selected, WhenShouldLastDownloadBeHourly
+			// returns 14:00 and this one returns 09:00.
+			int totalHours = (int)(DateTime.Now - WhenShouldLastDownloadBeHourly(hours)).TotalHours + 1;
+			hourOfDay = ((hourOfDay - totalHours) % hours.Length + hours.Length) % hours.Length;
 
 			// Loop through until you find the first trueValue
 			while(hours[hourOfDay] == false)
@@ -85,8 +85,8 @@ namespace Torvavel.Solar.DatCom.SolarAccess.Classes
 				totalHours ++;
 			}
 
-			// Example: at 02:10 with only hour 22 selected, totalHours ends at 5, and the result
-			// is 21:00 on the previous day.
+			// Example: at 02:10 with only hour 22 selected, totalHours ends at 28, and the result
+			// is 22:00 two days earlier.
 			initiate = DateTime.Now.AddHours(-totalHours);
 
 			return new DateTime(initiate.Year, initiate.Month, initiate.Day,
@@ -130,14 +130,15 @@ namespace Torvavel.Solar.DatCom.SolarAccess.Classes
 				if(DateTime.Now.DayOfWeek == DayOfWeek.Sunday)
 					dayOfWeek = 6;
 
-			// The current day counts as a match. When today is selected, the result is today at
-			// DownloadTime, whether or not that time of day has already passed.
+			// The current day counts as a match only once DownloadTime has passed today. Before
+			// that, the search moves on to the previous selected day.
 			int totalCounts = 0;
 
 			// Example: on a Thursday (index 3) with Monday and Saturday selected, the search
 			// checks 3, 2, 1 and stops at 0. That gives totalCounts = 3, and the result is the
 			// previous Monday at DownloadTime.
-			while(weekdays[dayOfWeek] == false)
+			while(weekdays[dayOfWeek] == false || (totalCounts == 0 &&
+				new TimeSpan(autoDownlaod.DownloadTime.Hour, autoDownlaod.DownloadTime.Minute, autoDownlaod.DownloadTime.Second) > DateTime.Now.TimeOfDay))
 			{
 				// count the amount of counts you have to reduce the current day by.
 				dayOfWeek--;
@@ -191,11 +192,12 @@ namespace Torvavel.Solar.DatCom.SolarAccess.Classes
 				if(DateTime.Now.DayOfWeek == DayOfWeek.Sunday)
 					dayOfWeek = 6;
 
-			// The count starts at 1, but the search still begins at today. The result is therefore
-			// always one day earlier than the matching WhenShouldLastDownloadBe call. Example: on
-			// a Thursday with Thursday selected, that method returns today and this one returns
-			// Wednesday, both at DownloadTime.
-			int totalCounts = 1;
+			// The count starts one day before the day WhenShouldLastDownloadBe returns, and the
+			// search begins there. Example: on a Thursday with Monday and Thursday selected, once
+			// DownloadTime has passed that method returns today and this one returns Monday, both
+			// at DownloadTime.
+			int totalCounts = (DateTime.Now.Date - WhenShouldLastDownloadBe(autoDownlaod, weekdays).Date).Days + 1;
+			dayOfWeek = ((dayOfWeek - totalCounts) % weekdays.Length + weekdays.Length) % weekdays.Length;
 
 			while(weekdays[dayOfWeek] == false)
 			{
@@ -207,8 +209,8 @@ namespace Torvavel.Solar.DatCom.SolarAccess.Classes
 				totalCounts ++;
 			}
 
-			// Example: on a Tuesday with only Saturday selected, totalCounts ends at 4, and the
-			// result is the previous Friday at DownloadTime.
+			// Example: on a Tuesday with only Saturday selected, totalCounts ends at 10, and the
+			// result is the Saturday before the previous one, at DownloadTime.
 			aTime = DateTime.Now.AddDays(-totalCounts);
 
 			return new DateTime(aTime.Year, aTime.Month, aTime.Day,
