@@ -21,7 +21,7 @@ int32_t InternetGetConnectedState(int32_t *flags, int32_t reserved)
 	return 1;
 }
 
-int32_t InternetDial(void *hwnd_parent, const char *connectoid, int32_t flags, int32_t *connection, int32_t reserved)
+int32_t InternetDial(void *hwnd_parent, const char *connectoid, int32_t flags, intptr_t *connection, int32_t reserved)
 {
 	(void)hwnd_parent;
 	(void)connectoid;
@@ -32,7 +32,7 @@ int32_t InternetDial(void *hwnd_parent, const char *connectoid, int32_t flags, i
 	return ERROR_CANNOT_FIND_PHONEBOOK_ENTRY;
 }
 
-int32_t InternetHangUp(int32_t connection, int32_t reserved)
+int32_t InternetHangUp(intptr_t connection, int32_t reserved)
 {
 	(void)connection;
 	(void)reserved;

@@ -62,13 +62,13 @@ namespace Torvavel.Solar.DatCom.SolarAccess.Classes
         /// Library: Use Wininet.lib.
         /// </summary>
         [DllImport("Wininet.dll", CharSet = CharSet.Ansi, SetLastError = true)]
-        private static extern int InternetDial(IntPtr hwndParent, string lpszConnectoid, int dwFlags, ref int lpdwConnection, int dwReserved);
+        private static extern int InternetDial(IntPtr hwndParent, string lpszConnectoid, int dwFlags, ref IntPtr lpdwConnection, int dwReserved);
 
         /// <summary>
         /// Hangs up the connection identified by the number InternetDial wrote to lpdwConnection.
         /// </summary>
         [DllImport("Wininet.dll", CharSet = CharSet.Ansi, SetLastError = true)]
-        private static extern int InternetHangUp(int lpdwConnection, int dwReserved);
+        private static extern int InternetHangUp(IntPtr lpdwConnection, int dwReserved);
 
         /// <summary>
         /// InternetDial and InternetHangUp return this value on success. Any other value is an
@@ -148,7 +148,7 @@ namespace Torvavel.Solar.DatCom.SolarAccess.Classes
 
             // Zero means no connection number has been recorded, so nothing is hung up and false
             // is returned.
-            if (m_lConnection != 0)
+            if (m_lConnection != IntPtr.Zero)
             {
                 RetVal = InternetHangUp(m_lConnection, 0);
 
@@ -167,6 +167,6 @@ namespace Torvavel.Solar.DatCom.SolarAccess.Classes
         /// <summary>
         /// This stays 0 until InternetDial writes a connection number.
         /// </summary>
-        private int m_lConnection = 0;
+        private IntPtr m_lConnection = IntPtr.Zero;
     }
 }
