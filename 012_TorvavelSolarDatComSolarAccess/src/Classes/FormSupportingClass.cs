@@ -8,7 +8,7 @@ namespace Torvavel.Solar.DatCom.SolarAccess.Classes
 
 
         /// <summary>
-        /// Only the first "C10=" or "AT" is edited, and one character after the match is replaced.
+        /// Only the first "C10=" or "AT" is edited, and one character after a "C10=" match is replaced.
         /// Example: "ATC10=5E0" becomes "ATE0" for country 0 and "ATC10=3E0" for country 3. Country
         /// 0 without "C10=" returns the input unchanged.
         /// </summary>
@@ -27,7 +27,7 @@ namespace Torvavel.Solar.DatCom.SolarAccess.Classes
             else
                 if (SearchStringInString(modemInitstring, "AT") && country != 0)
                 modemInitstring = modemInitstring.Substring(0, SearchStartPositionForString(modemInitstring, "AT"))
-                                    + "ATC10=" + country.ToString() + modemInitstring.Substring(SearchEndPositionForString(modemInitstring, "AT") + 1);
+                                    + "ATC10=" + country.ToString() + modemInitstring.Substring(SearchEndPositionForString(modemInitstring, "AT"));
             return modemInitstring;
 
         }
