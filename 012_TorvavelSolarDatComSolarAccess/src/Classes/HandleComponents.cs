@@ -1016,7 +1016,7 @@ namespace Torvavel.Solar.DatCom.SolarAccess.Classes
             {
                 Type type = comp.GetType();
                 //Datalogger and interfaceCard
-                if (comp.GetDeviceType().Equals("Datalogger"))
+                if (comp.GetNodeType() == 1)
                 {
                     txtWriter.WriteStartElement("Datenlogger", "");
                     // Only exact Black counts as present. Any other color is written as grey.
@@ -1051,7 +1051,7 @@ namespace Torvavel.Solar.DatCom.SolarAccess.Classes
 
                     txtWriter.WriteEndElement();
                 }
-                else if (comp.GetDeviceType().Equals("InterfaceCard"))
+                else if (comp.GetNodeType() == 61)
                 {
                     // Interface cards use the same element name as dataloggers. Only the Type text
                     // tells them apart.
@@ -1329,7 +1329,7 @@ namespace Torvavel.Solar.DatCom.SolarAccess.Classes
                 {
                     //Compare NT
                     oldComponent.SetTreeNodeColor(System.Drawing.Color.Black);
-                    if (oldComponent.GetNodeType() == 1 || (oldComponent.GetNodeType() >= 32 && oldComponent.GetNodeType() <= 41)
+                    if (oldComponent.GetNodeType() == 1 || oldComponent.GetNodeType() == 61 || (oldComponent.GetNodeType() >= 32 && oldComponent.GetNodeType() <= 41)
                         || oldComponent.GetNodeType() >= 51 && oldComponent.GetNodeType() <= 60)
                     {
                         // Strings are compared and copied field by field. Old values are kept only
@@ -1349,7 +1349,7 @@ namespace Torvavel.Solar.DatCom.SolarAccess.Classes
                     }
                     else if (oldComponent.GetNodeType() == 3)
                     {
-                        IComponent oldComponentTemp = SearchSubNTinList(oldComponent.GetSubNodeType(), oldList);
+                        IComponent oldComponentTemp = SearchSubNTinList(oldComponent.GetSubNodeType(), newList);
                         if (oldComponentTemp != null)
                         {
                             if (!oldComponent.GetDeviceType().Equals(oldComponentTemp.GetDeviceType()))
@@ -1378,24 +1378,30 @@ namespace Torvavel.Solar.DatCom.SolarAccess.Classes
                     {
                         IGCTRL oldIGCTRL = oldComponent.GetIGCTRL();
                         IGCTRL newIGCTRL = newComponent.GetIGCTRL();
-                        // The old and new inverter must both carry an IG-CTRL, and all of its
-                        // fields must be set. A null on either side throws, and the exception
-                        // escapes WriteComponentsXML.
-                        if (!oldIGCTRL.Id.Equals(newIGCTRL.Id))
+                        // A missing IG-CTRL part in the new scan keeps the old values. A new
+                        // IG-CTRL part with no old one starts from an empty object.
+                        if (newIGCTRL != null)
                         {
-                            oldIGCTRL.Id = newIGCTRL.Id;
-                        }
-                        if (!oldIGCTRL.SoftwareVersion.Equals(newIGCTRL.SoftwareVersion))
-                        {
-                            oldIGCTRL.SoftwareVersion = newIGCTRL.SoftwareVersion;
-                        }
-                        if (!oldIGCTRL.HardwareVersion.Equals(newIGCTRL.HardwareVersion))
-                        {
-                            oldIGCTRL.HardwareVersion = newIGCTRL.HardwareVersion;
-                        }
-                        if (!oldIGCTRL.Country.Equals(newIGCTRL.Country))
-                        {
-                            oldIGCTRL.Country = newIGCTRL.Country;
+                            if (oldIGCTRL == null)
+                            {
+                                oldIGCTRL = new IGCTRL();
+                            }
+                            if (!String.Equals(oldIGCTRL.Id, newIGCTRL.Id))
+                            {
+                                oldIGCTRL.Id = newIGCTRL.Id;
+                            }
+                            if (!String.Equals(oldIGCTRL.SoftwareVersion, newIGCTRL.SoftwareVersion))
+                            {
+                                oldIGCTRL.SoftwareVersion = newIGCTRL.SoftwareVersion;
+                            }
+                            if (!String.Equals(oldIGCTRL.HardwareVersion, newIGCTRL.HardwareVersion))
+                            {
+                                oldIGCTRL.HardwareVersion = newIGCTRL.HardwareVersion;
+                            }
+                            if (!String.Equals(oldIGCTRL.Country, newIGCTRL.Country))
+                            {
+                                oldIGCTRL.Country = newIGCTRL.Country;
+                            }
                         }
                         oldComponent.SetIGCTRL(oldIGCTRL);
 
