@@ -35,13 +35,14 @@ namespace Torvavel.Solar.DatCom.SolarAccess.Classes
             this.ErrorList = new List<Int32>();
             try
             {
-                // A failed read is logged and skipped, so the list may hold one block, both or
-                // none, and later positions then shift.
+                // A failed read is logged and skipped; if the first block fails the second is not
+                // read, so the list holds the first block, both or none.
                 this.ErrorList.AddRange(myNode.GetIgErrorconters1(receiver));
             }
             catch (Exception)
             {
                 log.Error("method myNode.GetIgErrorconters1(receiver) brings error");
+                return;
             }
             try
             {
