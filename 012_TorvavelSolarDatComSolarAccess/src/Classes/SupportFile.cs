@@ -123,8 +123,8 @@ namespace Torvavel.Solar.DatCom.SolarAccess.Classes
                  Environment.GetFolderPath(Environment.SpecialFolder.ProgramFiles) + @"\Torvavel Austria\Solar.access\" + this.PVSystem.Name + @"\" + PVSystem.Name +
                  ".csv.enc";
 
-            // If the CSV cannot be saved, the method returns before encryption, so no .enc file is
-            // written and nothing is deleted.
+            // If the CSV cannot be saved, the exception is passed on before encryption, so no .enc
+            // file is written and nothing is deleted.
             try
             {
                 excelFile.SaveCsv(fileName, ',');
@@ -133,7 +133,7 @@ namespace Torvavel.Solar.DatCom.SolarAccess.Classes
             catch (Exception)
             {
                 //Zugriff verweigert
-                return;
+                throw;
             } 
 
 
