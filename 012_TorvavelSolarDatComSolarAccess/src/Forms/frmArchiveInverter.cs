@@ -896,6 +896,7 @@ namespace Torvavel.Solar.DatCom.SolarAccess.Forms
             {
                 Cursor.Current = Cursors.Default;
             }
+            HandleMultiplicator();
             Text = cStuff.FormTitle;
         }
 
@@ -987,6 +988,7 @@ namespace Torvavel.Solar.DatCom.SolarAccess.Forms
                     Cursor.Current = Cursors.Default;
                 }
             }
+            HandleMultiplicator();
             Text = cStuff.FormTitle;
         }
 
@@ -1047,6 +1049,7 @@ namespace Torvavel.Solar.DatCom.SolarAccess.Forms
                     Cursor.Current = Cursors.Default;
                 }
             }
+            HandleMultiplicator();
             Text = cStuff.FormTitle;
         }
 
@@ -1278,6 +1281,7 @@ namespace Torvavel.Solar.DatCom.SolarAccess.Forms
             {
                 Cursor.Current = Cursors.Default;
             }
+            HandleMultiplicator();
             Text = cStuff.FormTitle;
         }
 
@@ -1379,6 +1383,7 @@ namespace Torvavel.Solar.DatCom.SolarAccess.Forms
             {
                 Cursor.Current = Cursors.Default;
             }
+            HandleMultiplicator();
         }
 
         /// <summary>
