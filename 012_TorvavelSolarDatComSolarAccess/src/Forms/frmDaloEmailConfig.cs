@@ -94,7 +94,7 @@ namespace Torvavel.Solar.DatCom.SolarAccess.Forms
 				// ones. Each failure shows its own message, and changesOK only decides whether the
 				// final success message appears.
 				bool changesOK = true;
-			   // Values are compared with the ones captured in Load, so only edited fields are
+			   // Values are compared with the ones captured in Load or last saved, so only edited fields are
 			   // sent to the logger.
 			   if(!dfuNumber.Equals(txtBoxDFUDialNumber.Text))
 			   {
@@ -108,6 +108,7 @@ namespace Torvavel.Solar.DatCom.SolarAccess.Forms
 						// The cached module value is updated only after the logger accepts the
 						// item, so a reopened form shows what the logger really holds.
 						frmMain.myInstance.cModuleObject.EmailDFUDialNumber = txtBoxDFUDialNumber.Text;
+						dfuNumber = txtBoxDFUDialNumber.Text;
 					}
 			   }
 			   
@@ -121,6 +122,7 @@ namespace Torvavel.Solar.DatCom.SolarAccess.Forms
 					else
 					{
 						frmMain.myInstance.cModuleObject.EmailDFUUsername = txtBoxlDFUUsername.Text;
+						dfuUserName = txtBoxlDFUUsername.Text;
 					}
 			   }
 			   
@@ -134,6 +136,7 @@ namespace Torvavel.Solar.DatCom.SolarAccess.Forms
 					else
 					{
 						frmMain.myInstance.cModuleObject.EmailDFUPassword = txtBoxDFUPassword.Text;
+						dfuPassword = txtBoxDFUPassword.Text;
 					}
 			   }
 			   
@@ -147,6 +150,7 @@ namespace Torvavel.Solar.DatCom.SolarAccess.Forms
 					else
 					{
 						frmMain.myInstance.cModuleObject.EmailSmtpServer = txtBoxSMTPServer.Text;
+						smtpServer = txtBoxSMTPServer.Text;
 					}
 			   }
 			   
@@ -160,6 +164,7 @@ namespace Torvavel.Solar.DatCom.SolarAccess.Forms
 					else
 					{
 						frmMain.myInstance.cModuleObject.EmailSendAddress = txtBoxSendAddress.Text;
+						sendAddress = txtBoxSendAddress.Text;
 					}
 			   }
 			   
@@ -186,10 +191,11 @@ namespace Torvavel.Solar.DatCom.SolarAccess.Forms
 						{
 							frmMain.myInstance.cModuleObject.EmailSecurityLevel = Globals.SecurityLevel.SMTPAuthentification;
 						}
+						login = cboLogin.SelectedIndex;
 					}
 			   }
 			   
-			   // If nothing was loaded for this item, it is always sent, even when the box is
+			   // If nothing was loaded or saved for this item, it is always sent, even when the box is
 			   // still empty. It is compared with the loaded value only when one exists.
 			   if(!string.IsNullOrEmpty(pop3Server))
 			   {
@@ -203,6 +209,7 @@ namespace Torvavel.Solar.DatCom.SolarAccess.Forms
 						else
 						{
 							frmMain.myInstance.cModuleObject.EmailPOP3Server = txtBoxPOP3Server.Text;
+							pop3Server = txtBoxPOP3Server.Text;
 						}
 					}
 			   }
@@ -216,6 +223,7 @@ namespace Torvavel.Solar.DatCom.SolarAccess.Forms
 					else
 					{
 						frmMain.myInstance.cModuleObject.EmailPOP3Server = txtBoxPOP3Server.Text;
+						pop3Server = txtBoxPOP3Server.Text;
 					}
 			   }
 			   
@@ -231,6 +239,7 @@ namespace Torvavel.Solar.DatCom.SolarAccess.Forms
 						else
 						{
 							frmMain.myInstance.cModuleObject.EmailPOP3Username = txtBoxServerUsername.Text;
+							serverUserName = txtBoxServerUsername.Text;
 						}
 					}
 			   }
@@ -244,6 +253,7 @@ namespace Torvavel.Solar.DatCom.SolarAccess.Forms
 					else
 					{
 						frmMain.myInstance.cModuleObject.EmailPOP3Username = txtBoxServerUsername.Text;
+						serverUserName = txtBoxServerUsername.Text;
 					}
 			   }
 			   
@@ -259,6 +269,7 @@ namespace Torvavel.Solar.DatCom.SolarAccess.Forms
 						else
 						{
 							frmMain.myInstance.cModuleObject.EmailPOP3Password = txtBoxServerPassword.Text;
+							serverPassword = txtBoxServerPassword.Text;
 						}
 					}
 			   }
@@ -272,6 +283,7 @@ namespace Torvavel.Solar.DatCom.SolarAccess.Forms
 					else
 					{
 						frmMain.myInstance.cModuleObject.EmailPOP3Password = txtBoxServerPassword.Text;
+						serverPassword = txtBoxServerPassword.Text;
 					}
 			   }
 			   
