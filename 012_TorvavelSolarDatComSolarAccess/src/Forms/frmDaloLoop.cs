@@ -66,6 +66,10 @@ namespace Torvavel.Solar.DatCom.SolarAccess.Forms
         protected override void OnClosing(System.ComponentModel.CancelEventArgs e)
         {
             myInstance = null;
+            if (ConfigDialog != null)
+            {
+                ConfigDialog.ShowMessageBox -= new RemotingEventHandler(ConfigDialog_ShowMessageBox);
+            }
             base.OnClosing(e);
         }
 
