@@ -168,6 +168,10 @@ namespace Torvavel.Solar.DatCom.SolarAccess.Forms
         {
             myInstance = null;
             base.OnClosing(e);
+            if (!e.Cancel && ConfigDialog != null)
+            {
+                ConfigDialog.ShowMessageBox -= ConfigDialog_ShowMessageBox;
+            }
         }
 
         //Fill the combo box with the modem types
@@ -249,6 +253,7 @@ namespace Torvavel.Solar.DatCom.SolarAccess.Forms
                     {
                         frmMain.myInstance.cModuleObject.ModemMaxDialTime =
                             Convert.ToUInt16(cboMaxDialTime.SelectedIndex);
+                        maxDialTime = cboMaxDialTime.SelectedIndex;
                     }
                 }
 
@@ -271,6 +276,7 @@ namespace Torvavel.Solar.DatCom.SolarAccess.Forms
                         else
                         {
                             frmMain.myInstance.cModuleObject.Modem = Globals.ModemType.RT;
+                            modem = cboDaloModem.SelectedIndex;
                             frmMain.myInstance.MessagModem = false;
                         }
                     }
@@ -285,6 +291,7 @@ namespace Torvavel.Solar.DatCom.SolarAccess.Forms
                         else
                         {
                             frmMain.myInstance.cModuleObject.Modem = Globals.ModemType.V22bis;
+                            modem = cboDaloModem.SelectedIndex;
                             frmMain.myInstance.MessagModem = true;
                         }
                     }
@@ -299,6 +306,7 @@ namespace Torvavel.Solar.DatCom.SolarAccess.Forms
                         else
                         {
                             frmMain.myInstance.cModuleObject.Modem = Globals.ModemType.V32;
+                            modem = cboDaloModem.SelectedIndex;
                             frmMain.myInstance.MessagModem = false;
                         }
                     }
@@ -315,6 +323,7 @@ namespace Torvavel.Solar.DatCom.SolarAccess.Forms
                             // Only the first three types set MessagModem; GSM and UMTS leave it
                             // unchanged.
                             frmMain.myInstance.cModuleObject.Modem = Globals.ModemType.GSM;
+                            modem = cboDaloModem.SelectedIndex;
                         }
                     }
                     else if (cboDaloModem.SelectedIndex == 4)
@@ -328,6 +337,7 @@ namespace Torvavel.Solar.DatCom.SolarAccess.Forms
                         else
                         {
                             frmMain.myInstance.cModuleObject.Modem = Globals.ModemType.UMTS;
+                            modem = cboDaloModem.SelectedIndex;
                         }
                     }
                 }
@@ -344,6 +354,7 @@ namespace Torvavel.Solar.DatCom.SolarAccess.Forms
                     else
                     {
                         frmMain.myInstance.cModuleObject.ModemInitializeString = txtBoxInitString.Text;
+                        initString = txtBoxInitString.Text;
                         if (MessageBox.Show(ResourceText.GetString("ShoulInitializeModem"), ResourceText.GetString("Torvavel.SolarAccess"),
                                 MessageBoxButtons.YesNoCancel, MessageBoxIcon.Asterisk) == DialogResult.Yes)
                         {
@@ -510,6 +521,22 @@ namespace Torvavel.Solar.DatCom.SolarAccess.Forms
                         else if (cboDaloModem.SelectedIndex == 1)
                         {
                             if (!ConfigDialog.SetNumItemValue(Modem_V22, 1))
+                            {
+                                ShowMessageBox(ResourceText.GetString("NetworkError")
+                                    + "\n" + ResourceText.GetString("ModemTypeNotSet"));
+                            }
+                        }
+                        else if (cboDaloModem.SelectedIndex == 3)
+                        {
+                            if (!ConfigDialog.SetNumItemValue(Modem_GDT, 1))
+                            {
+                                ShowMessageBox(ResourceText.GetString("NetworkError")
+                                    + "\n" + ResourceText.GetString("ModemTypeNotSet"));
+                            }
+                        }
+                        else if (cboDaloModem.SelectedIndex == 4)
+                        {
+                            if (!ConfigDialog.SetNumItemValue(Modem_UDT, 1))
                             {
                                 ShowMessageBox(ResourceText.GetString("NetworkError")
                                     + "\n" + ResourceText.GetString("ModemTypeNotSet"));
