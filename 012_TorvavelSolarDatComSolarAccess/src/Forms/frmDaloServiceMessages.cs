@@ -24,7 +24,7 @@ namespace Torvavel.Solar.DatCom.SolarAccess.Forms
         private bool _LedAvailable;
         private bool _MessageModem;
         /// <summary>
-        /// These fields hold the values as loaded in frmDaloServiceMessages_Load. Save compares the
+        /// These fields hold the values as loaded in frmDaloServiceMessages_Load or last written by Save. Save compares the
         /// controls against them and writes only the items that differ.
         /// </summary>
         private int serviceOnOff;
@@ -299,6 +299,8 @@ namespace Torvavel.Solar.DatCom.SolarAccess.Forms
                     else
                     {
                         frmMain.myInstance.cModuleObject.DaloServiceOnOffTime = setValue;
+                        serviceOnOff = cboServiceMessage.SelectedIndex;
+                        sendTime = cboSendTime.SelectedIndex;
                     }
                 }
 
@@ -314,6 +316,7 @@ namespace Torvavel.Solar.DatCom.SolarAccess.Forms
                     else
                     {
                         frmMain.myInstance.cModuleObject.DaloTimeZone = Convert.ToUInt16(cboTimeZone.SelectedIndex);
+                        timeZone = cboTimeZone.SelectedIndex;
                     }
                 }
                 // The baseline strings were read back from the text boxes, which return an empty
@@ -328,6 +331,7 @@ namespace Torvavel.Solar.DatCom.SolarAccess.Forms
                     else
                     {
                         frmMain.myInstance.cModuleObject.DaloSystemIdentity = txtBoxSystemIdentity.Text;
+                        sysID = txtBoxSystemIdentity.Text;
                     }
                 }
                 if (sms != chkBoxSMS.Checked)
@@ -340,6 +344,7 @@ namespace Torvavel.Solar.DatCom.SolarAccess.Forms
                     else
                     {
                         frmMain.myInstance.cModuleObject.DaloServiceSMSOn = chkBoxSMS.Checked;
+                        sms = chkBoxSMS.Checked;
                     }
                 }
                 if (!smsReceiver.Equals(txtBoxSMSReceiver.Text))
@@ -352,6 +357,7 @@ namespace Torvavel.Solar.DatCom.SolarAccess.Forms
                     else
                     {
                         frmMain.myInstance.cModuleObject.DaloServiceSMSNumber = txtBoxSMSReceiver.Text;
+                        smsReceiver = txtBoxSMSReceiver.Text;
                     }
                 }
                 if (fax != chkBoxFax.Checked)
@@ -364,6 +370,7 @@ namespace Torvavel.Solar.DatCom.SolarAccess.Forms
                     else
                     {
                         frmMain.myInstance.cModuleObject.DaloServiceFaxOn = chkBoxFax.Checked;
+                        fax = chkBoxFax.Checked;
                     }
                 }
                 if (!faxReceiver.Equals(txtBoxFaxReceiver.Text))
@@ -376,6 +383,7 @@ namespace Torvavel.Solar.DatCom.SolarAccess.Forms
                     else
                     {
                         frmMain.myInstance.cModuleObject.DaloServiceFaxNumber = txtBoxFaxReceiver.Text;
+                        faxReceiver = txtBoxFaxReceiver.Text;
                     }
                 }
                 if (mail != chkBoxEMail.Checked)
@@ -388,6 +396,7 @@ namespace Torvavel.Solar.DatCom.SolarAccess.Forms
                     else
                     {
                         frmMain.myInstance.cModuleObject.DaloServiceMailOn = chkBoxEMail.Checked;
+                        mail = chkBoxEMail.Checked;
                     }
                 }
                 if (!mailReceiver.Equals(txtBoxMailReceiver.Text))
@@ -400,6 +409,7 @@ namespace Torvavel.Solar.DatCom.SolarAccess.Forms
                     else
                     {
                         frmMain.myInstance.cModuleObject.DaloServiceMailReceiver = txtBoxMailReceiver.Text;
+                        mailReceiver = txtBoxMailReceiver.Text;
                     }
                 }
 
@@ -701,7 +711,7 @@ namespace Torvavel.Solar.DatCom.SolarAccess.Forms
         {
             if (!string.IsNullOrEmpty(txtBoxSMSReceiver.Text))
             {
-                if (GeneralMethod.IsEveryCharInStringNumeric(txtBoxSMSReceiver.Text) == false)
+                if (GeneralMethod.IsEveryCharInStringNumeric(txtBoxSMSReceiver.Text.Replace(";", "")) == false)
                 {
                     txtBoxSMSReceiver.Text = "";
                     txtBoxSMSReceiver.Focus();
