@@ -411,6 +411,7 @@ namespace Torvavel.Solar.DatCom.SolarAccess.Forms
             // cleared.
             myInstance = new frmDaloSolarWeb();
             myInstance.ConfigDialog = ConfigDialog;
+            myInstance.cInfo = cInfo;
             myInstance.MdiParent = frmMain.myInstance;
             myInstance.Show();
         }
