@@ -318,8 +318,15 @@ namespace Torvavel.Solar.DatCom.SolarAccess.Forms
                 if (!FileExists(Environment.GetFolderPath(Environment.SpecialFolder.ProgramFiles) + "\\Torvavel Austria\\Solar.access" + "\\" + systemName
                     + "\\Service mails"))
                 {
-                    Directory.CreateDirectory(Environment.GetFolderPath(Environment.SpecialFolder.ProgramFiles) + "\\Torvavel Austria\\Solar.access" + "\\" +
-                        systemName + "\\Service mails");
+                    try
+                    {
+                        Directory.CreateDirectory(Environment.GetFolderPath(Environment.SpecialFolder.ProgramFiles) + "\\Torvavel Austria\\Solar.access" + "\\" +
+                            systemName + "\\Service mails");
+                    }
+                    catch (Exception ex)
+                    {
+                        log.Warn("Service mails folder could not be created: " + ex.Message, ex);
+                    }
                 }
                 this.saveFileDialogExcel.InitialDirectory = Environment.GetFolderPath(Environment.SpecialFolder.ProgramFiles) + "\\Torvavel Austria\\Solar.access" + "\\" + systemName
                     + "\\Service mails";
@@ -489,6 +496,10 @@ namespace Torvavel.Solar.DatCom.SolarAccess.Forms
                     catch (Exception ex)
                     {
                         log.Debug("No Datas in excelFiles - varialble excelFiles is null or File with the same name is already open." + ex.Message, ex);
+                        MessageBox.Show(ex.Message, Resource.ResourceText.GetString("Torvavel.SolarAccess"),
+                            MessageBoxButtons.OK, MessageBoxIcon.Error);
+                        btnOK.Enabled = true;
+                        return;
                     }
                 }
                 else
@@ -500,6 +511,10 @@ namespace Torvavel.Solar.DatCom.SolarAccess.Forms
                     catch (Exception ex)
                     {
                         log.Debug("No Datas in excelFiles - varialble excelFiles is null or File with the same name is already open." + ex.Message, ex);
+                        MessageBox.Show(ex.Message, Resource.ResourceText.GetString("Torvavel.SolarAccess"),
+                            MessageBoxButtons.OK, MessageBoxIcon.Error);
+                        btnOK.Enabled = true;
+                        return;
                     }
                 }
             }
