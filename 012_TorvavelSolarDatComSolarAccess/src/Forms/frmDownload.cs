@@ -322,8 +322,8 @@ namespace Torvavel.Solar.DatCom.SolarAccess.Forms {
 				imp.ImportEndTime = args.endDateTime;
 				imp.Report = "report";
 				imp.FileName = "Test.log";
-				imp.LogRangeEndTime = args.startDateTime;
-				imp.LogRangeStartTime = args.endDateTime;
+				imp.LogRangeEndTime = args.endDateTime;
+				imp.LogRangeStartTime = args.startDateTime;
 				IImportDao importDao = dao.GetImport();
 				// If saving fails, the transaction is rolled back and logged, and the flow still
 				// goes on to messages and the archive view.
@@ -570,6 +570,7 @@ namespace Torvavel.Solar.DatCom.SolarAccess.Forms {
 						new Attachment(Environment.GetFolderPath(Environment.SpecialFolder.ProgramFiles) + "\\Torvavel Austria\\Solar.access\\" + PvSys.Name + "\\Logfile.txt");
 					msg.Attachments.Add(attach);
 				} else {
+					dialer.Disconnect();
 					return;
 				}
 				if(string.IsNullOrEmpty(mailConfig.ShownName)) {
@@ -623,6 +624,12 @@ namespace Torvavel.Solar.DatCom.SolarAccess.Forms {
 								}
 								return;
 							}
+						} else {
+							return;
+						}
+					} else {
+						if(dialer.Connect(mailConfig.DFUEName)) {
+							client.Send(msg);
 						} else {
 							return;
 						}
