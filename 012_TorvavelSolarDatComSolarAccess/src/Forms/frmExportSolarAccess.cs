@@ -504,6 +504,13 @@ namespace Torvavel.Solar.DatCom.SolarAccess.Forms
 
             if (exp != null)
             {
+                exp.ExportProgressEvent -= new ExportSystem.ExportProgressHandler(exportSolarAccess_Progress);
+                exp.ExportOneSystemFinishedEvent -= new ExportSystem.ExportOfOneSystemFinishedHandler(exportSolarAccess_OneSystemFinished);
+                exp.ExportEndedEvent -= new ExportSystem.ExportEndedHandler(exportSolarAccess_Ended);
+                if (!UserClickedCancel && exp.ExportIsRunning())
+                {
+                    exp.cancelExport();
+                }
                 exp = null;
             }
 
