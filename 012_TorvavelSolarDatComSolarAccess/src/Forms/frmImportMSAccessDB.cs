@@ -318,6 +318,10 @@ namespace Torvavel.Solar.DatCom.SolarAccess.Forms
                         {
                             dataGridViewAllSystems.Rows[e.RowIndex].Cells["SystemName"].Tag = frmAction.ChosenSystem.ID;
                         }
+                        else
+                        {
+                            dataGridViewAllSystems.Rows[e.RowIndex].Cells["SystemName"].Tag = null;
+                        }
                     }
                     else
                     {
