@@ -132,6 +132,7 @@ namespace Torvavel.Solar.DatCom.SolarAccess.Forms {
 						append = true;
 					} catch(Exception ex) {
 						ID = -1;
+						append = false;
 					}
 
 
