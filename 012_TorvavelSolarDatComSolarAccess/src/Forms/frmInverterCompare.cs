@@ -197,6 +197,8 @@ namespace Torvavel.Solar.DatCom.SolarAccess.Forms
         /// <param name="listToCompare">List with the Devices</param>
         private void ShowValuesToCompare(List<InverterCompareStruct> listToCompare)
         {
+            if (listToCompare == null)
+                return;
             listToCompare = SortInverterToCompareList(listToCompare);
             var s = new Series();
             chartInverterCompare.Series.Clear();
@@ -738,14 +740,15 @@ namespace Torvavel.Solar.DatCom.SolarAccess.Forms
                     request.Method = "GET";
                     request.Accept = "text/xml";
 
-                    HttpWebResponse result = (HttpWebResponse)request.GetResponse();
-
-                    Stream recvStream = result.GetResponseStream();
-                    var reader = new XmlTextReader(recvStream);
-                    reader.XmlResolver = null;
                     var doc = new XmlDocument();
-                    doc.Load(reader);
-                    result.Close();
+                    using (HttpWebResponse result = (HttpWebResponse)request.GetResponse())
+                    using (Stream recvStream = result.GetResponseStream())
+                    {
+                        var reader = new XmlTextReader(recvStream);
+                        reader.XmlResolver = null;
+                        doc.Load(reader);
+                        reader.Close();
+                    }
                     factory = InverterCompareXMLFactory.Instance(doc);
                     comparedata = factory.GetInverterCompare();
                     factory.setInstanceToNull();
@@ -754,13 +757,15 @@ namespace Torvavel.Solar.DatCom.SolarAccess.Forms
                 {
                     if(factory != null)
                         factory.setInstanceToNull();
+                    var success = false;
+                    Invoke((MethodInvoker)delegate
+                    {
                     var pw = new frmCheckPassword();
                     pw.Password = PvSystem.Masterpassword;
                     if (!string.IsNullOrEmpty(PvSystem.Masterpassword))
                         pw.SavePassword = true;
                     var cancel = false;
                     var dongle = false;
-                    var success = false;
                     while (!success && !cancel && !dongle)
                     {
                         // Display the form as a modal dialog box.
@@ -820,6 +825,7 @@ namespace Torvavel.Solar.DatCom.SolarAccess.Forms
                         else
                             cancel = true;
                     }
+                    });
                     if(success)
                     {
                         var request = (HttpWebRequest)WebRequest.Create("http://" + frmMain.myInstance.IPAddress + "/cgi-bin/coutFile.cgi?fileName=/tmp/comparedata.xml");
@@ -1013,6 +1019,9 @@ namespace Torvavel.Solar.DatCom.SolarAccess.Forms
         /// <param name="areaName">Area to draw</param>
         public void DrawMoreChartAreas(string areaName)
         {
+            foreach (ChartArea existing in chartInverterCompare.ChartAreas)
+                if (existing.Name == areaName)
+                    return;
             var ca = new ChartArea(); //	create a new chartarea
             ca.Name = areaName;
             try
