@@ -145,6 +145,11 @@ namespace Torvavel.Solar.DatCom.SolarAccess.Forms
             }
             // Clears the download date on every path, including cancel and not connected.
             downloadDate = new DateTime();
+            if (this.AutoDownloadActive)
+            {
+                this.timerAutoDownload.Start();
+                this.timerAutoDownload.Enabled = true;
+            }
         }
 
         /// <summary>
