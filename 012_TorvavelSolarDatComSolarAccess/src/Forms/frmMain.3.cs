@@ -118,7 +118,8 @@ namespace Torvavel.Solar.DatCom.SolarAccess.Forms
 					this.configModule_StatusChanged(this, new StatusChangedArgs(true));
 				}
 
-				// This handler is added again on every call without a logger address.
+				// The handler is removed first so that it stays subscribed only once.
+				this.configModule.StatusChanged -= new RemotingEventHandler(configModule_StatusChanged);
 				this.configModule.StatusChanged += new RemotingEventHandler(configModule_StatusChanged);
 			}
 			
