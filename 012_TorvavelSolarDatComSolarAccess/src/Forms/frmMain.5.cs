@@ -382,6 +382,9 @@ namespace Torvavel.Solar.DatCom.SolarAccess.Forms {
                 ListBox lb = (ListBox)sender;
                 // The right-clicked item becomes ListBoxItemToDelete even when no menu is shown.
                 int itemIndex = ListBoxNodes[(int)lb.Tag].IndexFromPoint(e.X, e.Y);
+                if (itemIndex == ListBox.NoMatches) {
+                    return;
+                }
                 ListBoxItemToDelete = (ListBoxNode)lb.Items[itemIndex];
                 // The delete menu appears only for items with NodeType 0 and no parent text.
                 if (ListBoxItemToDelete.NodeType == 0 && ListBoxItemToDelete.ParentText == null) {
