@@ -209,6 +209,7 @@ namespace Torvavel.Solar.DatCom.SolarAccess.Forms
                 // Everything above must run before the form is built, because the form reads cInfo
                 // and the rewritten config files.
                 Application.Run(new frmMain());
+                GC.KeepAlive(instanceFlag);
         }
         #endregion
 
