@@ -702,6 +702,8 @@ namespace Torvavel.Solar.DatCom.SolarAccess.Forms
             {
                 var imp = cur.IMPEDANCE as IgDataObject;
                 lblImpedanz.Visible = true;
+                lblImpedanzValue.Visible = true;
+                lblImpedanzUnit.Visible = true;
                 ValueAndUnit val = cUnit.CalcValue(imp.Val, imp.Unit.unitID, imp.Unit.factorID);
                 lblImpedanzValue.Text = val.Value.ToString();
                 lblImpedanzUnit.Text = val.Unit.Name;
@@ -1018,7 +1020,12 @@ namespace Torvavel.Solar.DatCom.SolarAccess.Forms
 
 		    // group must be set before the first GetFrequentlyChangeableVals call and before the
 		    // timers start, because every fetch calls group.Equals on it.
-		    group = GetDeviceGroup();
+		    try {
+		        group = GetDeviceGroup();
+		    } catch (Exception ex) {
+		        group = "";
+		        log.Error("Device group could not be determined: " + ex.Message, ex);
+		    }
 			if (!@group.Equals("ZentralWechselrichter")) {
 				lblAmbientTemp.Visible = false;
 			    lblAmbientTempVal.Visible = false;
@@ -1041,6 +1048,8 @@ namespace Torvavel.Solar.DatCom.SolarAccess.Forms
 				Cursor.Current = Cursors.WaitCursor;
 				ShowFrequentlyChangeableVals(GetFrequentlyChangeableVals(@group.Equals("ZentralWechselrichter")));
 				ShowRarelyChangeableVals(GetRarelyChangeableVals());
+			} catch (Exception ex) {
+                log.Debug("No Connection to the Datalogger!" + ex.Message, ex);
 			} finally {
 				Cursor.Current = Cursors.Default;
 			}
