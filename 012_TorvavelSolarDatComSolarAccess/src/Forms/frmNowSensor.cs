@@ -135,8 +135,8 @@ namespace Torvavel.Solar.DatCom.SolarAccess.Forms
                 Cursor.Current = Cursors.WaitCursor;
                 //Acuall Data
                 List<SensorcardNow> data = GetFrequentlyChangeableSensorVals();
-                // An exception from the live read leaves this handler through the finally block,
-                // before the timers below are started, so nothing refreshes afterwards.
+                // An exception from the live read is logged below and the timers still start; the
+                // boxes are then created by the first successful refresh.
                 createPictureBoxesAndGroupBoxes(data);
                 ShowFrequentlyChangeableSensorVals(data);
 
@@ -152,6 +152,10 @@ namespace Torvavel.Solar.DatCom.SolarAccess.Forms
                 {
                     log.Error("Exception in ShowRarelyChangeableSensorVals");
                 }
+            }
+            catch (Exception ex)
+            {
+                log.Error("Exception in GetFrequentlyChangeableSensorVals: " + ex.Message, ex);
             }
             finally
             {
@@ -206,12 +210,12 @@ namespace Torvavel.Solar.DatCom.SolarAccess.Forms
                                 // The image is first looked up as an embedded resource;
                                 // GetEmbededFile throws when none exists, and the catch then
                                 // treats the same string as a file path.
-                                pictBoxArray[cnt].Image = new Bitmap(GetEmbededFile(description.ImagePath.Trim()));
+                                ReplaceImage(cnt, GetEmbededFile(description.ImagePath.Trim()));
                             }
                             //Wenn kein Image im Ordner System liegt
                             catch (Exception)
                             {
-                                pictBoxArray[cnt].Image = Image.FromFile(description.ImagePath.Trim());
+                                ReplaceImage(cnt, File.OpenRead(description.ImagePath.Trim()));
                             }
                         }
                         else
@@ -242,12 +246,12 @@ namespace Torvavel.Solar.DatCom.SolarAccess.Forms
                         {
                             try
                             {
-                                pictBoxArray[cnt].Image = new Bitmap(GetEmbededFile(description.ImagePath.Trim()));
+                                ReplaceImage(cnt, GetEmbededFile(description.ImagePath.Trim()));
                             }
                                 //Wenn kein Image im Ordner System liegt
                             catch (Exception)
                             {
-                                pictBoxArray[cnt].Image = Image.FromFile(description.ImagePath.Trim());
+                                ReplaceImage(cnt, File.OpenRead(description.ImagePath.Trim()));
                             }
                         }
                         else
@@ -275,12 +279,12 @@ namespace Torvavel.Solar.DatCom.SolarAccess.Forms
                         {
                             try
                             {
-                                pictBoxArray[cnt].Image = new Bitmap(GetEmbededFile(description.ImagePath.Trim()));
+                                ReplaceImage(cnt, GetEmbededFile(description.ImagePath.Trim()));
                             }
                                 //Wenn kein Image im Ordner System liegt
                             catch (Exception)
                             {
-                                pictBoxArray[cnt].Image = Image.FromFile(description.ImagePath.Trim());
+                                ReplaceImage(cnt, File.OpenRead(description.ImagePath.Trim()));
                             }
                         }
                         else
@@ -308,12 +312,12 @@ namespace Torvavel.Solar.DatCom.SolarAccess.Forms
                         {
                             try
                             {
-                                pictBoxArray[cnt].Image = new Bitmap(GetEmbededFile(description.ImagePath.Trim()));
+                                ReplaceImage(cnt, GetEmbededFile(description.ImagePath.Trim()));
                             }
                                 //Wenn kein Image im Ordner System liegt
                             catch (Exception)
                             {
-                                pictBoxArray[cnt].Image = Image.FromFile(description.ImagePath.Trim());
+                                ReplaceImage(cnt, File.OpenRead(description.ImagePath.Trim()));
                             }
                         }
                         else
@@ -341,12 +345,12 @@ namespace Torvavel.Solar.DatCom.SolarAccess.Forms
                         {
                             try
                             {
-                                pictBoxArray[cnt].Image = new Bitmap(GetEmbededFile(description.ImagePath.Trim()));
+                                ReplaceImage(cnt, GetEmbededFile(description.ImagePath.Trim()));
                             }
                                 //Wenn kein Image im Ordner System liegt
                             catch (Exception)
                             {
-                                pictBoxArray[cnt].Image = Image.FromFile(description.ImagePath.Trim());
+                                ReplaceImage(cnt, File.OpenRead(description.ImagePath.Trim()));
                             }
                         }
                         else
@@ -374,12 +378,12 @@ namespace Torvavel.Solar.DatCom.SolarAccess.Forms
                         {
                             try
                             {
-                                pictBoxArray[cnt].Image = new Bitmap(GetEmbededFile(description.ImagePath.Trim()));
+                                ReplaceImage(cnt, GetEmbededFile(description.ImagePath.Trim()));
                             }
                                 //Wenn kein Image im Ordner System liegt
                             catch (Exception)
                             {
-                                pictBoxArray[cnt].Image = Image.FromFile(description.ImagePath.Trim());
+                                ReplaceImage(cnt, File.OpenRead(description.ImagePath.Trim()));
                             }
                         }
                         else
@@ -812,6 +816,10 @@ namespace Torvavel.Solar.DatCom.SolarAccess.Forms
 
                 // The result is the list built by GetFrequentlyChangeableSensorVals, so its order
                 // decides which box each value lands in.
+                if (grpBoxArray == null)
+                {
+                    createPictureBoxesAndGroupBoxes((List<SensorcardNow>) e.Result);
+                }
                 ShowFrequentlyChangeableSensorVals((List<SensorcardNow>) e.Result);
             }
             catch (ObjectDisposedException ex)
@@ -923,6 +931,22 @@ namespace Torvavel.Solar.DatCom.SolarAccess.Forms
                 return myStream;
             }
             throw new Exception();
+        }
+
+        private void ReplaceImage(int cnt, Stream stream)
+        {
+            Image newImage;
+            using (stream)
+            using (Image source = Image.FromStream(stream))
+            {
+                newImage = new Bitmap(source);
+            }
+            Image oldImage = pictBoxArray[cnt].Image;
+            pictBoxArray[cnt].Image = newImage;
+            if (oldImage != null)
+            {
+                oldImage.Dispose();
+            }
         }
 
     }
