@@ -476,7 +476,10 @@ namespace Torvavel.Solar.DatCom.SolarAccess.Forms
                 }
 
                 //Daten zeichnen
-                drawChart(CalcValues());
+                if (amperes != null)
+                {
+                    drawChart(CalcValues());
+                }
 
                 try
                 {
@@ -844,9 +847,17 @@ namespace Torvavel.Solar.DatCom.SolarAccess.Forms
                 // Each sum call is expected to return five values, so the joined list holds day
                 // sums at 0-4, year sums at 5-9 and totals at 10-14. Channel 3 reads indexes 2, 7
                 // and 12.
-                ldayAmpHours.AddRange(node.StrctrlGetCurrentsum(Receiver, daySum));
-                ldayAmpHours.AddRange(node.StrctrlGetCurrentsum(Receiver, yearSum));
-                ldayAmpHours.AddRange(node.StrctrlGetCurrentsum(Receiver, totalSum));
+                try
+                {
+                    ldayAmpHours.AddRange(node.StrctrlGetCurrentsum(Receiver, daySum));
+                    ldayAmpHours.AddRange(node.StrctrlGetCurrentsum(Receiver, yearSum));
+                    ldayAmpHours.AddRange(node.StrctrlGetCurrentsum(Receiver, totalSum));
+                }
+                catch (Exception ex)
+                {
+                    log.Error("No Connection to Dalo" + ex.Message, ex);
+                    return;
+                }
 
                 // Picks the singular or plural text for the line count.
                 if (lines[iLine - 1] == 1)
