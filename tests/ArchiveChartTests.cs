@@ -179,16 +179,19 @@ namespace Tests
         {
             DBPVSystem first = CreatePlant(12000, 15500);
             DBPVSystem second = CreatePlant(30000);
+            int scaled = CreatePlant(30000).ID;
+            TestPlant.InTransaction(() => factory.GetPVSystemDao().GetById(scaled, false).Multiplicator = 2);
             using (frmPark form = new frmPark())
             {
                 form.pView = ParkView.TotalView;
-                form.ListSystems = new List<DBPVSystem> { factory.GetPVSystemDao().GetById(first.ID, false), factory.GetPVSystemDao().GetById(second.ID, false) };
+                form.ListSystems = new List<DBPVSystem> { factory.GetPVSystemDao().GetById(first.ID, false), factory.GetPVSystemDao().GetById(second.ID, false), factory.GetPVSystemDao().GetById(scaled, false) };
                 Call(form, "frmPark_Load", form, EventArgs.Empty);
                 List<DrawParkObject> park = ((ChartStuff)Field(form, "cStuff")).Park;
 
                 // The form starts in the month view: the day sums in kWh
                 CollectionAssert.AreEqual(new[] { Point(Month, 12), Point(Month.AddDays(1), 15.5) }, Points(park[0]));
                 CollectionAssert.AreEqual(new[] { Point(Month, 30) }, Points(park[1]));
+                CollectionAssert.AreEqual(new[] { Point(Month, 60) }, Points(park[2]));
 
                 // Two right clicks lead up to the year and then the total view: the year sums
                 MouseEventArgs right = new MouseEventArgs(MouseButtons.Right, 1, 0, 0, 0);
@@ -197,6 +200,8 @@ namespace Tests
                 DateTime year = new DateTime(Month.Year, 1, 1);
                 CollectionAssert.AreEqual(new[] { Point(year, 27.5) }, Points(park[0]));
                 CollectionAssert.AreEqual(new[] { Point(year, 30) }, Points(park[1]));
+                // each redraw scales a plant's values by its multiplicator once
+                CollectionAssert.AreEqual(new[] { Point(year, 60) }, Points(park[2]));
                 // labelled by years
                 Axis x = ((ChartStuff)Field(form, "cStuff")).ChartArchive.ChartAreas["Default"].AxisX;
                 Assert.AreEqual("Years yyyy", x.IntervalType + " " + x.LabelStyle.Format);

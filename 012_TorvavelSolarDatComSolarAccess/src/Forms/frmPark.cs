@@ -250,6 +250,7 @@ namespace Torvavel.Solar.DatCom.SolarAccess.Forms {
                 }
 
                 cStuff.DrawParkObject(false, kwp, false, true);
+                HandleMultiplicator();
 
                 lblChartTitle.Text = GetChartTitle();
                 Text = lblChartTitle.Text;
@@ -363,6 +364,7 @@ namespace Torvavel.Solar.DatCom.SolarAccess.Forms {
                         // show Wait Cusor
                         Cursor.Current = Cursors.WaitCursor;
                         cStuff.DrawParkObject(false, kwp, false, true);
+                        HandleMultiplicator();
                     } finally {
                         // Default Cursor after drawing chart
                         Cursor.Current = Cursors.Default;
@@ -388,6 +390,7 @@ namespace Torvavel.Solar.DatCom.SolarAccess.Forms {
                         // show Wait Cusor
                         Cursor.Current = Cursors.WaitCursor;
                         cStuff.DrawParkObject(false, kwp, false, true);
+                        HandleMultiplicator();
                     } finally {
                         // Default Cursor after drawing chart
                         Cursor.Current = Cursors.Default;
@@ -422,6 +425,7 @@ namespace Torvavel.Solar.DatCom.SolarAccess.Forms {
                         // show Wait Cusor
                         Cursor.Current = Cursors.WaitCursor;
                         cStuff.DrawParkObject(false, kwp, false, true);
+                        HandleMultiplicator();
                     } finally {
                         // Default Cursor after drawing chart
                         Cursor.Current = Cursors.Default;
@@ -470,6 +474,7 @@ namespace Torvavel.Solar.DatCom.SolarAccess.Forms {
                             // show Wait Cusor
                             Cursor.Current = Cursors.WaitCursor;
                             cStuff.DrawParkObject(false, kwp, false, true);
+                            HandleMultiplicator();
                         } finally {
                             // Default Cursor after drawing chart
                             Cursor.Current = Cursors.Default;
@@ -494,6 +499,7 @@ namespace Torvavel.Solar.DatCom.SolarAccess.Forms {
                             // show Wait Cusor
                             Cursor.Current = Cursors.WaitCursor;
                             cStuff.DrawParkObject(false, kwp, false, true);
+                            HandleMultiplicator();
                         } finally {
                             // Default Cursor after drawing chart
                             Cursor.Current = Cursors.Default;
@@ -514,6 +520,7 @@ namespace Torvavel.Solar.DatCom.SolarAccess.Forms {
                             // show Wait Cusor
                             Cursor.Current = Cursors.WaitCursor;
                             cStuff.DrawParkObject(false, kwp, false, true);
+                            HandleMultiplicator();
                         } finally {
                             // Default Cursor after drawing chart
                             Cursor.Current = Cursors.Default;
@@ -582,6 +589,7 @@ namespace Torvavel.Solar.DatCom.SolarAccess.Forms {
                 // show Wait Cusor
                 Cursor.Current = Cursors.WaitCursor;
                 cStuff.DrawParkObject(false, kwp, false, true);
+                HandleMultiplicator();
             } finally {
                 // Default Cursor after drawing chart
                 Cursor.Current = Cursors.Default;
@@ -600,6 +608,7 @@ namespace Torvavel.Solar.DatCom.SolarAccess.Forms {
                     kwp = false;
                     cStuff.DrawParkObject(false, kwp, false, true);
                 }
+                HandleMultiplicator();
             } finally {
                 Cursor.Current = Cursors.Default;
             }
