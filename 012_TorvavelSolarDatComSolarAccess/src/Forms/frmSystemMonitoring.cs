@@ -2114,7 +2114,10 @@ namespace Torvavel.Solar.DatCom.SolarAccess.Forms
                         message.From = from;
                         foreach (string recipient in recipients)
                         {
-                            message.To.Add(recipient);
+                            if (!string.IsNullOrEmpty(recipient))
+                            {
+                                message.To.Add(recipient);
+                            }
                         }
                         message.Subject = String.Format("{0} - {1}", ResourceText.GetString("Testmail"), PvSystem.Name);
                         message.SubjectEncoding = System.Text.Encoding.UTF8;
