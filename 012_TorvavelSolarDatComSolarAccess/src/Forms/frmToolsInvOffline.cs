@@ -402,7 +402,7 @@ namespace Torvavel.Solar.DatCom.SolarAccess.Forms
             catch (Exception exp)
             {
                 df = null;
-                // With no device factory every lookup is skipped, and both list boxes stay empty.
+                // With no device factory every lookup is skipped, and the entries show no device name.
                 log.Warn("File Torvavel.Solar.DatCom.Resource.XML.Devices.xml not found" + exp.Message, exp);
             }
             Device device = null;
@@ -424,10 +424,15 @@ namespace Torvavel.Solar.DatCom.SolarAccess.Forms
                 {
                     if (device != null)
                     {
-                        // Inverters whose device can't be resolved get no list entry, while their
-                        // LnNodeInfo stays in the Tag list.
+                        // Inverters whose device can't be resolved get an entry without a device
+                        // name, so list entries and the Tag list stay aligned.
                         lstChoose.Items.Add(string.Format(ResourceText.GetString("Inverter"), nodeInfo.NodeType - 0x60,
                                                   device.Name));
+                    }
+                    else
+                    {
+                        lstChoose.Items.Add(string.Format(ResourceText.GetString("Inverter"), nodeInfo.NodeType - 0x60,
+                                                  string.Empty));
                     }
                 }
                 catch (Exception exp)
@@ -453,6 +458,11 @@ namespace Torvavel.Solar.DatCom.SolarAccess.Forms
                     {
                         lstChoice.Items.Add(string.Format(ResourceText.GetString("Inverter"), nodeInfo.NodeType - 0x60,
                                                   device.Name));
+                    }
+                    else
+                    {
+                        lstChoice.Items.Add(string.Format(ResourceText.GetString("Inverter"), nodeInfo.NodeType - 0x60,
+                                                  string.Empty));
                     }
                 }
                 catch (Exception exp)
@@ -481,7 +491,7 @@ namespace Torvavel.Solar.DatCom.SolarAccess.Forms
                 selInv.AddRange(notSelInv);
                 lstChoose.Items.Clear();
                 lstChoice.Tag = selInv;
-                lstChoice.Sorted = true;
+                SortWithTags(lstChoice, selInv);
             }
             catch (Exception)
             {
@@ -492,7 +502,7 @@ namespace Torvavel.Solar.DatCom.SolarAccess.Forms
                     selInv.AddRange(notSelInv);
                     lstChoose.Items.Clear();
                     lstChoice.Tag = selInv;
-                    lstChoice.Sorted = true;
+                    SortWithTags(lstChoice, selInv);
                 }
                 catch (Exception exp)
                 {
@@ -528,7 +538,7 @@ namespace Torvavel.Solar.DatCom.SolarAccess.Forms
                 selInv.RemoveAt(iArray[i] - i);
                 lstChoice.Items.RemoveAt(iArray[i] - i);
             }
-            lstChoose.Sorted = true;
+            SortWithTags(lstChoose, notSelInv);
             lstChoose.Tag = notSelInv;
             lstChoice.Tag = selInv;
             btnSave.Enabled = true;
@@ -683,7 +693,7 @@ namespace Torvavel.Solar.DatCom.SolarAccess.Forms
                 notSelInv.RemoveAt(iArray[i] - i);
                 lstChoose.Items.RemoveAt(iArray[i] - i);
             }
-            lstChoice.Sorted = true;
+            SortWithTags(lstChoice, selInv);
             lstChoice.Tag = selInv;
             lstChoose.Tag = notSelInv;
             btnSave.Enabled = true;
@@ -707,7 +717,7 @@ namespace Torvavel.Solar.DatCom.SolarAccess.Forms
                 notSelInv.AddRange(selInv);
                 lstChoice.Items.Clear();
                 lstChoose.Tag = notSelInv;
-                lstChoose.Sorted = true;
+                SortWithTags(lstChoose, notSelInv);
             }
             catch (Exception)
             {
@@ -717,7 +727,7 @@ namespace Torvavel.Solar.DatCom.SolarAccess.Forms
                     notSelInv.AddRange(selInv);
                     lstChoice.Items.Clear();
                     lstChoose.Tag = notSelInv;
-                    lstChoose.Sorted = true;
+                    SortWithTags(lstChoose, notSelInv);
                 }
                 catch (Exception exp)
                 {
@@ -773,14 +783,15 @@ namespace Torvavel.Solar.DatCom.SolarAccess.Forms
                         // The cell text is parsed with the culture captured at load, the same
                         // culture KWPeak.ToString() used to fill it, so a comma decimal separator
                         // survives the round trip. A null cell gives 0, but an empty or
-                        // non-numeric text throws. The empty catch then stops the loop, and later
-                        // rows keep their old KWPeak.
+                        // non-numeric text throws. The catch then rethrows, which stops the loop
+                        // and the save.
                         db.KWPeak = Convert.ToDouble(dataGridViewInverters.Rows[i].Cells["EnergyColumn"].Value, ni);
                     }
                 }
             }
             catch (Exception)
             {
+                throw;
             }
         }
 
@@ -835,6 +846,22 @@ namespace Torvavel.Solar.DatCom.SolarAccess.Forms
                     }
                 }
             }
+        }
+
+        /// <summary>
+        /// Sorts the list entries and their Tag list together by entry text
+        /// </summary>
+        private static void SortWithTags(ListBox list, ArrayList tags)
+        {
+            if (tags == null || tags.Count != list.Items.Count) return;
+            object[] items = new object[list.Items.Count];
+            list.Items.CopyTo(items, 0);
+            object[] tagArray = tags.ToArray();
+            Array.Sort(items, tagArray, StringComparer.CurrentCulture);
+            list.Items.Clear();
+            list.Items.AddRange(items);
+            tags.Clear();
+            tags.AddRange(tagArray);
         }
 
         /// <summary>
