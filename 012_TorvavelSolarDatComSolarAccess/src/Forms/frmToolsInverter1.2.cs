@@ -53,7 +53,7 @@ namespace Torvavel.Solar.DatCom.SolarAccess.Forms
 			nodes = net.Nodes;
 			// Sorting by NodeType makes the combo box order follow node numbers. Selection indexes
 			// in the loop below match that sorted order.
-			Array.Sort(nodes,new ObjectComparer(new string[]{"NodeType"}));
+			if (nodes != null) Array.Sort(nodes,new ObjectComparer(new string[]{"NodeType"}));
 			// A new window always starts on the setup view, so the first load and later inverter
 			// changes both read setup values.
 			lblState = LblState.NONE;
