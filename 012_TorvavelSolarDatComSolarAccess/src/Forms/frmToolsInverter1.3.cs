@@ -150,10 +150,12 @@ namespace Torvavel.Solar.DatCom.SolarAccess.Forms
         {
             // Each grid or ENS parameter case sets this to true. STATUS sets it to false. Because
             // the value is simply overwritten, the case processed last decides whether inverters
-            // are restarted at the end. For example, AC_VOLT_CFG followed by STATUS means no
-            // restart.
+            // are restarted at the end, unless STATUS requested standby, which always prevents the
+            // restart. For example, AC_VOLT_CFG followed by STATUS means no restart.
             bool statusChangeAffected = true;
             bool retValue = true;
+            // A write that throws after its inverters entered standby still lets them be restarted below.
+            bool writeFailed = false;
             NodeInfoDisplayMember item;
             ArrayList notStandbyReceivers;
             IgStatusSum sum;
@@ -312,7 +314,7 @@ namespace Torvavel.Solar.DatCom.SolarAccess.Forms
                                 else return false;
                             }
                             catch (Exception ex)
-                            { }
+                            { writeFailed = true; }
 
                         }
                         else
@@ -377,7 +379,7 @@ namespace Torvavel.Solar.DatCom.SolarAccess.Forms
                                 else return false;
                             }
                             catch (Exception ex)
-                            { }
+                            { writeFailed = true; }
 
                         }
                         else
@@ -435,7 +437,7 @@ namespace Torvavel.Solar.DatCom.SolarAccess.Forms
                                 else return false;
                             }
                             catch (Exception ex)
-                            { }
+                            { writeFailed = true; }
 
                         }
                         else
@@ -493,7 +495,7 @@ namespace Torvavel.Solar.DatCom.SolarAccess.Forms
                                 else return false;
                             }
                             catch (Exception ex)
-                            { }
+                            { writeFailed = true; }
 
                         }
                         else
@@ -560,7 +562,7 @@ namespace Torvavel.Solar.DatCom.SolarAccess.Forms
                                 else return false;
                             }
                             catch (Exception ex)
-                            { }
+                            { writeFailed = true; }
 
                         }
                         else
@@ -618,7 +620,7 @@ namespace Torvavel.Solar.DatCom.SolarAccess.Forms
                                 else return false;
                             }
                             catch (Exception ex)
-                            { }
+                            { writeFailed = true; }
 
                         }
                         else
@@ -664,7 +666,7 @@ namespace Torvavel.Solar.DatCom.SolarAccess.Forms
                                 else return false;
                             }
                             catch (Exception ex)
-                            { }
+                            { writeFailed = true; }
 
                         }
                         else
@@ -712,7 +714,7 @@ namespace Torvavel.Solar.DatCom.SolarAccess.Forms
                                 else return false;
                             }
                             catch (Exception ex)
-                            { }
+                            { writeFailed = true; }
 
                         }
                         else
@@ -795,9 +797,9 @@ namespace Torvavel.Solar.DatCom.SolarAccess.Forms
                         {
                             try
                             {
-                                // Unlike the parameter cases above, a false result from entering
-                                // standby does not return false here. The ENS command is then
-                                // simply not sent, and retValue keeps its previous value.
+                                // As in the parameter cases above, a false result from entering
+                                // standby makes the method return false, and the ENS command is
+                                // not sent.
                                 if (node.CommandIgEnterStandby(notStandbyReceivers))
                                 {
                                     // Index 0 of the ENS combo box enables ENS. Any other index
@@ -811,6 +813,7 @@ namespace Torvavel.Solar.DatCom.SolarAccess.Forms
                                         retValue = node.CommandIgDisableENS(receivers);
                                     }
                                 }
+                                else return false;
                             }
                             catch (Exception ex)
                             {
@@ -841,7 +844,7 @@ namespace Torvavel.Solar.DatCom.SolarAccess.Forms
 
             //all changes affect the Inverter Status
             //so start up all Inverter which are in Standby
-            if (statusChangeAffected)
+            if (statusChangeAffected && !(changedControls.Contains((byte)ChangedControlStruct.STATUS) && cboStatus.SelectedIndex != 0))
             {
                 // Every receiver found in standby is restarted. This includes inverters that were
                 // already in standby before this method ran. Devices whose status cannot be read
@@ -863,7 +866,7 @@ namespace Torvavel.Solar.DatCom.SolarAccess.Forms
                     catch { log.Info("Error when inverters start up"); }   //just error output
             }
 
-            return retValue;
+            return retValue && !writeFailed;
         }
 
         /// <summary>
