@@ -431,7 +431,7 @@ namespace Torvavel.Solar.DatCom.SolarAccess.Forms
                     // When the minimum reaches the maximum field, the maximum is pushed up by one
                     // rather than the minimum pulled down. With min 230 and max 230, max becomes
                     // 231.
-                    if (Convert.ToInt32(txtAcVoltCfgMinIGPlus.Text) >= Convert.ToInt32(txtAcVoltCfgMaxIGPlus.Text))
+                    if (!String.IsNullOrEmpty(txtAcVoltCfgMaxIGPlus.Text) && GeneralMethod.IsStringNumeric(txtAcVoltCfgMaxIGPlus.Text) && Convert.ToInt32(txtAcVoltCfgMinIGPlus.Text) >= Convert.ToInt32(txtAcVoltCfgMaxIGPlus.Text))
                     {
                         txtAcVoltCfgMaxIGPlus.Text = (Convert.ToInt32(txtAcVoltCfgMinIGPlus.Text) + 1).ToString();
                     }
@@ -480,7 +480,7 @@ namespace Torvavel.Solar.DatCom.SolarAccess.Forms
                     }
                     // The minimum is pulled down to one below the maximum. With max 240 and min
                     // 245, min becomes 239.
-                    if (Convert.ToInt32(txtAcVoltCfgMaxIGPlus.Text) <= Convert.ToInt32(txtAcVoltCfgMinIGPlus.Text))
+                    if (!String.IsNullOrEmpty(txtAcVoltCfgMinIGPlus.Text) && GeneralMethod.IsStringNumeric(txtAcVoltCfgMinIGPlus.Text) && Convert.ToInt32(txtAcVoltCfgMaxIGPlus.Text) <= Convert.ToInt32(txtAcVoltCfgMinIGPlus.Text))
                     {
                         txtAcVoltCfgMinIGPlus.Text = (Convert.ToInt32(txtAcVoltCfgMaxIGPlus.Text) - 1).ToString();
                     }
