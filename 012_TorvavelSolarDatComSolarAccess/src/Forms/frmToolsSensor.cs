@@ -774,7 +774,7 @@ namespace Torvavel.Solar.DatCom.SolarAccess.Forms
 
                     // "°C" selects the first of the two temperature units. Any other unit name
                     // selects the second.
-                    if (this.channel.Unit.Name.Equals("°C"))
+                    if (this.channel.Unit != null && this.channel.Unit.Name.Equals("°C"))
                     {
                         this.cboUnit.SelectedIndex = 0;
                     }
@@ -1071,8 +1071,8 @@ namespace Torvavel.Solar.DatCom.SolarAccess.Forms
                                             CD.Name = this.txtBoxName.Text;
                                             ChannelExist = true;
 
-                                            // An empty imgPath means no image was picked in this
-                                            // window, and the stored image path is kept.
+                                            // An empty imgPath means no image was picked since the
+                                            // last save, and the stored image path is kept.
                                             if (!this.imgPath.Equals(""))
                                             {
                                                 CD.ImagePath = this.imgPath;
@@ -1255,8 +1255,8 @@ namespace Torvavel.Solar.DatCom.SolarAccess.Forms
                             dbd.KWPeak = 0;
 
                             dbd.NodeType = GeneralMethods.DecimalToBase(this.receiver);
-                            // devType is set in loadSensorcards only for the card that matches the
-                            // receiver at load time.
+                            // devType is set in loadSensorcards for the card that matches the
+                            // receiver at load time, and again when another card is picked.
                             dbd.DeviceType = GeneralMethods.DecimalToBase(this.devType);
                             // This uses the same offset of 51 as the card label in the combo box,
                             // so node type 53 gets index 2.
@@ -1353,6 +1353,9 @@ namespace Torvavel.Solar.DatCom.SolarAccess.Forms
                         // names.
                         frmMain.myInstance.ModifyDBPVSystem(this.pvsys);
                         frmMain.myInstance.PvSystem = this.pvsys;
+
+                        this.imageChanged = false;
+                        this.imgPath = "";
                     }
 
                     // Einstellungen an Dalo Senden
@@ -1373,7 +1376,7 @@ namespace Torvavel.Solar.DatCom.SolarAccess.Forms
                                          GetStringMeasuringChannel(inSensorcard),
                                          GetStateAsString(inSensorcard),
                                          inSensorcard.Name,
-                                         inSensorcard.Unit.Name,
+                                         inSensorcard.Unit != null ? inSensorcard.Unit.Name : ResourceText.GetString("UnitUnknown"),
                                          GetMeteringRangeAsString(inSensorcard),
                                          inSensorcard.CalibratingFactor.ToString(this.ni)
                                      };
@@ -1437,6 +1440,17 @@ namespace Torvavel.Solar.DatCom.SolarAccess.Forms
                 // Receiver becomes the chosen card's node type, which ScGetSensor and ScSetSensor
                 // address.
                 this.receiver = selectedSensorcard.LnNodeInformation.NodeType;
+                this.devType = selectedSensorcard.LnNodeInformation.DeviceType;
+
+                this.dbDevice = null;
+                foreach (DBDevice device in this.pvsys.SensorDevices)
+                {
+                    if (GeneralMethod.BaseToDecimal(device.NodeType) == this.receiver)
+                    {
+                        this.dbDevice = device;
+                    }
+                }
+
                 this.loadDatas();
             }
             catch (Exception ex)
