@@ -652,6 +652,7 @@ namespace Torvavel.Solar.DatCom.SolarAccess
 				}
 				catch (Exception)
 				{
+					btnOK.Enabled = true;
 					System.Windows.Forms.MessageBox.Show(ResourceText.GetString("ChangesNotAssumed"), ResourceText.GetString("Torvavel.SolarAccess"), System.Windows.Forms.MessageBoxButtons.OK, MessageBoxIcon.Error);				
 				}
 			}
@@ -661,6 +662,7 @@ namespace Torvavel.Solar.DatCom.SolarAccess
 					ResourceText.GetString("Torvavel.SolarAccess"),
 					System.Windows.Forms.MessageBoxButtons.OK,
 					MessageBoxIcon.Information);
+				btnOK.Enabled = true;
 			}
 		}
 		private void btnCancel_Click(object sender, System.EventArgs e)
@@ -721,7 +723,7 @@ namespace Torvavel.Solar.DatCom.SolarAccess
 				try
 				{
 					node.StrctrlCmd(Receiver, 0xff);
-					System.Windows.Forms.MessageBox.Show(ResourceText.GetString("ChangesNotAssumed"), ResourceText.GetString("Torvavel.SolarAccess"), System.Windows.Forms.MessageBoxButtons.OK, MessageBoxIcon.Error);
+					System.Windows.Forms.MessageBox.Show(ResourceText.GetString("ChangesAssumed"), ResourceText.GetString("Torvavel.SolarAccess"), System.Windows.Forms.MessageBoxButtons.OK, MessageBoxIcon.Information);
 				}
 				catch(Exception)
 				{
@@ -744,7 +746,7 @@ namespace Torvavel.Solar.DatCom.SolarAccess
 				try
 				{
 					node.StrctrlCmd(Receiver, 0x12);
-					System.Windows.Forms.MessageBox.Show(ResourceText.GetString("ChangesNotAssumed"), ResourceText.GetString("Torvavel.SolarAccess"), System.Windows.Forms.MessageBoxButtons.OK, MessageBoxIcon.Error);
+					System.Windows.Forms.MessageBox.Show(ResourceText.GetString("ChangesAssumed"), ResourceText.GetString("Torvavel.SolarAccess"), System.Windows.Forms.MessageBoxButtons.OK, MessageBoxIcon.Information);
 				}
 				catch(Exception)
 				{
