@@ -321,11 +321,15 @@ namespace Torvavel.Solar.DatCom.SolarAccess.Classes
 		/// </summary>
 		public static DateTime WhenShouldLastDownloadBe(Torvavel.Solar.DatCom.Database.DBAutoDownload autodownload)
 		{
+			// Before DownloadTime on the stored weekday, the last run is the one a week ago.
+			if(autodownload.Weekday == DateTime.Now.DayOfWeek && new TimeSpan(autodownload.DownloadTime.Hour, autodownload.DownloadTime.Minute, autodownload.DownloadTime.Second) > DateTime.Now.TimeOfDay)
+				return WhenShouldLastDownloadBeen(autodownload);
+
 			#region MONDAY
 			if(autodownload.Weekday == DayOfWeek.Monday)
 			{
-				// When today is the stored weekday, the result is today at DownloadTime, whether
-				// or not that time has already passed.
+				// When today is the stored weekday and DownloadTime has passed, the result is today
+				// at DownloadTime.
 				if(DateTime.Now.DayOfWeek == DayOfWeek.Monday)
 				{
 					return new DateTime(DateTime.Now.Year, 
