@@ -1362,6 +1362,7 @@ namespace Torvavel.Solar.DatCom.SolarAccess.Forms
             {
                 Cursor.Current = Cursors.Default;
             }
+            HandleMultiplicator();
         }
 
         /// <summary>
