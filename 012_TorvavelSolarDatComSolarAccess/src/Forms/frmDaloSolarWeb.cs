@@ -476,6 +476,7 @@ namespace Torvavel.Solar.DatCom.SolarAccess.Forms
                         // The cached module value is updated only after the logger accepts the
                         // write, so a reopened dialog shows what the logger holds.
                         frmMain.myInstance.cModuleObject.SolarWebOn = chkBoxSolarWeb.Checked;
+                        solarWeb = chkBoxSolarWeb.Checked;
                     }
                 }
                 if (sendTime != cboSendTime.SelectedIndex)
@@ -489,6 +490,7 @@ namespace Torvavel.Solar.DatCom.SolarAccess.Forms
                     else
                     {
                         frmMain.myInstance.cModuleObject.SolarWebSendHour = cboSendTime.SelectedIndex;
+                        sendTime = cboSendTime.SelectedIndex;
                     }
                 }
                 // receiver was taken from the text box in Load, so it is not null here.
@@ -502,6 +504,7 @@ namespace Torvavel.Solar.DatCom.SolarAccess.Forms
                     else
                     {
                         frmMain.myInstance.cModuleObject.SolarWebReceiver = (string)txtBoxReceiver.Text;
+                        receiver = txtBoxReceiver.Text;
                     }
                 }
 
