@@ -336,6 +336,12 @@ MessageBoxIcon.Error);
 			// imported.
 			frmMain.myInstance.EnableAndStartTimerAutoDownload();
 			if(imp != null) {
+				imp.ImportProgressEvent -= new ImportExport.Classes.ImportSystem.ImportProgressHandler(import_Progress);
+				imp.ImportOneSystemFinishedEvent -= new ImportExport.Classes.ImportSystem.ImportOfOneSystemFinishedHandler(import_OneSystemFinished);
+				imp.ImportFinishedEvent -= new Torvavel.Solar.DatCom.ImportExport.Classes.ImportSystem.ImportFinishedHandler(import_Finished);
+				if(!UserClickedCancel && imp.ImportIsRunning()) {
+					imp.cancelImport();
+				}
 				imp = null;
 			}
 			base.OnClosing(e);
