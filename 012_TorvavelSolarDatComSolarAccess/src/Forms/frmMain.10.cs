@@ -356,6 +356,7 @@ namespace Torvavel.Solar.DatCom.SolarAccess.Forms
             // Selecting the language already in use does nothing further.
             if (cInfo.LCID == newCInfo.LCID)
             {
+                EnableAndStartTimerAutoDownload();
                 return;
             }
             if (MessageBox.Show(ResourceText.GetString("ChangeLanguage"), ResourceText.GetString("Torvavel.SolarAccess"),
