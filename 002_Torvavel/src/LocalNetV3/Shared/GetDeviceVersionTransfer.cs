@@ -69,7 +69,7 @@ namespace Torvavel.LocalNetV3.Shared
 				{
 					stop(ReturnCode.Timeout);
 				}
-				else if (msg.Data[0] != msgIndex)
+				else if (msg.Data[0] != (byte)msgIndex)
 				{
 					// Frames before the first one are ignored, a gap later is an error.
 					if (msgIndex != 0)
