@@ -81,7 +81,7 @@ namespace Torvavel.LocalNetV3.Shared.LnMessageProcessors
 		private void decode(LnMessage msg)
 		{
 			// count is wrong
-			if ((int)msg.Data[0] != msgIndex)
+			if (msg.Data[0] != (byte)msgIndex)
 			{
 				// Before the first counted message, a message with the wrong index is ignored;
 				// later, a wrong index aborts the transfer.
