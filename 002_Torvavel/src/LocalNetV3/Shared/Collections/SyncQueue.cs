@@ -23,7 +23,7 @@ namespace Torvavel.LocalNetV3.Shared.Collections
                 if ( !stop )
                 {
                     queue.Enqueue(obj);
-                    Monitor.Pulse(queue.SyncRoot);
+                    Monitor.PulseAll(queue.SyncRoot);
                 }
             }
         }
