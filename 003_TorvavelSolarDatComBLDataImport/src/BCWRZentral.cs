@@ -359,9 +359,9 @@ namespace Torvavel.Solar.DatCom.BLDataImport
                     return;
                 }
 
-                // Both operands are long, so the division is integer and truncates before the
-                // conversion to double: 1000 / 300 gives 3, not 3.33.
-                double val1 = Rohdaten.Energie / Rohdaten.Logdauer;
+                // Both operands are long, so Energie is cast to double before the division:
+                // 1000 / 300 gives 3.33.
+                double val1 = (double)Rohdaten.Energie / Rohdaten.Logdauer;
 
                 double val = val1 * dataUnit.ConversionFactor;
 
