@@ -299,7 +299,7 @@ namespace Torvavel.Solar.DatCom.BLDataImport
                 double maxValue;
                 double minValue;
                 // When no valid rows exist, Compute returns DBNull and the cast throws. The value
-                // then falls back to 0, which takes part in the min/max merge below.
+                // then falls back to 0, which is not used, as the min/max merge below is skipped.
                 try
                 {
                     maxValue = (double)DataValues.DetailValues.Compute("max(Value)", sqlMinMax);
@@ -332,7 +332,12 @@ namespace Torvavel.Solar.DatCom.BLDataImport
                     // No record yet: the day's values are stored as they are. Otherwise the stored
                     // range is only ever widened. Example: stored 5..80 with a day of 3..70
                     // becomes 3..80.
-                    if (MinMaxListe.Count == 0)
+                    if (DataValues.DetailValues.Select(sqlMinMax).Length == 0)
+                    {
+                        // keine GFD_Valid Werte: gespeicherte Extremwerte bleiben unverändert
+                        session.Transaction.Commit();
+                    }
+                    else if (MinMaxListe.Count == 0)
                     {
                         DBLogMinMaxValues currentMinMax = new DBLogMinMaxValues();
                         currentMinMax.ChannelID = currentChannelDescription.ID;
