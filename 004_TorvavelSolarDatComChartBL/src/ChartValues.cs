@@ -1299,18 +1299,8 @@ namespace Torvavel.Solar.DatCom.ChartBL
             }
             Array.Sort( values );
             Array.Reverse( values );
-            res = values[0];
-            // Rounds away from zero: 2.1 becomes 3 and -2.1 becomes -3, so the bound is at least
-            // as large in magnitude as the data. The value taken is the largest of the per-channel
-            // minimum averages.
-            if ( res >= 0 )
-            {
-                res = Math.Ceiling( res );
-            }
-            else
-            {
-                res = Math.Floor( res );
-            }
+            res = values[ values.Length - 1 ];
+            res = Math.Floor( res );
             return res;
         }
 
@@ -1455,15 +1445,8 @@ namespace Torvavel.Solar.DatCom.ChartBL
             }
             Array.Sort( values );
             Array.Reverse( values );
-            res = values[0];
-            if ( res >= 0 )
-            {
-                res = Math.Ceiling( res );
-            }
-            else
-            {
-                res = Math.Floor( res );
-            }
+            res = values[ values.Length - 1 ];
+            res = Math.Floor( res );
             return res;
         }
 
@@ -1600,10 +1583,8 @@ namespace Torvavel.Solar.DatCom.ChartBL
             }
             Array.Sort( values );
             Array.Reverse( values );
-            res = values[0];
-            // Largest per-channel minimum average, rounded up. A negative value moves toward zero,
-            // e.g. -2.7 becomes -2.
-            res = Math.Ceiling( res );
+            res = values[ values.Length - 1 ];
+            res = Math.Floor( res );
             return res;
         }
 
