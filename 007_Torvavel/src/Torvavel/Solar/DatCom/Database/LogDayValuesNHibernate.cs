@@ -324,8 +324,8 @@ namespace Torvavel.Solar.DatCom.Database
 				sqlQuery.SetParameter("logDatumStart", LogDateStart);
 				sqlQuery.SetParameter("logDatumEnde", LogDateEnd); 
 				System.Collections.IList List = sqlQuery.List();
-				// A fresh report resets all figures to zero; Min is taken from the first day and
-				// then lowered, while Max only rises above 0.
+				// A fresh report resets all figures to zero; Min and Max are taken from the first
+				// day and then lowered or raised.
 				MonthReport = new MonthValuesReport();
 				foreach (DBLogDayValues DayValue in List)
 				{
@@ -335,7 +335,7 @@ namespace Torvavel.Solar.DatCom.Database
 					{
 						MonthReport.Min = DayValue.MinValue;
 					}
-					if (MonthReport.Max < DayValue.MaxValue)
+					if (ReferenceEquals(DayValue, List[0]) || MonthReport.Max < DayValue.MaxValue)
 					{
 						MonthReport.Max = DayValue.MaxValue;
 					}
