@@ -61,6 +61,7 @@ namespace Torvavel.Solar.DatCom.Database
                 if (myList.Count > 0)
                 {
                     myReturn.Min = myList[0].MinValue;
+                    myReturn.Max = myList[0].MaxValue;
                 }
 
                 foreach (DBLogMonthValues myEntry in myList)
