@@ -43,20 +43,24 @@ namespace Torvavel.Solar.DatCom.Plugin.Transfers
                 rx = msgQueue.Dequeue(10 * 1000);
             }
 
-            if (rx != null)
+            if ((rx != null) && (rx.Data.Count >= 6))
             {
-                stop(ReturnCode.RC_OK);
-                // Reply bytes are sec, min, hour, day, month, two-digit year. Out-of-range values
-                // make DateTime throw.
-                return new DateTime( ( rx.Data[5] + year2000 ), ( int ) rx.Data [ 4], ( int ) rx.Data[ 3],( int) rx.Data[ 2], ( int ) rx.Data [ 1], ( int ) rx.Data [ 0]);
+                try
+                {
+                    // Reply bytes are sec, min, hour, day, month, two-digit year. Out-of-range values
+                    // make DateTime throw.
+                    DateTime time = new DateTime( ( rx.Data[5] + year2000 ), ( int ) rx.Data [ 4], ( int ) rx.Data[ 3],( int) rx.Data[ 2], ( int ) rx.Data [ 1], ( int ) rx.Data [ 0]);
+                    stop(ReturnCode.RC_OK);
+                    return time;
+                }
+                catch (ArgumentOutOfRangeException)
+                {
+                }
             }
-            else
-            {
-                // error
-                stop( ReturnCode.RC_Error );
-                // On timeout DateTime.MinValue is returned in place of a device time.
-                return new DateTime();
-            }
+            // error
+            stop( ReturnCode.RC_Error );
+            // On timeout or an invalid reply DateTime.MinValue is returned in place of a device time.
+            return new DateTime();
         }
           
         protected override bool isMyMessage(LnMessage msg)
