@@ -37,6 +37,8 @@ namespace Torvavel.LocalNetV3.Shared.IO.Serialization
 					writer.Write((byte)bytes.Length);
 					break;
 				case CountSize.Word:
+					if (bytes.Length > ushort.MaxValue)
+						throw new ArgumentException("String is too long for a word count.", "obj");
 					writer.Write((ushort)bytes.Length);
 					break;
 				case CountSize.DoubleWord:
