@@ -180,6 +180,7 @@ namespace Torvavel.Solar.DatCom.BLDataImport
             catch (Exception ex)
             {
                 log.Error(ex.Message);
+                session.Close();
                 throw;
             }
 
