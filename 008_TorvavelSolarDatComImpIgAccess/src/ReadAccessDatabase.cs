@@ -1995,6 +1995,10 @@ namespace Torvavel.Solar.DatCom.ImpIgAccess
                 }
                 catch (Exception)
                 {
+                    foreach (DataRow failedRow in dt.GetErrors())
+                    {
+                        dt.Rows.Remove(failedRow);
+                    }
                     importLog.WriteLine("{0}: Import von {1} Detaildaten fehlgeschlagen", DateTime.Now.ToShortTimeString(),count);
                 }
             }
