@@ -32,6 +32,7 @@ namespace Torvavel.Solar.DatCom.MessageFactory
 			: base(pvSystem, startDate, endDate, defaultLanguage, parentImport)
 		{
 			ServiceMessageFunctions = new BLServiceMessageFunctions(pvSystem, startDate, endDate, defaultLanguage, parentImport);
+			ServiceMessageFunctions.Debug = DEBUG;
 			try
 			{
 				m_DSServiceMessage = ServiceMessageFunctions.DSServiceMessage;
@@ -56,6 +57,7 @@ namespace Torvavel.Solar.DatCom.MessageFactory
 			: base(pvSystem, startDate, endDate, defaultLanguage, parentImport)
 		{
 			ServiceMessageFunctions = new BLServiceMessageFunctions(pvSystem, startDate, endDate, defaultLanguage, parentImport);
+			ServiceMessageFunctions.Debug = DEBUG;
 			try
 			{
 				m_DSServiceMessage = ServiceMessageFunctions.DSServiceMessage;
