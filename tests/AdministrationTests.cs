@@ -51,22 +51,22 @@ namespace Tests
         [Test]
         public void ASecondPlantSavedThroughTheInstallFormIsSortedIntoThePlantDropDown()
         {
-            SavePlant("S14 admin B " + ticks);
-            string newName = "S14 admin A " + ticks;
+            SavePlant("Admin B " + ticks);
+            string newName = "Admin A " + ticks;
             plantNames.Add(newName);
 
             string[] result = StartProgram("install", newName, 0);
 
             Assert.That(Messages(result), Is.EqualTo(new[] { ResourceText.GetString("SystemInserted") }));
             List<string> shown = DropDown(result);
-            Assert.That(shown.IndexOf(newName), Is.GreaterThanOrEqualTo(0).And.LessThan(shown.IndexOf("S14 admin B " + ticks)));
+            Assert.That(shown.IndexOf(newName), Is.GreaterThanOrEqualTo(0).And.LessThan(shown.IndexOf("Admin B " + ticks)));
         }
 
         [Test]
         public void ARenamedPlantShowsItsNewNameInThePlantDropDown()
         {
-            DBPVSystem plant = SavePlant("S14 admin C " + ticks);
-            string newName = "S14 admin D " + ticks;
+            DBPVSystem plant = SavePlant("Admin C " + ticks);
+            string newName = "Admin D " + ticks;
             plantNames.Add(newName);
 
             string[] result = StartProgram("install", newName, plant.ID);

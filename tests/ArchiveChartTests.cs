@@ -42,7 +42,7 @@ namespace Tests
         /// </summary>
         private DBPVSystem CreatePlant(params double[] daySums)
         {
-            DBPVSystem plant = TestPlant.Create("s16chart." + DateTime.Now.Ticks, "S16 chart test " + DateTime.Now.Ticks);
+            DBPVSystem plant = TestPlant.Create("archivechart." + DateTime.Now.Ticks, "Archive chart test " + DateTime.Now.Ticks);
             plant.Multiplicator = 1;
             DBDevice inverter = TestPlant.AddInverter(plant, "60", "IG", 1, 4000);
             DBChannelDescription sum = TestPlant.AddChannel(inverter, 0, "sum", "1");

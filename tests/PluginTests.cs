@@ -196,7 +196,7 @@ namespace Torvavel.Solar.DatCom.Tests
         {
             ILnNet oldNet;
             ISolarAccessPlugin old = OpenPlugin("", out oldNet);
-            DBPVSystem plant = TestPlant.Create(old.DaLoGetId(), "S20 Inverter compare " + DateTime.Now.Ticks);
+            DBPVSystem plant = TestPlant.Create(old.DaLoGetId(), "Inverter compare " + DateTime.Now.Ticks);
             TestPlant.Save(plant);
             try
             {

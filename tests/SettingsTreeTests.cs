@@ -42,7 +42,7 @@ namespace Tests
         {
             int port = TestProgram.StartDevices("--dalo-id " + DaloId, out standIn, out lnServer);
 
-            plant = TestPlant.Create(DaloId, "S12 Settings tree " + DateTime.Now.Ticks);
+            plant = TestPlant.Create(DaloId, "Settings tree " + DateTime.Now.Ticks);
             plant.Multiplicator = 1;
             TestPlant.AddConnection(plant, "TCP", "lntcp://127.0.0.1:" + port);
             TestPlant.Save(plant);

@@ -115,7 +115,7 @@ namespace Tests
         {
             const string password = "sun";
             StartStandIn(TestProgram.FreePort() + " --ip-port " + TestProgram.FreePort() + " --password " + password);
-            DBPVSystem plant = TestPlant.Create("5.66051", "S13 Inverter compare " + DateTime.Now.Ticks);
+            DBPVSystem plant = TestPlant.Create("5.66051", "Inverter compare " + DateTime.Now.Ticks);
             TestPlant.Save(plant);
             try
             {
