@@ -9,7 +9,7 @@ using Torvavel.Solar.DatCom.Database;
 namespace Tests
 {
     /// <summary>
-    /// The demo plant of the first start (012, frmMain.6.cs): with FirstStart = 1 in the registry,
+    /// The demo plant of the first start (012, frmMain.Startup.cs): with FirstStart = 1 in the registry,
     /// Main asks whether to create it and, on Yes, loads the demo's Logfile.txt (shipped in
     /// out/Demo) through frmDownload's log-file path. Main runs in out/ in an application domain of
     /// its own, as MainWindowTests starts it, with a registry of its own (MONO_REGISTRY_PATH), so

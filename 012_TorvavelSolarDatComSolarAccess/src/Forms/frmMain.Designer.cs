@@ -2,7 +2,7 @@ namespace Torvavel.Solar.DatCom.SolarAccess.Forms
 {
 	partial class frmMain
 	{
-		// The control fields and Dispose(bool) stand in frmMain.cs and frmMain.5.cs.
+		// The control fields and Dispose(bool) stand in frmMain.cs and frmMain.ConfigModule.cs.
 
 		#region Windows Form Designer generated code
 

@@ -9,7 +9,7 @@ namespace Torvavel.Solar.DatCom.SolarAccess.Forms
 {
     /// <summary>
     /// The handlers of the setup, service, ENS and error counter tabs that the designer and the
-    /// load methods wire. Like their IG Plus counterparts in frmToolsInverter1.4.cs, a change
+    /// load methods wire. Like their IG Plus counterparts in frmToolsInverter1.IgPlusInputs.cs, a change
     /// records its ChangedControlStruct key once and enables Accept; KeyPress lets only digits
     /// (or a decimal separator) through; Leave clamps the entry to the device's limits.
     /// </summary>
