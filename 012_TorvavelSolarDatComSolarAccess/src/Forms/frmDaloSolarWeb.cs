@@ -503,7 +503,7 @@ namespace Torvavel.Solar.DatCom.SolarAccess.Forms
                     }
                     else
                     {
-                        frmMain.myInstance.cModuleObject.SolarWebReceiver = (string)txtBoxReceiver.Text;
+                        frmMain.myInstance.cModuleObject.SolarWebReceiver = txtBoxReceiver.Text;
                         receiver = txtBoxReceiver.Text;
                     }
                 }
@@ -545,7 +545,7 @@ namespace Torvavel.Solar.DatCom.SolarAccess.Forms
             // the box is left.
             if (!String.IsNullOrEmpty(txtBoxReceiver.Text))
             {
-                Match match = GeneralMethod.ValidateEmailAddress((string)txtBoxReceiver.Text);
+                Match match = GeneralMethod.ValidateEmailAddress(txtBoxReceiver.Text);
                 
                 if (!match.Success)
                 {
