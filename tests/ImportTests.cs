@@ -175,6 +175,23 @@ namespace Torvavel.Solar.DatCom.Tests
         }
 
         [Test]
+        public void Import_OfStandbyRecordsOnly_KeepsTheStoredMinMax()
+        {
+            Import(Flash(UNIT, Clock(15, 12, 0), Inverter(3000)));
+            byte[] standby = Inverter(3000);
+            // status 0A: manual standby, no valid value
+            standby[5] = 0x0A;
+            List<ImportDataloggerFinishedEventArgs> finished = Import(Flash(UNIT, Clock(15, 12, 5), standby));
+
+            Assert.That(finished[0].success, Is.True, finished[0].errorMessage);
+            DBChannelDescription power = factory.GetPVSystemDao().GetById(plant.ID, false).FindDeviceByNodeType("60").GetChannelDescription(5, "detail");
+            DBLogMinMaxValues minMax = factory.GetLogMinMaxValuesDao().GetByConstraint(
+                new QueryParameter("ChannelID", power.ID, QueryParameterType.Int))[0];
+            Assert.That(minMax.MinValue, Is.EqualTo(10));
+            Assert.That(minMax.MaxValue, Is.EqualTo(10));
+        }
+
+        [Test]
         public void Import_OfTheSameTimesAgain_RewritesChangedRowsWidensMinMaxAndKeepsOneErrorRow()
         {
             Import(Flash(UNIT, Clock(15, 12, 0), Inverter(3000), SensorError));
