@@ -145,11 +145,7 @@ namespace Torvavel.Solar.DatCom.SolarAccess.Forms
             }
             // Clears the download date on every path, including cancel and not connected.
             downloadDate = new DateTime();
-            if (this.AutoDownloadActive)
-            {
-                this.timerAutoDownload.Start();
-                this.timerAutoDownload.Enabled = true;
-            }
+            EnableAndStartTimerAutoDownload();
         }
 
         /// <summary>
