@@ -10,7 +10,8 @@ namespace Torvavel.Solar.DatCom.Tests
 {
     /// <summary>
     /// The rules of the LocalNet bus (002) that every device job rests on: the wire frame, the bus
-    /// init that gives the server's nodes their node types, and a transfer's timeout and retry.
+    /// init that gives the server's nodes their node types, and a transfer's timeout and retry;
+    /// beside them the job queue that runs the modem line's events (Tapi).
     /// </summary>
     [TestFixture]
     public class LocalNetTests
@@ -62,6 +63,18 @@ namespace Torvavel.Solar.DatCom.Tests
             rv = Retrier.Retry<int>(delegate { calls++; return new ReturnValue<int>(ReturnCode.Timeout, 0); }, 3);
             Assert.AreEqual(ReturnCode.TIMEOUT, rv.ReturnCode);
             Assert.AreEqual(3, calls);
+        }
+
+        [Test]
+        public void TapiJobQueueRunsTheNextJobAfterOneThrows()
+        {
+            using (Torvavel.Tapi.Threading.JobQueue jobs = new Torvavel.Tapi.Threading.JobQueue("Test jobs"))
+            {
+                bool ran = false;
+                jobs.Enqueue(delegate { throw new InvalidOperationException("line event failed"); });
+                jobs.EnqueueAndWait(delegate { ran = true; });
+                Assert.IsTrue(ran);
+            }
         }
 
         /// <summary>

@@ -94,7 +94,14 @@ namespace Torvavel.Tapi.Threading
 
                 if (newJob != null)
                 {
-                    newJob();
+                    try
+                    {
+                        newJob();
+                    }
+                    catch (Exception e)
+                    {
+                        System.Diagnostics.Trace.WriteLine("Job caused an exception. Exception: " + e);
+                    }
 
                     lock (lockObject)
                     {
