@@ -223,30 +223,39 @@ namespace Torvavel.Solar.DatCom.Tests
         }
 
         /// <summary>
-        /// Cancelling ends the download at once; it finishes without success.
+        /// Cancelling ends the download at once; it finishes without success. The old datalogger's
+        /// download thread reports its end as well, once its receiver is gone.
         /// </summary>
-        [Test]
-        public void CancelledDownloadFinishesWithoutData()
+        [TestCase(false)]
+        [TestCase(true)]
+        public void CancelledDownloadFinishesWithoutData(bool oldDatalogger)
         {
+            ILnNet oldNet;
+            ISolarAccessPlugin node = oldDatalogger ? OpenPlugin("--dalo-id 252.78", out oldNet) : plugin;
             ArrayList finished = ArrayList.Synchronized(new ArrayList());
             RemotingEventHandler onFinished = delegate(object sender, EventArgs e) { finished.Add(e); };
-            plugin.DownloadFinished += onFinished;
+            node.DownloadFinished += onFinished;
             try
             {
-                plugin.StartDataDownload(default(DateTime), plugin.DaLoGetId());
+                node.StartDataDownload(default(DateTime), node.DaLoGetId());
                 Stopwatch sw = Stopwatch.StartNew();
-                while (!plugin.IsDataDownloadRunning() && sw.ElapsedMilliseconds < 10000)
+                while (!node.IsDataDownloadRunning() && !node.IsDataDownloadOldDaloRunning() && sw.ElapsedMilliseconds < 10000)
                     Thread.Sleep(10);
-                Assert.IsTrue(plugin.IsDataDownloadRunning());
-                plugin.CancelDataDownload();
-                Assert.IsFalse(plugin.IsDataDownloadRunning());
+                Assert.IsTrue(node.IsDataDownloadRunning() || node.IsDataDownloadOldDaloRunning());
+                node.CancelDataDownload();
+                Assert.IsFalse(node.IsDataDownloadRunning() || node.IsDataDownloadOldDaloRunning());
+                sw.Restart();
+                while (oldDatalogger && finished.Count < 2 && sw.ElapsedMilliseconds < 10000)
+                    Thread.Sleep(10);
                 Thread.Sleep(1000);
             }
             finally
             {
-                plugin.DownloadFinished -= onFinished;
+                node.DownloadFinished -= onFinished;
             }
             Assert.IsNotEmpty(finished);
+            if (oldDatalogger)
+                Assert.AreEqual(2, finished.Count);
             foreach (DownloadFinishedEventArgs e in finished)
                 Assert.IsFalse(e.Success);
         }

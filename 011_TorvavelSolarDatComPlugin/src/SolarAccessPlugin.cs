@@ -1788,9 +1788,9 @@ namespace Torvavel.Solar.DatCom.Plugin
                     ReallyBigDataFinishedArgs args = new ReallyBigDataFinishedArgs();
                     args.Success = false;
                     args.Data = new byte[1];
-                    if (downloadDataReceiverOldDalo.Data != null)
+                    if (args.Data != null)
                     {
-                        args.DataSize = (ulong)downloadDataReceiverOldDalo.Data.Length;
+                        args.DataSize = (ulong)args.Data.Length;
                     }
                     else
                     {
@@ -1803,8 +1803,8 @@ namespace Torvavel.Solar.DatCom.Plugin
         
         /// <summary>
         /// Runs on the thread-pool thread started by StartDataDownload. Unlike the 252 path,
-        /// completion is reported by the receiver's ReallyBigDataFinished event, not by this
-        /// method. If a receiver already exists, nothing is started.
+        /// completion is reported by the receiver's ReallyBigDataFinished event; this method
+        /// reports only a Start that throws. If a receiver already exists, nothing is started.
         /// </summary>
         private void doDataDownload(DateTime dlStartDate)
         {
@@ -1830,7 +1830,16 @@ namespace Torvavel.Solar.DatCom.Plugin
                 // Handlers are attached before Start, so progress and completion raised during
                 // Start are not missed.
                 downloadDataReceiver.ReallyBigDataFinished += new ReallyBigDataFinishedHandler(downloadDataReceiver_ReallyBigDataFinished);
-                downloadDataReceiver.Start(Receiver, LN_SEND_FLASH_DATA, message);
+                try
+                {
+                    downloadDataReceiver.Start(Receiver, LN_SEND_FLASH_DATA, message);
+                }
+                catch (System.Exception)
+                {
+                    // If Start throws, the receiver raises no finished event; a failed result
+                    // without data is reported instead.
+                    downloadDataReceiver_ReallyBigDataFinished(this, new ReallyBigDataFinishedArgs());
+                }
             }
         }
 
@@ -1882,8 +1891,6 @@ namespace Torvavel.Solar.DatCom.Plugin
             else
             {
                 dlDelegate = new doDataDownloadDelegate(doDataDownload);
-                // EndInvoke is never called on this delegate. An exception thrown inside
-                // doDataDownload therefore does not reach the callback or the caller.
                 dlDelegate.BeginInvoke(dlStartDate, new AsyncCallback(doDataDownloadCallback), null);
             }
         }
