@@ -77,6 +77,8 @@ namespace Torvavel.Solar.DatCom.Tests
             receivers.Add(new LnNodeInfo(Inverter, 0));
             Assert.IsTrue(plugin.SetIgAcVoltCfg(receivers, 190, 260));
             CollectionAssert.AreEqual(new int[] { 190, 260 }, plugin.GetIgAcVoltCfg(Inverter));
+            // The stand-in's ENS time stamp: hour 10, day 15, month 6, year byte 9
+            Assert.AreEqual(new DateTime(2009, 6, 15, 10, 0, 0), plugin.GetIgEnsTimestamp(Inverter));
 
             // The values frmNowInv asks of a central inverter, by bit: 0 to 8 and 31 to 43 (bit 31
             // opens the mask bytes 4 and 5); the inverter answers them in bit order.

@@ -1074,9 +1074,9 @@ namespace Torvavel.Solar.DatCom.Plugin.Transfers
         }
 
         /// <summary>
-        /// Bytes 5, 4, 3 and 2 are used as year, month, day and hour, with minutes and seconds set
-        /// to zero. DateTime throws if any part is out of range, for example month 0. On failure
-        /// the method returns default(DateTime).
+        /// Bytes 5 (years after 2000), 4, 3 and 2 are used as year, month, day and hour, with
+        /// minutes and seconds set to zero. DateTime throws if any part is out of range, for
+        /// example month 0. On failure the method returns default(DateTime).
         /// </summary>
         public DateTime StartIgEnsTimestamp(byte rec)
         {
@@ -1095,8 +1095,8 @@ namespace Torvavel.Solar.DatCom.Plugin.Transfers
             if ((resp != null) && (resp.Data[1] == 6))
             {
                 stop(ReturnCode.Success);
-                // Year comes from a single byte, so it is limited to the range 1 to 255.
-                return new DateTime(resp.Data[5], resp.Data[4], resp.Data[3], resp.Data[2], 0, 0);
+                // The year byte counts from 2000, as in the other device time stamps.
+                return new DateTime(2000 + resp.Data[5], resp.Data[4], resp.Data[3], resp.Data[2], 0, 0);
             }
             else
             {
