@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Xml.Linq;
 using NUnit.Framework;
 using Torvavel.Solar.DatCom.Database;
 
@@ -35,9 +36,21 @@ namespace Tests
         [Test]
         public void TheStartListsThePlantsOfTheDatabaseInThePlantDropDown()
         {
+            // the connection entry an earlier start wrote, when the server had another name
+            const string entry = "Torvavel.Solar.DatCom.BLDataImport.Properties.Settings.AdoDBConnection";
+            string config = Path.Combine(TestProgram.OutFolder(), TestProgram.ExeName + ".config");
+            XDocument doc = XDocument.Load(config);
+            doc.Descendants("connectionStrings").Remove();
+            doc.Root.Element("configSections").AddAfterSelf(new XElement("connectionStrings", new XElement("add",
+                new XAttribute("name", entry), new XAttribute("connectionString", "Data Source=OLDSERVER"))));
+            doc.Save(config);
+
             string[] shown = TestProgram.Run((MainWindowProbe probe, string exe) => probe.Run(exe));
 
             Assert.That(shown, Is.Not.Null, "the main window did not open (does the program run already?)");
+            XElement written = XDocument.Load(config).Descendants("add").FirstOrDefault(a => (string)a.Attribute("name") == entry);
+            Assert.That(written, Is.Not.Null, "the start dropped the connection entry");
+            StringAssert.EndsWith("Data Source=LOCALHOST", (string)written.Attribute("connectionString"));
             List<string> expected = factory.GetPVSystemDao().GetOrderedBy("Name", OrderBy.Ascending).Select(p => p.Name).ToList();
             Assert.That(shown, Is.EqualTo(expected));
             Assert.That(shown, Has.Member(plant.Name));

@@ -91,9 +91,8 @@ namespace Torvavel.Solar.DatCom.SolarAccess.Forms
                 ConnectionStringsSection connections = configFile.ConnectionStrings;
                 try
                 {
-                    // Add throws if an entry with this name already exists in the section. Startup
-                    // then shows the error and still goes on to rewrite the NHibernate string
-                    // below.
+                    // An entry of an earlier start is replaced, so it follows the current server.
+                    connections.ConnectionStrings.Remove(myConn.Name);
                     connections.ConnectionStrings.Add(myConn);
                 }
                 catch (Exception)
