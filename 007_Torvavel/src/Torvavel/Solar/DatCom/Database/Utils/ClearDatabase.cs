@@ -267,7 +267,7 @@ namespace Torvavel.Solar.DatCom.Database.Utils
             catch (Exception e)
             {
                 Console.Write(e);
-                return -1;
+                throw;
             }
 
         }
@@ -288,7 +288,7 @@ namespace Torvavel.Solar.DatCom.Database.Utils
             catch (Exception e)
             {
                 Console.Write(e);
-                return -1;
+                throw;
             }
 
         }
@@ -309,7 +309,7 @@ namespace Torvavel.Solar.DatCom.Database.Utils
             catch (Exception e)
             {
                 Console.Write(e);
-                return -1;
+                throw;
             }
 
         }
@@ -330,7 +330,7 @@ namespace Torvavel.Solar.DatCom.Database.Utils
             catch (Exception e)
             {
                 Console.Write(e);
-                return -1;
+                throw;
             }
 
         }
@@ -351,7 +351,7 @@ namespace Torvavel.Solar.DatCom.Database.Utils
             catch (Exception e)
             {
                 Console.Write(e);
-                return -1;
+                throw;
             }
         }
 
@@ -361,8 +361,8 @@ namespace Torvavel.Solar.DatCom.Database.Utils
         /// <param name="currentChannel"></param>
         private void ClearChannel(DBChannelDescription currentChannel)
         {
-                   // Return values are ignored. A table whose delete fails returns -1, and the
-                   // next table is still cleared.
+                   // Return values are ignored. A failed delete is passed on to the caller, so
+                   // the transaction is not committed.
                    Clear_LOG_MIN_MAX_VALUES(currentChannel.ID);
                    Clear_LOG_YEAR_VALUES(currentChannel.ID);
                    Clear_LOG_MONTH_VALUES(currentChannel.ID);
