@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Threading;
 using NUnit.Framework;
 using Tests;
@@ -81,9 +82,10 @@ namespace Torvavel.Solar.DatCom.Tests
         /// <summary>
         /// Converts the dump and imports it as frmDownload does (it runs build on a pool thread;
         /// here it runs on the test's thread), the plant found by the dump's datalogger ID, and
-        /// returns the finished events.
+        /// returns the finished events. Cancelled: started on a pool thread and cancelled at once,
+        /// as frmDownload's Cancel while the data are saved.
         /// </summary>
-        private static List<ImportDataloggerFinishedEventArgs> Import(byte[] flash)
+        private static List<ImportDataloggerFinishedEventArgs> Import(byte[] flash, bool cancelled = false)
         {
             StreamConverterFinishedEventArgs converted = null;
             ManualResetEvent done = new ManualResetEvent(false);
@@ -106,7 +108,14 @@ namespace Torvavel.Solar.DatCom.Tests
             import.Header = converted.Header;
             import.Values = converted.Values;
             import.ValuesDS = converted.ValuesDataset;
-            import.build();
+            if (cancelled)
+            {
+                import.startDataImport();
+                import.CancelImport();
+                Thread.Sleep(5000);
+            }
+            else
+                import.build();
             NHibernateSessionManager.Instance.CloseSession();
             return finished;
         }
@@ -222,6 +231,14 @@ namespace Torvavel.Solar.DatCom.Tests
             Assert.That(factory.GetLogMonthValuesDao().GetById(monthID, false).SumValue, Is.EqualTo(2.0833));
 
             Assert.That(factory.GetLogErrorDao().QueryDeviceErrors(read.FindDeviceByNodeType("33").ID).Count, Is.EqualTo(1));
+        }
+
+        [Test]
+        public void Import_CancelledWhileRunning_EndsWithTheCancelsFailureAlone()
+        {
+            List<ImportDataloggerFinishedEventArgs> finished = Import(Flash(UNIT, Clock(15, 12, 0), Inverter(3000)), true);
+
+            Assert.That(finished.Select(f => f.success), Is.EqualTo(new[] { false }));
         }
 
         [Test]

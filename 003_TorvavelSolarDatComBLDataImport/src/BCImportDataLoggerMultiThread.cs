@@ -39,6 +39,8 @@ namespace Torvavel.Solar.DatCom.BLDataImport
 
         private PVSystemFactory m_PVSystemFactory = new PVSystemFactory();
 
+        private volatile bool cancelled;
+
         private CultureInfo _ImportCulture = null;
 
         public BCImportDataLoggerMultiThread()
@@ -124,10 +126,11 @@ namespace Torvavel.Solar.DatCom.BLDataImport
 
         /// <summary>
         /// Raises the finished event with failure status; a handler must be subscribed or this
-        /// throws.
+        /// throws. A running build stops before its next stage.
         /// </summary>
         public void CancelImport()
         {
+            cancelled = true;
             if (startImportDelegate != null)
             {
                 startImportDelegate = null;
@@ -210,6 +213,7 @@ namespace Torvavel.Solar.DatCom.BLDataImport
 
 
 
+            if (cancelled) return;
             try
             {
                 BuildDayValues();
@@ -226,6 +230,7 @@ namespace Torvavel.Solar.DatCom.BLDataImport
                 return;
             }
 
+            if (cancelled) return;
             // Summentabellen aktualisieren
             Console.Write("Update SumTables...");
             try
@@ -281,6 +286,7 @@ namespace Torvavel.Solar.DatCom.BLDataImport
             DateTime t2 = System.DateTime.Now;
 
             Console.WriteLine(String.Format("Start: {0} End: {1} - Diff: {2}", t1, t2, t2 - t1));
+            if (cancelled) return;
 
             importFinishedArgs = new ImportDataloggerFinishedEventArgs(DateTime.Now, DateTime.Now, true);
             importFinishedArgs.endDateTime = DateTime.Now;
