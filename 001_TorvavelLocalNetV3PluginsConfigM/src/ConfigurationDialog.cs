@@ -115,6 +115,7 @@ namespace Torvavel.LocalNetV3.Plugins.ConfigModule
                     {
                         receiver.Stop();
                     }
+                    configModule.StatusChanged -= ConfigModule_StatusChanged;
 
                     System.Diagnostics.Trace.WriteLine("Disposing Dialog");
                 }
@@ -233,10 +234,11 @@ namespace Torvavel.LocalNetV3.Plugins.ConfigModule
 
         public void Refresh()
         {
-            // While the module is inactive the refresh waits for StatusChanged. The handler stays
-            // attached, so every later switch to active queues another refresh.
+            // While the module is inactive the refresh waits for StatusChanged. The handler is
+            // attached once and detached by the switch to active that queues the refresh.
             if (!configModule.IsActive)
             {
+                configModule.StatusChanged -= ConfigModule_StatusChanged;
                 configModule.StatusChanged += ConfigModule_StatusChanged;
             }
             else
@@ -253,6 +255,7 @@ namespace Torvavel.LocalNetV3.Plugins.ConfigModule
             StatusChangedArgs statusArgs = (StatusChangedArgs) args;
             if (statusArgs.Active)
             {
+                configModule.StatusChanged -= ConfigModule_StatusChanged;
                 configModule.Net.JobQueuePool.Enqueue(this, delegate(Job job)
                 {
                     RefreshBg();
