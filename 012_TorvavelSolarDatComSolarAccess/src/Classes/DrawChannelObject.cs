@@ -383,10 +383,10 @@ namespace Torvavel.Solar.DatCom.SolarAccess.Classes
         /// </summary>
         public virtual void FillDataPoints(ValuesDataSet.MyDataTable valDataTable)
         {
+            this.MinMaxPoints = new List<ChartMinMaxDataPoints>();
             foreach (DataRow dr in valDataTable.Select())
             {
                 ValuesDataSet.MyDataRow vdr = (ValuesDataSet.MyDataRow)dr;
-                this.MinMaxPoints = new List<ChartMinMaxDataPoints>();
 
                 // Day (ChartStuff's detail view) and Interday show the stored detail values.
                 // Every other view shows the day, month or year aggregates.
