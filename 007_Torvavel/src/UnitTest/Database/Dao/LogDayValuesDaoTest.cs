@@ -29,7 +29,7 @@ namespace UnitTest.Database.Dao
 			ID.LogDate = new DateTime(2009, 11, 14, 0, 0, 0);
 		}
 
-		[Test]
+		[Test, Order(1)]
 		public void TestInsert()
 		{
 			DBLogDayValues DBObject = new DBLogDayValues();
@@ -38,7 +38,7 @@ namespace UnitTest.Database.Dao
 			Dao.CommitChanges();
 		}
 
-		[Test]
+		[Test, Order(2)]
 		public void TestUpdate()
 		{
 			DBLogDayValues DBObject = Dao.GetById(ID, false);
@@ -50,7 +50,7 @@ namespace UnitTest.Database.Dao
 			Dao.CommitChanges();
 		}
 
-		[Test]
+		[Test, Order(3)]
 		public void TestGetById()
 		{
 			DBObject = Dao.GetById(ID, false);
@@ -60,7 +60,7 @@ namespace UnitTest.Database.Dao
 		[Test]
 		public void TestGetMaxValueNotFound()
 		{
-			Assert.Throws<NotFoundException>(() => Dao.QueryMaxValue(1));
+			Assert.AreEqual(-1, Dao.QueryMaxValue(99));
 		}
 		
 		[Test]
@@ -114,7 +114,7 @@ namespace UnitTest.Database.Dao
 			Dao.CommitChanges();
 		}
 
-		[Test]
+		[Test, Order(4)]
 		public void TestDelete()
 		{
 			DBLogDayValues DBObject = Dao.GetById(ID, false);

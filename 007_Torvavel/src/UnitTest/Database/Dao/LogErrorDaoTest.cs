@@ -39,7 +39,7 @@ namespace UnitTest.Database.Dao
 			ID.LogDate = new System.DateTime(2007, 1,21,10,30,0);
 		}
 
-		[Test()]
+		[Test(), Order(1)]
 		public void TestInsert()
 		{
 			// This local variable hides the DBObject field, so this test leaves the field
@@ -65,7 +65,7 @@ namespace UnitTest.Database.Dao
 			Dao.CommitChanges();
 		}
 
-        [Test()]
+        [Test(), Order(2)]
         public void TestUpdate()
         {
             // Loads the row by the shared composite key. The following assignments write the same
@@ -89,7 +89,7 @@ namespace UnitTest.Database.Dao
             Dao.CommitChanges();
         }
 
-        [Test()]
+        [Test(), Order(3)]
 		public void TestGetById()
 		{
 			// Assigns the fixture field rather than a local variable.
@@ -98,7 +98,7 @@ namespace UnitTest.Database.Dao
 			Assert.IsNotNull(DBObject);
 		}
 		
-		[Test()]
+		[Test(), Order(4)]
 		public void TestDelete()
 		{
 			DBLogError DBObject = Dao.GetById(ID, false);

@@ -1351,14 +1351,14 @@ namespace Torvavel.Solar.DatCom.Database.UnitTest
             NHibernateSessionManager.Instance.BeginTransaction();
 	    	daoFactory = new NHibernateDaoFactory();
 			Dao = daoFactory.GetLogMonthValuesDao();
-			// One key object is shared by all tests in this fixture; tests that change its fields
-			// change the key for every test that runs after them.
+			// One key object is shared by the tests that insert, update, read and delete its row,
+			// in their Order.
 			ID = new DBLogMonthValuesID();
 			ID.ChannelID = 0;
 			ID.LogDate = new DateTime(2009, 11, 14, 0, 0, 0);
     	}
     	
-    	[Test]
+    	[Test, Order(1)]
     	public void TestInsert()
     	{
     		DBLogMonthValues Value = new DBLogMonthValues();
@@ -1372,7 +1372,7 @@ namespace Torvavel.Solar.DatCom.Database.UnitTest
 			Dao.CommitChanges();
     	}
     	
-    	[Test]
+    	[Test, Order(2)]
     	public void TestUpdate()
     	{
             DBLogMonthValues Value = Dao.GetById(ID, false);    	
@@ -1385,7 +1385,7 @@ namespace Torvavel.Solar.DatCom.Database.UnitTest
 			Dao.CommitChanges();
     	}
     	
-        [Test]
+        [Test, Order(3)]
         public void TestGetById()
         {	
             DBObject = Dao.GetById(ID, false);
@@ -1396,8 +1396,7 @@ namespace Torvavel.Solar.DatCom.Database.UnitTest
 		[Test]
         public void TestNotFoundException()
         {	
-			// Changes the shared key, so later tests no longer look up channel 0 on the Setup
-			// date.
+			DBLogMonthValuesID ID = new DBLogMonthValuesID();
 			ID.LogDate = new DateTime(2006, 11, 16);
 			ID.ChannelID = 99;
             
@@ -1408,6 +1407,7 @@ namespace Torvavel.Solar.DatCom.Database.UnitTest
     	[Test]
     	public void TestEqualAndUpdate()
     	{
+			DBLogMonthValuesID ID = new DBLogMonthValuesID();
 			ID.LogDate = new DateTime(2006, 11, 16);
 			ID.ChannelID = 0;
 			DBLogMonthValues dbvalue = Dao.GetById(ID, false);
@@ -1429,11 +1429,10 @@ namespace Torvavel.Solar.DatCom.Database.UnitTest
     	
     	
     	
-    	[Test]
+    	[Test, Order(4)]
     	public void TestDelete()
     	{
-			// Depends on a row with the current shared key existing; which key that is depends on
-			// whether the key-changing tests ran first.
+			// Deletes the row TestInsert added under the shared key.
 			DBLogMonthValues Value = Dao.GetById(ID, false);
 			Dao.Delete(Value);
 			Dao.CommitChanges();

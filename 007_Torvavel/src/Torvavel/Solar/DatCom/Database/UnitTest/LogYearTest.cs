@@ -23,13 +23,13 @@ namespace Torvavel.Solar.DatCom.Database.UnitTest
             daoFactory = new NHibernateDaoFactory();
             Dao = daoFactory.GetLogYearValuesDao();
             // The ID points to a far-future row for channel 9999, so it does not collide with real
-            // data. The tests depend on each other and assume TestInsert runs first.
+            // data. The tests depend on each other and run in their Order, TestInsert first.
             ID = new DBLogYearValuesID();
             ID.ChannelID = 9999;
             ID.LogDate = new DateTime(2100, 1, 1, 0, 0, 0);
 		}
 
-		[Test]
+		[Test, Order(1)]
 		public void TestInsert()
 		{
 			DBLogYearValues DBObject = new DBLogYearValues();
@@ -42,7 +42,7 @@ namespace Torvavel.Solar.DatCom.Database.UnitTest
 			Dao.CommitChanges();
 		}
 
-		[Test]
+		[Test, Order(2)]
 		public void TestUpdate()
 		{
 			DBLogYearValues DBObject = Dao.GetById(ID, false);
@@ -55,7 +55,7 @@ namespace Torvavel.Solar.DatCom.Database.UnitTest
 			Dao.CommitChanges();
 		}
 
-		[Test]
+		[Test, Order(3)]
 		public void TestGetById()
 		{
 			DBObject = Dao.GetById(ID, false);
@@ -65,14 +65,13 @@ namespace Torvavel.Solar.DatCom.Database.UnitTest
 		[Test]
 		public void TestNotFoundException()
 		{
-			// This changes the shared ID field, so tests running after it use channel 0 and the
-			// year 2101.
+			DBLogYearValuesID ID = new DBLogYearValuesID();
 			ID.LogDate = new DateTime(2101, 1, 1);
 			ID.ChannelID = 0;
 			Assert.Throws<NotFoundException>(() => DBObject = Dao.GetById(ID, false));
 		}
 		
-		[Test]
+		[Test, Order(4)]
 		public void TestEqualAndUpdate()
 		{
 			DBLogYearValues OrigDBObject = Dao.GetById(ID, false);
@@ -92,7 +91,7 @@ namespace Torvavel.Solar.DatCom.Database.UnitTest
 			Dao.CommitChanges();
 		}
 
-		[Test]
+		[Test, Order(5)]
 		public void TestDelete()
 		{
 			DBLogYearValues DBObject = Dao.GetById(ID, false);
