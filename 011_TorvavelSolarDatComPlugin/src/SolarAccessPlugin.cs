@@ -1788,14 +1788,7 @@ namespace Torvavel.Solar.DatCom.Plugin
                     ReallyBigDataFinishedArgs args = new ReallyBigDataFinishedArgs();
                     args.Success = false;
                     args.Data = new byte[1];
-                    if (args.Data != null)
-                    {
-                        args.DataSize = (ulong)args.Data.Length;
-                    }
-                    else
-                    {
-                        args.DataSize = 0;
-                    }
+                    args.DataSize = (ulong)args.Data.Length;
                     downloadDataReceiver_ReallyBigDataFinished(this, args);
                 }
             }
